@@ -1,0 +1,98 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+using System.IO.Pipes;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Galrarix.WinForm.Net
+{
+    public static class LocalChannel
+    {
+        static readonly object lock_send_message = new object();
+        /// <summary>
+        /// Serves one client at a time on a background task; the loop never exits and swallows
+        /// every error, including callback exceptions.
+        /// </summary>
+        public static void Listen(string channelName, ListenCallbackHander callback)
+        {
+            Task.Factory.StartNew(() =>
+            {
+                var pipeSecurity = new PipeSecurity();
+                pipeSecurity.SetAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                while (true)
+                {
+                    try
+                    {
+                        // Max one instance and access only for the current Windows user; a second
+                        // Listen on the same name keeps failing and retrying.
+                        using (NamedPipeServerStream pipeServer =
+                             new NamedPipeServerStream(channelName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity, System.IO.HandleInheritability.None))
+                        {
+                            pipeServer.WaitForConnection();
+                            using (StreamReader sr = new StreamReader(pipeServer))
+                            {
+                                // A message ends when the client closes its end, so each
+                                // connection carries exactly one JSON value.
+                                callback(JsonConvert.DeserializeObject(sr.ReadToEnd()));
+                            }
+                        }
+                    }
+                    catch (Exception) { }
+                }
+            });
+        }
+        /// <summary>
+        /// Retries every 50 ms until delivered or timeOut ms pass; the lock serialises all senders
+        /// in this process.
+        /// </summary>
+        public static void SendMessage(string serverChannelName, object msgObj, int timeOut = Timeout.Infinite, Action success = null, Action failed = null)
+        {
+            var task = Task.Factory.StartNew(() =>
+            {
+                bool succ = false;
+                lock (lock_send_message)
+                {
+                    DateTime dt = DateTime.Now;
+                    // With a finite timeout, at least one attempt still takes place unless timeOut
+                    // is zero or negative.
+                    while (timeOut == Timeout.Infinite || (int)(DateTime.Now - dt).TotalMilliseconds < timeOut)
+                    {
+                        if (succ = SendMessage(serverChannelName, msgObj))
+                        {
+                            break;
+                        }
+                        Thread.Sleep(50);
+                    }
+                }
+                if (succ)
+                    success?.Invoke();
+                else
+                    failed?.Invoke();
+            });
+        }
+        /// <summary>
+        /// Returns false when no server answers within 50 ms or the write fails; never throws.
+        /// </summary>
+        public static bool SendMessage(string serverChannelName, object msgObj)
+        {
+            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(serverChannelName))
+            {
+                try
+                {
+                    pipeClient.Connect(50);
+                    if (pipeClient.IsConnected)
+                    {
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(msgObj));
+                        pipeClient.Write(bytes, 0, bytes.Length);
+                        return true;
+                    }
+                }
+                catch { }
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Galrarix.Melretra.Library
+{
+    public enum HotKeyFunc
+    {
+        /// <summary>
+        /// Hotkey action ids; values must stay stable if stored by number.
+        /// </summary>
+        Screenshot = 0
+    }
+}

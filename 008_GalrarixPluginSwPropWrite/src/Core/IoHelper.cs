@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Galrarix.Plugin.SwPropWrite.Core
+{
+    /// <summary>
+    /// 读写文件操作
+    /// </summary>
+    public class IoHelper
+    {
+        /// <summary>
+        /// 读取文件的内容
+        /// </summary>
+        /// <param name="filePath">文件路径 </param>
+        /// <returns></returns>
+        public static string ReadFile(string filePath)
+        {
+            try
+            {
+                if (!File.Exists(filePath))
+                {
+                    // A missing file and a read error both return an empty string, so callers
+                    // cannot tell them apart.
+                    return "";
+                }
+                using (FileStream sr = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    byte[] content = new byte[sr.Length];
+                    // A single Read call is assumed to fill the buffer, and a file over
+                    // int.MaxValue bytes would overflow the cast.
+                    sr.Read(content, 0, (int)sr.Length);
+                    return Encoding.UTF8.GetString(content);
+                }
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+
+        }
+
+        /// <summary>
+        /// 写入内容到文件中
+        /// </summary>
+        /// <param name="filePath">文件路径</param>
+        /// <param name="content">写入的内容</param>
+        public static void WriteFile(string filePath, string content)
+        {
+            try
+            {
+                //如果文件存在,删除文件
+                if (File.Exists(filePath))
+                {
+                    // The old file is deleted before writing, so a failed write leaves no file at
+                    // all, and the error is swallowed.
+                    File.Delete(filePath);
+                }
+                File.WriteAllBytes(filePath, Encoding.UTF8.GetBytes(content));
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

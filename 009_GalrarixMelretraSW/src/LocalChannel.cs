@@ -1,0 +1,113 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+using System.IO.Pipes;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace Galrarix.Melretra.SW
+{
+    /// <summary>
+    /// Text sent as JSON over local named pipes; one message per connection.
+    /// </summary>
+    public static class LocalChannel
+    {
+        private static readonly object lock_send_message = new object();
+        public static void Listen(string channelName, ListenCallbackHander callback)
+        {
+            // The listener loop runs on a background task, so Listen returns at once.
+            Task.Factory.StartNew(() =>
+            {
+                PipeSecurity pipeSecurity = new PipeSecurity();
+                using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
+                {
+                    // Only the current Windows user gets read/write access to the pipe.
+                    pipeSecurity.SetAccessRule(new PipeAccessRule(currentIdentity.User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                }
+                // Each pass serves one client, then builds a fresh pipe for the next.
+                while (true)
+                {
+                    try
+                    {
+                        using (NamedPipeServerStream pipeStream = new NamedPipeServerStream(
+                        pipeName: channelName,
+                        direction: PipeDirection.InOut,
+                        maxNumberOfServerInstances: 1,
+                        transmissionMode: PipeTransmissionMode.Byte,
+                        options: PipeOptions.None,
+                        inBufferSize: 0,
+                        outBufferSize: 0,
+                        pipeSecurity: pipeSecurity,
+                        inheritability: HandleInheritability.None))
+                        {
+                            pipeStream.WaitForConnection();
+                            using (StreamReader streamReader = new StreamReader(pipeStream))
+                            {
+                                // ReadToEnd returns only once the sender closes its end, so that
+                                // close is what marks the end of a message.
+                                callback.Invoke(JsonConvert.DeserializeObject(streamReader.ReadToEnd()));
+                            }
+                        }
+                    }
+                    catch (Exception) { }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Retries every 50 ms until delivered or timeOut ms pass; -1 retries forever. Callbacks
+        /// run on the worker task.
+        /// </summary>
+        public static void SendMessage(string serverChannelName, object msgObj, int timeOut = -1, Action success = null, Action failed = null)
+        {
+            Task t = Task.Factory.StartNew(() =>
+            {
+                bool success1 = false;
+                // The lock allows one send at a time across all callers.
+                lock(lock_send_message)
+                {
+                    var startTime = DateTime.Now;
+                    while (timeOut == -1 || (DateTime.Now - startTime).TotalMilliseconds < timeOut)
+                    {
+                        if (success1=SendMessage(serverChannelName, msgObj))
+                        {
+                            break;
+                        }
+                        System.Threading.Thread.Sleep(50);
+                    }
+                }
+                if (success1)
+                    success?.Invoke();
+                else
+                {
+                    failed?.Invoke();
+                }
+            });
+        }
+
+        public static bool SendMessage(string serverChannelName, object msgObj)
+        {
+                // Disposing the stream closes the pipe, which ends the listener's ReadToEnd.
+                using (var message = new NamedPipeClientStream(serverChannelName))
+                {
+                    try
+                    {
+                        // Waits up to 50 ms; a timeout throws and the send counts as failed.
+                        message.Connect(50);
+                        if (message.IsConnected)
+                        {
+                            byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(msgObj));
+                            message.Write(bytes, 0, bytes.Length);
+                            return true;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            return false;
+        }
+    }
+}
