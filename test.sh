@@ -2,6 +2,7 @@
 # Builds every project of the solution, then runs each test assembly under tests/ with the
 # xunit console runner under mono + Xvfb. Ends with "N passed, N failed"; non-zero on a failure.
 set -u
+shopt -s nullglob
 cd "$(dirname "$0")"
 dotnet build Galrarix.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')

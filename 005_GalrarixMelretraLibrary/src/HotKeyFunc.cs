@@ -5,6 +5,6 @@ namespace Galrarix.Melretra.Library
         /// <summary>
         /// Hotkey action ids; values must stay stable if stored by number.
         /// </summary>
-        Screenshot = 0
+        ScreenShot = 0
     }
 }

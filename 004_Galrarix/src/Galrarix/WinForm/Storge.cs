@@ -38,7 +38,7 @@ namespace Galrarix.WinForm
                     fs.Write(bytes, 0, bytes.Length);
                 }
             }
-            var connStr = string.Format("Data Source={0};Initial Catalog=sqlite;Integrated Security=True;Password={1};Max Pool Size=100;", path, "YOUR_DB_PASSWORD");
+            var connStr = string.Format("Data Source={0};Initial Catalog=sqlite;Integrated Security=True;Max Pool Size=100;", path);
            
             connection = new SQLiteConnection(connStr).OpenAndReturn();
             

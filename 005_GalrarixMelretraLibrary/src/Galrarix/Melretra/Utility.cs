@@ -90,9 +90,9 @@ namespace Galrarix.Melretra
         /// <returns></returns>
         public static UserInfo GetLoginInfo()
         {
-            // An empty stored value deserializes to null, so callers get null when not logged in.
+            // Callers get null when not logged in (nothing or an empty value stored).
             var info = Galrarix.WinForm.Storge.GetValue("login", "");
-            return JsonConvert.DeserializeObject<UserInfo>(info);
+            return string.IsNullOrEmpty(info) ? null : JsonConvert.DeserializeObject<UserInfo>(info);
         }
 
         /// <summary>

@@ -35,9 +35,9 @@ namespace Galrarix.WinForm.IM
             ccpCall.instantmsgInterface = new MessageEvents();
             ccpCall.groupManagerMessageInterface = new GroupManagerEvents();
 
-            if (Galrarix.WinForm.IM.Utility.Proxy != null)
+            if (Galrarix.WinForm.Utility.Proxy != null)
             {
-                var proxyInfo = Galrarix.WinForm.IM.Utility.Proxy;
+                var proxyInfo = Galrarix.WinForm.Utility.Proxy;
                 // An HTTP proxy is passed as 1; every other proxy type is passed as 0.
                 ccpCall.SetProxy(proxyInfo.proxyType == ProxyType.HTTP ? 1 : 0,
                     proxyInfo.host, proxyInfo.port, proxyInfo.userId, proxyInfo.password);

@@ -20,18 +20,31 @@ namespace Galrarix.WinForm.Net
         {
             Task.Factory.StartNew(() =>
             {
-                var pipeSecurity = new PipeSecurity();
-                pipeSecurity.SetAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                // Off Windows (Mono) there is no pipe ACL and no Windows identity.
+                var onWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
+                PipeSecurity pipeSecurity = null;
+                if (onWindows)
+                {
+                    pipeSecurity = new PipeSecurity();
+                    pipeSecurity.SetAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                }
+                var maxInstances = onWindows ? 1 : NamedPipeServerStream.MaxAllowedServerInstances;
+                NamedPipeServerStream next = null;
                 while (true)
                 {
                     try
                     {
-                        // Max one instance and access only for the current Windows user; a second
-                        // Listen on the same name keeps failing and retrying.
-                        using (NamedPipeServerStream pipeServer =
-                             new NamedPipeServerStream(channelName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity, System.IO.HandleInheritability.None))
+                        // On Windows max one instance and access only for the current Windows user;
+                        // a second Listen on the same name keeps failing and retrying.
+                        using (NamedPipeServerStream pipeServer = next ??
+                             new NamedPipeServerStream(channelName, PipeDirection.InOut, maxInstances, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity, System.IO.HandleInheritability.None))
                         {
+                            next = null;
                             pipeServer.WaitForConnection();
+                            // On Mono a message sent while no instance waits is lost, so the next
+                            // instance is created before this one is read and disposed.
+                            if (!onWindows)
+                                next = new NamedPipeServerStream(channelName, PipeDirection.InOut, maxInstances, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity, System.IO.HandleInheritability.None);
                             using (StreamReader sr = new StreamReader(pipeServer))
                             {
                                 // A message ends when the client closes its end, so each
