@@ -56,7 +56,7 @@ namespace Galrarix.WinForm
 
         private void KeyboardHandler_OnKeyEvent(object sender, CfxOnKeyEventEventArgs e)
         {
-            if (e.Event.Type == Chromium.CfxKeyEventType.KeyUp)
+            if (e.Event.Type == global::Chromium.CfxKeyEventType.KeyUp)
             {
                 switch (e.Event.WindowsKeyCode)
                 {
@@ -116,13 +116,13 @@ namespace Galrarix.WinForm
             //设置代理
             if (Utility.Proxy != null)
             {
-                var p = Chromium.CfxDictionaryValue.Create();
+                var p = global::Chromium.CfxDictionaryValue.Create();
                 p.SetString("mode", "fixed_servers");
                 p.SetString("server", $"http://{Utility.Proxy.host}:{Utility.Proxy.port}");
-                var proxy = Chromium.CfxValue.Create();
+                var proxy = global::Chromium.CfxValue.Create();
                 proxy.SetDictionary(p);
                 var s = string.Empty;
-                Chromium.CfxRequestContext.GetGlobalContext().SetPreference("proxy", proxy, ref s);
+                global::Chromium.CfxRequestContext.GetGlobalContext().SetPreference("proxy", proxy, ref s);
             }
         }
 

@@ -66,5 +66,21 @@ namespace Galrarix.WinForm
 
             return true;
         }
+
+        /// <summary>
+        /// 将配置交给指定类型的静态方法 GetConfig(dynamic config)
+        /// </summary>
+        public static void GetConfig(Type type, dynamic config)
+        {
+            type.GetMethod("GetConfig", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { config });
+        }
+
+        /// <summary>
+        /// 将配置交给指定类型的静态方法 GetVoiceConfig(dynamic config)
+        /// </summary>
+        public static void GetVoiceConfig(Type type, dynamic config)
+        {
+            type.GetMethod("GetVoiceConfig", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { config });
+        }
     }
 }

@@ -45,6 +45,9 @@ namespace Galrarix.WinForm
                 foreach (var item in defaultUrls)
                 {
                     if(string.IsNullOrEmpty(item.TabID)) item.TabID = Guid.NewGuid().ToString("N");
+                    if (MyFrameObject.BrowserContents.ContainsKey(item.TabID))//页面重新加载: 只重建Tab按钮
+                        GlobalObject.Browser.ExecuteJavascript($"tab_create('{item.Title}','{item.Icon}','{item.TabID}',{(item.AllowClose ? 1 : 0)},{item.Width})");
+                    else
                     TriggerOpenUrl(item.Url, item.Title, item.Icon, item.TabID, item.AllowClose, item.Width, true, item.Addins, false);
                 }
                 if (defaultUrls.Count > 0)

@@ -2,7 +2,7 @@ namespace Galrarix.WinForm
 {
     public class InitUrl
     {
-        public InitUrl(string url, string title = null, string icon = null,string tabId=null, bool allowClose = false, int width = 0, bool lazyLoad = true, IAddin[] addins = null, bool? active = null)
+        public InitUrl(string url, string title = null, string icon = null,string tabId=null, bool allowClose = false, int width = 0, bool lazyLoad = true, IAddin[] addins = null, bool? active = null, bool show = true, int btnHeight = 0, bool isCenter = false)
         {
             TabID = tabId;
             Url = url;
@@ -13,6 +13,9 @@ namespace Galrarix.WinForm
             LazyLoad = lazyLoad;
             Addins = addins;
             Active = active;
+            Show = show;
+            BtnHeight = btnHeight;
+            IsCenter = isCenter;
         }
         /// <summary>
         /// 页面key
@@ -47,5 +50,8 @@ namespace Galrarix.WinForm
         /// </summary>
         public IAddin[] Addins { get; set; }
         public bool? Active { get; set; }
+        public bool Show { get; set; }
+        public int BtnHeight { get; set; }
+        public bool IsCenter { get; set; }
     }
 }
