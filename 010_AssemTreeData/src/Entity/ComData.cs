@@ -24,7 +24,7 @@ namespace AssemTreeData.Entity
 		private List<string> listPicturePic = new List<string>();
 		private List<ModifyInfo> _modifyList = new List<ModifyInfo>();
 
-		private const char SPRIT = '\\';
+		private static readonly char SPRIT = Path.DirectorySeparatorChar;
 		/// <summary>
 		///  最大值
 		/// </summary>
@@ -78,7 +78,7 @@ namespace AssemTreeData.Entity
 					// Rebuilds the child path under the parent's folder by keeping only the file
 					// name of the reported path, e.g. "D:\A\top.SLDASM" with "X:\old\p1.SLDPRT"
 					// gives "D:\A\p1.SLDPRT".
-					string comPath = SubLastString(parentPath, SPRIT.ToString()) + path.Replace(SubLastString(path,"\\"),"");
+					string comPath = SubLastString(parentPath, SPRIT.ToString()) + path.Replace(SubLastString(path,SPRIT.ToString()),"");
 					// IDs are handed out in traversal order before the child is recorded, so a
 					// sub-assembly's own ID is the current value when it recurses.
 					currentID++;
@@ -203,8 +203,8 @@ namespace AssemTreeData.Entity
 			comp.IsPicture = false;
 			comp.psStaus = partStatus.UnAction;
 			comp.ptType = ptType;
-			// Name between the last backslash and the last dot, e.g. "D:\A\p1.SLDPRT" gives "p1".
-			comp.OldName = sFullPath.Substring(sFullPath.LastIndexOf("\\") + 1, sFullPath.LastIndexOf('.') - sFullPath.LastIndexOf("\\") - 1);
+			// Name between the last separator and the last dot, e.g. "D:\A\p1.SLDPRT" gives "p1".
+			comp.OldName = sFullPath.Substring(sFullPath.LastIndexOf(SPRIT) + 1, sFullPath.LastIndexOf('.') - sFullPath.LastIndexOf(SPRIT) - 1);
 			comp.NewName = comp.OldName;
 			comp.Remark = string.Empty;
 			comp.bModPic = true;
@@ -213,7 +213,7 @@ namespace AssemTreeData.Entity
 			// folder it sits in.
 			for (int i = 0; i < listPicturePic.Count;i++ )
 			{
-				string strpic = listPicturePic[i].Substring(listPicturePic[i].LastIndexOf("\\") + 1, listPicturePic[i].LastIndexOf('.') - listPicturePic[i].LastIndexOf("\\") - 1);
+				string strpic = listPicturePic[i].Substring(listPicturePic[i].LastIndexOf(SPRIT) + 1, listPicturePic[i].LastIndexOf('.') - listPicturePic[i].LastIndexOf(SPRIT) - 1);
 				if (comp.OldName.Equals(strpic))
 				{
 					comp.IsPicture = true;
@@ -274,19 +274,19 @@ namespace AssemTreeData.Entity
 					if (comp[i].ParentID == null && comp[i].CurrentID == 0)//父组件为空次组件为顶层位置组件
 					{
 						// lsOldName stops a file shared by several entries from being moved twice.
-						if(lsOldName.IndexOf(spathOld) == -1)ModifyFileName(spathOld, spathNew);
-						bresult = ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
+						bFileRenameSucc = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
+						bresult = !bFileRenameSucc || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
 					}
 					else
 					{
 						sCompPath = GetParentPath(Convert.ToInt32(comp[i].ParentID), comp);//父组件的路径
-						if (lsOldName.IndexOf(spathOld) == -1) ModifyFileName(spathOld, spathNew);
+						bFileRenameSucc = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
+						bresult = !bFileRenameSucc || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
 						// A parent's reference to the same child name is replaced only once.
-						if (lsCurrentAssem.IndexOf(sCompPath + comp[i].OldName) == -1)
+						if (bFileRenameSucc && lsCurrentAssem.IndexOf(sCompPath + comp[i].OldName) == -1)
 						{
 							bFileRenameSucc = _swApp.ReplaceReferencedDocument(sCompPath, spathOld, spathNew);
 						}
-						bresult = ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
 					}
 
 					if (lsCurrentChildren.IndexOf(comp[i].OldName) == -1) lsCurrentChildren.Add(comp[i].OldName);
@@ -297,8 +297,7 @@ namespace AssemTreeData.Entity
 					// contains a subfolder.
 					SpritNameAndPath(ref comp[i]);
 
-					// bFileRenameSucc is not reset per item, so a failure carries into later items
-					// without a parent update.
+					// A failed move leaves the parent and the drawings alone and reports partFail.
 					if (bFileRenameSucc && bresult)
 					{
 						mInfo.MStatus = modifyStatus.succ;
@@ -348,7 +347,7 @@ namespace AssemTreeData.Entity
 			if (sSpritStr == string.Empty) return;
 			comp.ComPath = comp.ComPath + sSpritStr;
 			DirectoryInfo direc = Directory.GetParent(comp.ComPath);
-			comp.ComPath = direc.FullName + "\\";
+			comp.ComPath = direc.FullName + SPRIT;
 			comp.NewName = comp.NewName.Replace(sSpritStr, "");
 		}
 

@@ -8,7 +8,9 @@ namespace AssemTreeData.Interface
 	public enum PropertyType
 	{
 		Define,
-		Configure
+		Configure,
+		自定义=Define,
+		配置=Configure
 
 	}
 	public interface iComData
