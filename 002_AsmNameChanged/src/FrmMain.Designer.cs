@@ -165,9 +165,8 @@ namespace AsmNameChanged
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.Images.Add("help.ico", Properties.Resources.help);
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList1.Images.SetKeyName(0, "help.ico");
             // 
             // chkLog
             // 

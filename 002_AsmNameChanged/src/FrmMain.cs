@@ -216,7 +216,7 @@ namespace AsmNameChanged
             string strAssemPath = string.Empty;
             if (txtComponetPath.Text != string.Empty)
             {//用来定位打开上次打开文件的路径，最后一级的路径及右边字符串
-                strAssemPath = SubLastString(txtComponetPath.Text, "\\", false);
+                strAssemPath = SubLastString(txtComponetPath.Text, System.IO.Path.DirectorySeparatorChar.ToString(), false);
             }
             //打开装配体
             OpenFileDialog ofd = new OpenFileDialog
@@ -504,9 +504,9 @@ namespace AsmNameChanged
                 ComponentInfo[] selected;
                 if (cbAffixName.Text=="")
                 {
-                    // An empty selection takes _component itself without removing duplicates, so
-                    // every instance gets the affix.
-                    selected = _component;
+                    // An empty selection takes a copy of _component without removing duplicates, so
+                    // every instance gets the affix once the preview is accepted.
+                    selected = _component.ToArray();
                 }
                 else
                 {
@@ -890,7 +890,7 @@ namespace AsmNameChanged
         {//判断文件名是否合法，只对文件名字符串判断
             // A bare name such as "part" yields sPath "" and is checked as a file name only.
             // "sub\part" splits into folder "sub\" and file "part".
-            string sPath = SubLastString(snewName, "\\", true); //获取当前路径
+            string sPath = SubLastString(snewName, System.IO.Path.DirectorySeparatorChar.ToString(), true); //获取当前路径
             string sFileName;
             if (sPath == "")//没有路径
                 sFileName = snewName;
