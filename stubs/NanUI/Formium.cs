@@ -137,7 +137,12 @@ namespace NetDimension.NanUI
                 var arguments = ps.Select((p, i) => i < values.Count ? Convert(values[i], p.ParameterType)
                     : p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
                 try { return method.Invoke(obj, arguments); }
-                catch (TargetInvocationException e) { throw e.InnerException; }
+                catch (TargetInvocationException e)
+                {
+                    Exception inner = e;
+                    while (inner is TargetInvocationException && inner.InnerException != null) inner = inner.InnerException;
+                    throw inner;
+                }
             }
             var property = type.GetProperties().FirstOrDefault(p => (p.GetCustomAttribute<JSPropertyAttribute>(true)?.JSName ?? (p.IsDefined(typeof(JSPropertyAttribute), true) ? p.Name : null)) == member);
             if (property == null) throw new MissingMemberException(objectName + "." + member + " does not exist");
@@ -158,8 +163,8 @@ namespace NetDimension.NanUI
     public class WebBrowserControl : UserControl
     {
         readonly Formium owner;
-        readonly TextBox url = new TextBox { ReadOnly = true, Dock = DockStyle.Top };
-        readonly ComboBox members = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Left };
+        readonly TextBox url = new TextBox { ReadOnly = true, BorderStyle = BorderStyle.None, Dock = DockStyle.Top };
+        readonly ComboBox members = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DropDownWidth = 420, Dock = DockStyle.Left };
         readonly TextBox args = new TextBox { Text = "[]", Dock = DockStyle.Fill };
         readonly Button call = new Button { Text = "Call", Dock = DockStyle.Right, Width = 44 };
         readonly TextBox log = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
@@ -176,8 +181,6 @@ namespace NetDimension.NanUI
             Controls.Add(log);
             Controls.Add(row);
             Controls.Add(url);
-            AutoScroll = true;
-            AutoScrollMinSize = new Size(0, 96);
             AllowDrop = log.AllowDrop = true;
             DragEnter += OnFilesDragEnter;
             log.DragEnter += OnFilesDragEnter;
@@ -221,7 +224,7 @@ namespace NetDimension.NanUI
                 try { BeginInvoke(new Action(() => Log(line))); } catch (InvalidOperationException) { }
                 return;
             }
-            log.AppendText(line + Environment.NewLine);
+            log.AppendText((log.TextLength > 0 ? Environment.NewLine : "") + line);
         }
 
         internal void ShowUrl(Uri value)
