@@ -99,7 +99,7 @@ namespace Interop.Office.Core
 			str.AppendLine("蜗轮一齿径向综合公差Δf''i:" + this.G2_f2i);
 			str.AppendLine("蜗轮齿距极限偏差Δfpt:     " + this.G2_fpt);
 			str.AppendLine("");
-			str.AppendLine("公差组Ⅱ：");
+			str.AppendLine("公差组Ⅲ：");
 			str.AppendLine("蜗杆齿形公差Δff1:         " + this.G3_ff1);
 			str.AppendLine("蜗轮齿形公差Δff2:         " + this.G3_ff2);
 			str.AppendLine("中心距极限偏差Δfa:        " + this.G3_fa);

@@ -91,7 +91,7 @@ namespace Interop.Office.Core
             iSwModel.ClearSelection();
             iSwModel.Extension.SelectByID2("前视基准面", "PLANE", 0, 0, 0, false, 0, null, 0);
             iSwModel.InsertSketch2(true);
-            iSwModel.ShowNamedView2("*正视于", 0);
+            iSwModel.ShowNamedView2(StringOperate.CEN("*正视于"), 0);
             // Zooms to the sketch area before the spline is drawn, so the points land where they
             // are meant to.
             iSwModel.ViewZoomTo2(-sda2 / 2000, -sda2 / 2000, 0, sd2 / 2000, sd2 / 2000, 0);
@@ -486,8 +486,7 @@ namespace Interop.Office.Core
                     fpt = System.Convert.ToDouble(Fpt);
                 if (Ff2 != "-")
                     ff2 = System.Convert.ToDouble(Ff2);
-                // Takes 0.6 times the product of the two values, not their sum.
-                double F1i = 0.6 * (fpt * ff2);
+                double F1i = 0.6 * (fpt + ff2);
                 F1i = Math.Round(F1i, 3);
                 return F1i.ToString();
             }

@@ -443,9 +443,8 @@ namespace Interop.Office.Core
         {
             get
             {
-                // The tip diameter uses a fixed addendum of one module, (q+2)·m = d1 + 2m. It does
-                // not use shan, so changing the addendum factor leaves da1 unchanged.
-                return (sq + 2) * sm;
+                // The tip diameter is d1 + 2·ha1, so it follows the addendum factor shan.
+                return sd1 + 2 * sha1;
             }
         }
         /// <summary>蜗杆齿根圆直径</summary>
@@ -765,9 +764,8 @@ namespace Interop.Office.Core
 
                 double a = sZ2 * Inv(sat) / Inv(san);
                 double b = 2 * sx2n * Math.Sin(san);
-                // This uses sk2 without rounding it, so the span length comes from a fractional
-                // tooth count.
-                double e = Math.Cos(san) * (Math.PI * (sk2 - 0.5) + a * Inv(san));
+                // The span count is rounded as shown in txtSw.
+                double e = Math.Cos(san) * (Math.PI * (Math.Round(sk2, 0) - 0.5) + a * Inv(san));
                 return (e + b) * sm * Math.Cos(srr);
             }
         }
