@@ -970,7 +970,7 @@ namespace Interop.Office.Core
                 // missing file throws FileNotFoundException out of this handler.
                 if (GearWorm_31.Image == null)
                 {
-                    GearWorm_31.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_31.Image.jpg");
+                    GearWorm_31.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_31.Image.jpg");
                 }
 
             }
@@ -978,28 +978,28 @@ namespace Interop.Office.Core
             {
                 if (GearWorm_41.Image == null)
                 {
-                    GearWorm_41.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_41.Image.jpg");
+                    GearWorm_41.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_41.Image.jpg");
                 }
 
                 if (GearWorm_42.Image == null)
                 {
-                    GearWorm_42.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_42.Image.jpg");
+                    GearWorm_42.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_42.Image.jpg");
                 }
 
                 if (GearWorm_43.Image == null)
                 {
-                    GearWorm_43.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_43.Image.gif");
+                    GearWorm_43.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_43.Image.gif");
                 }
             }
             else if (i == 5)
             {
                 if (GearWorm_51.Image == null)
                 {
-                    GearWorm_51.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_51.Image.jpg");
+                    GearWorm_51.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_51.Image.jpg");
                 }
                 if (GearWorm_52.Image == null)
                 {
-                    GearWorm_52.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_52.Image.jpg");
+                    GearWorm_52.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_52.Image.jpg");
                 }
             }
 

@@ -18,6 +18,12 @@ namespace PluginHost
         static int Main(string[] args)
         {
             string folder = args.Length > 0 ? Path.GetFullPath(args[0]) : AppDomain.CurrentDomain.BaseDirectory;
+            // Assemblies the plug-ins name by type string (e.g. a resource reader) are found in their folder.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+            };
             List<IPlugin> plugins = Scan(folder);
             foreach (IPlugin p in plugins)
                 Console.WriteLine(p.Name + "\t" + p.Version + "\t" + p.GUID + "\t" + p.Description + "\ticon: " + (p.Icon != null ? "yes" : "no"));
