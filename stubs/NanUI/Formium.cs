@@ -141,7 +141,8 @@ namespace NetDimension.NanUI
                 {
                     Exception inner = e;
                     while (inner is TargetInvocationException && inner.InnerException != null) inner = inner.InnerException;
-                    throw inner;
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(inner).Throw();
+                    throw;
                 }
             }
             var property = type.GetProperties().FirstOrDefault(p => (p.GetCustomAttribute<JSPropertyAttribute>(true)?.JSName ?? (p.IsDefined(typeof(JSPropertyAttribute), true) ? p.Name : null)) == member);
