@@ -34,6 +34,7 @@ namespace Uninstaller.UserControls
         public void Start()
         {
             progressBarEx1.Value = 5;
+            if (timer != null) timer.Dispose();
             timer = new System.Windows.Forms.Timer();
             timer.Interval = 80;
             timer.Tick += ShowProgress;
@@ -75,9 +76,9 @@ namespace Uninstaller.UserControls
         /// </summary>
         private static void UninstallSwTool()
         {
-            // The path is resolved against the current working directory, not StartupPath. The
-            // tool is not waited for, and a failure to start it is ignored.
-            System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), Config.SwUninstallName));
+            // The tool sits in the install folder. It is not waited for, and a failure to start it
+            // is ignored.
+            System.Diagnostics.ProcessStartInfo processStartInfo = new System.Diagnostics.ProcessStartInfo(System.IO.Path.Combine(Utility.StartupPath, Config.SwUninstallName));
             processStartInfo.CreateNoWindow = true;
             processStartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             processStartInfo.UseShellExecute = true;
