@@ -1,7 +1,11 @@
 // The second process of the cross-process tests: plays the other side of a channel.
 //   listen <channel>              prints "ready", then each received message as one JSON line
 //   send <channel> <text>...      sends each text back to back with SendMessage(channel, obj)
+//   lan <userId>                  LanMessage on the first free port, online as userId; prints
+//                                 "ready <port>", "host <userId>", "text <sender> <text>"; reads
+//                                 "text <userId> <text>" and "offline" from stdin
 using System;
+using Galrarix.WinForm.IM;
 using Galrarix.WinForm.Net;
 using Newtonsoft.Json;
 
@@ -22,6 +26,19 @@ namespace Galrarix.Peer
                     for (var i = 2; i < args.Length; i++)
                     {
                         if (!LocalChannel.SendMessage(args[1], args[i])) return 1;
+                    }
+                    return 0;
+                case "lan":
+                    for (var port = 25255; port <= 25305 && !LanMessage.Init(port); port++) { }
+                    LanMessage.Manager.TextMessageReceived += (s, e) => Console.WriteLine("text " + e.Message.HostAddr + " " + e.Message.NormalMsg);
+                    LanMessage.Manager.LivedHost.HostOnline += (s, e) => Console.WriteLine("host " + e.Host.GroupName);
+                    Console.WriteLine("ready " + LanMessage.Port);
+                    LanMessage.Online(args[1]);
+                    for (string line; (line = Console.ReadLine()) != null;)
+                    {
+                        var words = line.Split(new[] { ' ' }, 3);
+                        if (words[0] == "text") LanMessage.SendText(words[2], words[1]);
+                        if (words[0] == "offline") LanMessage.OffLine();
                     }
                     return 0;
             }
