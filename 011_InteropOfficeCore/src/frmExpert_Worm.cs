@@ -443,9 +443,8 @@ namespace Interop.Office.Core
         {
             get
             {
-                // The tip diameter uses a fixed addendum of one module, (q+2)·m = d1 + 2m. It does
-                // not use shan, so changing the addendum factor leaves da1 unchanged.
-                return (sq + 2) * sm;
+                // The tip diameter is d1 + 2·ha1, so it follows the addendum factor shan.
+                return sd1 + 2 * sha1;
             }
         }
         /// <summary>蜗杆齿根圆直径</summary>
@@ -765,9 +764,8 @@ namespace Interop.Office.Core
 
                 double a = sZ2 * Inv(sat) / Inv(san);
                 double b = 2 * sx2n * Math.Sin(san);
-                // This uses sk2 without rounding it, so the span length comes from a fractional
-                // tooth count.
-                double e = Math.Cos(san) * (Math.PI * (sk2 - 0.5) + a * Inv(san));
+                // The span count is rounded as shown in txtSw.
+                double e = Math.Cos(san) * (Math.PI * (Math.Round(sk2, 0) - 0.5) + a * Inv(san));
                 return (e + b) * sm * Math.Cos(srr);
             }
         }
@@ -972,7 +970,7 @@ namespace Interop.Office.Core
                 // missing file throws FileNotFoundException out of this handler.
                 if (GearWorm_31.Image == null)
                 {
-                    GearWorm_31.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_31.Image.jpg");
+                    GearWorm_31.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_31.Image.jpg");
                 }
 
             }
@@ -980,28 +978,28 @@ namespace Interop.Office.Core
             {
                 if (GearWorm_41.Image == null)
                 {
-                    GearWorm_41.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_41.Image.jpg");
+                    GearWorm_41.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_41.Image.jpg");
                 }
 
                 if (GearWorm_42.Image == null)
                 {
-                    GearWorm_42.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_42.Image.jpg");
+                    GearWorm_42.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_42.Image.jpg");
                 }
 
                 if (GearWorm_43.Image == null)
                 {
-                    GearWorm_43.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_43.Image.gif");
+                    GearWorm_43.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_43.Image.gif");
                 }
             }
             else if (i == 5)
             {
                 if (GearWorm_51.Image == null)
                 {
-                    GearWorm_51.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_51.Image.jpg");
+                    GearWorm_51.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_51.Image.jpg");
                 }
                 if (GearWorm_52.Image == null)
                 {
-                    GearWorm_52.Image = Image.FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_52.Image.jpg");
+                    GearWorm_52.Image = FromFile(AllData.StartUpPath + @"\WYX\Belt\IMG\GearWorm_52.Image.jpg");
                 }
             }
 
