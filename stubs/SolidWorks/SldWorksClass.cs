@@ -126,15 +126,24 @@ namespace SolidWorks.Interop.sldworks
             return ActivateDoc2(Name, true, ref errors);
         }
 
+        /// <summary>Activates an open document, or a loaded one (it gets a window), by path, file name or title.</summary>
         public object ActivateDoc2(string Name, bool Silent, ref int Errors)
         {
             lock (Gate)
             {
+                string key = Names.Key(Name);
                 ModelDoc2Class doc = FindOpen(Name);
+                foreach (ModelDoc2Class d in loaded.Values)
+                {
+                    if (doc == null && (Names.Key(d.PathName) == key || Names.Key(d.Title) == key || Names.Key(Names.FileName(d.PathName)) == key))
+                    {
+                        doc = d;
+                    }
+                }
                 Errors = doc == null ? 1 : 0;
                 if (doc != null)
                 {
-                    active = doc;
+                    Show(doc);
                 }
                 return doc;
             }
@@ -285,7 +294,6 @@ namespace SolidWorks.Interop.sldworks
                 DocData data = new DocData();
                 data.Configurations.Add(new ConfigData { Name = "默认" });
                 data.ActiveConfiguration = "默认";
-                data.ExternalReferences.Add(FileName);
                 Show(new ModelDoc2Class(this, data, 1, "", Names.FileName(FileName)));
                 return true;
             }
