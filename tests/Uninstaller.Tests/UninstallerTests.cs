@@ -262,6 +262,7 @@ namespace Uninstaller.Tests
         {
             Exception error = null;
             Thread thread = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+            thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(60000), "UI thread hung");
