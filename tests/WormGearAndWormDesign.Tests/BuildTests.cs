@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Interop.Office.Core;
+using Newtonsoft.Json.Linq;
+using NPOI.HSSF.UserModel;
+using SolidWorks.Interop.sldworks;
+using Xunit;
+
+namespace WormGearAndWormDesign.Tests
+{
+    /// <summary>Building the worm and the wheel in the SolidWorks stand-in, with the parameter table.</summary>
+    public class BuildTests
+    {
+        /// <summary>Clicks the build button and returns the new active document as saved JSON, and the messages.</summary>
+        static JObject Build(string button, string z1, out ModelDoc2 doc, out string title, out System.Collections.Generic.List<string> said)
+        {
+            using (var f = new frmExpert_Worm())
+            {
+                f.Show();
+                Ui.Field<Control>(f, "numZ1").Text = z1;
+                said = Ui.Answer(() => Ui.Click(f, button));
+            }
+            doc = (ModelDoc2)AllData.iSwApp.ActiveDoc;
+            title = doc.GetTitle();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".SLDPRT");
+            Assert.True(doc.SaveAs(file));
+            var json = JObject.Parse(File.ReadAllText(file));
+            File.Delete(file);
+            return json;
+        }
+
+        static double Dim(JObject doc, string name)
+        {
+            return (double)doc["dimensions"].First(d => (string)d["name"] == name)["value"];
+        }
+
+        static string[] Features(JObject doc)
+        {
+            return doc["features"].Select(x => (string)x["name"]).ToArray();
+        }
+
+        static string Prop(JToken props, string name)
+        {
+            return (string)props.First(p => (string)p["name"] == name)["value"];
+        }
+
+        [Fact]
+        public void WormIsBuiltFromItsTemplate()
+        {
+            ModelDoc2 doc;
+            string title;
+            System.Collections.Generic.List<string> said;
+            JObject j = Build("btnOK1_Click", "2", out doc, out title, out said);
+            Assert.Empty(said);
+            Assert.Equal("蜗杆2×2.5", title);
+            Assert.Equal(0.0137, Dim(j, "da1@草图1"), 6);
+            Assert.Equal(0.038, Dim(j, "B1@草图1"), 6);
+            Assert.Equal(0.01615, Dim(j, "df1@草图3"), 6);
+            Assert.Equal(Math.PI * 2.5 / 2000, Dim(j, "0.5px@草图3"), 6);
+            Assert.Equal(2, Dim(j, "Z@阵列(圆周)1"));
+            Assert.Subset(Features(j).ToHashSet(), new[] { "螺旋线/涡状线1", "切除-扫描1", "阵列(圆周)1" }.ToHashSet());
+            var props = doc.Extension.get_CustomPropertyManager("");
+            Assert.Equal("2", props.Get("齿数"));
+            Assert.Equal("12.58", props.Get("导程角"));
+        }
+
+        [Fact]
+        public void WheelIsBuiltWithKeywayToothSketchAndPattern()
+        {
+            ModelDoc2 doc;
+            string title;
+            System.Collections.Generic.List<string> said;
+            JObject j = Build("btnOK2_Click", "1", out doc, out title, out said);
+            Assert.Equal("蜗轮27×2.5", title);
+            Assert.Equal(0.04495, Dim(j, "a@草图2"), 6);
+            Assert.Equal(0.0087, Dim(j, "rg2@草图1"), 6);
+            Assert.Equal(0.01918, Dim(j, "B2@草图1"), 6);
+            Assert.Equal(0.018125, Dim(j, "hole@草图1"), 6);
+            Assert.Equal(0.006, Dim(j, "键槽宽度@键槽草图"), 6);
+            Assert.Equal(0.0125625, Dim(j, "t1@键槽草图"), 6);
+            Assert.Equal(27, Dim(j, "Z@阵列(圆周)1"));
+            var sketch = j["features"].First(x => (string)x["name"] == "草图3");
+            Assert.Subset(sketch["segments"].Select(s => (string)s["name"]).ToHashSet(), new[] { "Line1", "Spline1", "Arc1" }.ToHashSet());
+            Assert.Subset(Features(j).ToHashSet(), new[] { "螺旋线/涡状线1", "切除-扫描1", "阵列(圆周)1" }.ToHashSet());
+            Assert.Equal("27", doc.Extension.get_CustomPropertyManager("").Get("齿数"));
+        }
+
+        [Fact]
+        public void ParameterTableGoesIntoTheActiveConfigurationAndTheSheet()
+        {
+            ModelDoc2 doc;
+            string title;
+            System.Collections.Generic.List<string> said;
+            JObject j = Build("btnOK1_Click", "1", out doc, out title, out said);
+            var config = j["configurations"].First(c => (string)c["name"] == (string)j["activeConfiguration"]);
+            Assert.Equal("27", Prop(config["properties"], "配对齿轮齿数"));
+            Assert.Equal("2.5", Prop(config["properties"], "轴向模数"));
+            Assert.Equal(" 5-5-5", Prop(config["properties"], "精度等级"));
+            var files = j["oleObjects"].Select(o => (string)o["file"]).ToArray();
+            Assert.Equal(2, files.Length);
+            Assert.EndsWith("report.txt", files[1]);
+            using (var s = File.OpenRead(files[0]))
+                Assert.Equal("轴向模数", new HSSFWorkbook(s).GetSheetAt(0).GetRow(1).GetCell(0).StringCellValue);
+
+            using (var f = new frmExpert_Worm())
+            {
+                f.Show();
+                var m = Ui.Field<ComboBox>(f, "cmbM");
+                m.DropDownStyle = ComboBoxStyle.DropDown;
+                said = Ui.Answer(() => { m.Text = "31.5"; Ui.Call(f, "InputExcel", true); });
+                Assert.Contains("找不到", said.Last());
+            }
+        }
+    }
+}
