@@ -70,7 +70,7 @@ namespace AsmNameChanged.Tests
             var sw = Stopwatch.StartNew();
             while (!until())
             {
-                Assert.True(sw.ElapsedMilliseconds < 20000, "timed out");
+                Assert.True(sw.ElapsedMilliseconds < 10000, "timed out");
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
