@@ -429,6 +429,10 @@ namespace Galrarix.Melretra.SW
             // active document.
             IModelDoc2 doc = SwHelper.OpenDoc6(iApp, filePath);
             int error = 0;
+            if (doc == null)
+            {
+                return;
+            }
             doc.Visible = true;
             iApp.ActivateDoc2(doc.GetTitle(), false, ref error);
             // Drawings have no isometric view, so only parts and assemblies are turned to
@@ -502,7 +506,6 @@ namespace Galrarix.Melretra.SW
             parent_drawing.subModel = new List<TreeModel>(components.Length);
             foreach (Component2 component in components)
             {
-                InitSupressComt(component, parent_drawing);
                 var suppressed_state = (swComponentSuppressionState_e)component.GetSuppression();
                 bool loaded = false;
                 if (suppressed_state == swComponentSuppressionState_e.swComponentLightweight
@@ -1111,7 +1114,7 @@ namespace Galrarix.Melretra.SW
                     // This is the box sorted largest first. With XIsLenth the raw X, Y, Z order is
                     // kept. For example, box {20, 100, 50} gives "20x100x50" raw and "100x50x20"
                     // sorted.
-                    double[] modelBox = box.ToList().OrderByDescending(s => s).ToArray();
+                    double[] modelBox = box?.ToList().OrderByDescending(s => s).ToArray();
                     switch (c)
                     {
                         case "$文件名":

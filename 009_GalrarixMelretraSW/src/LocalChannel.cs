@@ -20,29 +20,39 @@ namespace Galrarix.Melretra.SW
             // The listener loop runs on a background task, so Listen returns at once.
             Task.Factory.StartNew(() =>
             {
-                PipeSecurity pipeSecurity = new PipeSecurity();
+                PipeSecurity pipeSecurity = null;
+                // Mono has no Windows identity or pipe ACLs; off Windows the pipe is made without them.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    pipeSecurity = new PipeSecurity();
                 using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
                 {
                     // Only the current Windows user gets read/write access to the pipe.
                     pipeSecurity.SetAccessRule(new PipeAccessRule(currentIdentity.User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
                 }
-                // Each pass serves one client, then builds a fresh pipe for the next.
-                while (true)
-                {
-                    try
-                    {
-                        using (NamedPipeServerStream pipeStream = new NamedPipeServerStream(
+                }
+                Func<NamedPipeServerStream> newPipe = () => new NamedPipeServerStream(
                         pipeName: channelName,
                         direction: PipeDirection.InOut,
-                        maxNumberOfServerInstances: 1,
+                        maxNumberOfServerInstances: NamedPipeServerStream.MaxAllowedServerInstances,
                         transmissionMode: PipeTransmissionMode.Byte,
                         options: PipeOptions.None,
                         inBufferSize: 0,
                         outBufferSize: 0,
                         pipeSecurity: pipeSecurity,
-                        inheritability: HandleInheritability.None))
+                        inheritability: HandleInheritability.None);
+                NamedPipeServerStream nextPipe = null;
+                // Each pass serves one client; the next instance is made as soon as a client
+                // connects, so messages sent back to back are not lost.
+                while (true)
+                {
+                    try
+                    {
+                        using (NamedPipeServerStream pipeStream = nextPipe ?? newPipe())
                         {
+                            nextPipe = null;
                             pipeStream.WaitForConnection();
+                            nextPipe = newPipe();
                             using (StreamReader streamReader = new StreamReader(pipeStream))
                             {
                                 // ReadToEnd returns only once the sender closes its end, so that

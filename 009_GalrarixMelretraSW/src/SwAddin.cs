@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Newtonsoft.Json;
+using Galrarix.Melretra.SW.BomCommand;
 using Galrarix.Melretra.SW.PropWrite;
 using Galrarix.Melretra.SW.Properties;
 namespace Galrarix.Melretra.SW
@@ -545,6 +546,9 @@ namespace Galrarix.Melretra.SW
                         case "RewardTool:":
                             // The full message, key included, is forwarded to the client.
                             SwUtility.OpenMdYunClient(dataStr);
+                            break;
+                        case "RefreshMenu:":
+                            form.Invoke(new Action(RefreshMenus));
                             break;
                     }
                 }

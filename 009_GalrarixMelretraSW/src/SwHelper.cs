@@ -460,11 +460,11 @@ namespace Galrarix.Melretra.SW
                 // in 3 to 5, so each size is max minus min.
                 Double[] box = (Double[])partDoc.GetPartBox(false);
                 //长
-                dimension[0] = Math.Round(box[3] - box[0], 2);
+                dimension[0] = Math.Round((box[3] - box[0]) * 1000, 2);
                 //宽
-                dimension[1] = Math.Round(box[4] - box[1], 2);
+                dimension[1] = Math.Round((box[4] - box[1]) * 1000, 2);
                 //高
-                dimension[2] = Math.Round(box[5] - box[2], 2);
+                dimension[2] = Math.Round((box[5] - box[2]) * 1000, 2);
                 return dimension;
             }
             else if (GetDocumentType(modelDoc.GetPathName()) == (int)swDocumentTypes_e.swDocASSEMBLY)

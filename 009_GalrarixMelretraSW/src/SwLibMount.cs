@@ -45,7 +45,7 @@ namespace Galrarix.Melretra.SW
         {
             if (swApp == null)
             {
-                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【文件模板】》添加文件夹【" + Directory.GetCurrentDirectory() + "迈迪模板】完成设置。");
+                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【文件模板】》添加文件夹【" + SwAddinConst.StartupPath + "迈迪模板】完成设置。");
                 return;
             }
             MountMain(swUserPreferenceStringValue_e.swFileLocationsDocumentTemplates, PathFileTemp);
@@ -58,7 +58,7 @@ namespace Galrarix.Melretra.SW
         {
             if (swApp == null)
             {
-                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【焊件轮廓】》添加文件夹【" + Directory.GetCurrentDirectory() + "WeldProfiles】完成设置。");
+                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【焊件轮廓】》添加文件夹【" + SwAddinConst.StartupPath + "WeldProfiles】完成设置。");
                 return;
             }
             MountMain(swUserPreferenceStringValue_e.swFileLocationsWeldmentProfiles, PathHJLKLib);
@@ -71,7 +71,7 @@ namespace Galrarix.Melretra.SW
         {
             if (swApp == null)
             {
-                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【材质数据库】》添加文件夹【" + Directory.GetCurrentDirectory() + "迈迪材质】完成设置。");
+                MessageBox.Show("未检测到SolidWorks, 设置失败, 请打开SolidWorks尝试按如下步骤手工设置:\n\n工具》选项》文件位置》下拉选择【材质数据库】》添加文件夹【" + SwAddinConst.StartupPath + "迈迪材质】完成设置。");
                 return;
             }
             MountMain(swUserPreferenceStringValue_e.swFileLocationsMaterialDatabases, PathMaterialLib);

@@ -57,7 +57,7 @@ namespace Galrarix.Melretra.SW.PropWrite
         {
             // Only WriteProps replies through this overload; both callbacks are empty, so nothing
             // here reacts to its outcome.
-            LocalChannel.SendMessage(ClientChannelName, msgInfo, 2000, () =>
+            LocalChannel.SendMessage(ClientChannelName, (object)msgInfo, 2000, () =>
             {
             }, () =>
             {
