@@ -147,7 +147,7 @@ namespace Galrarix.Melretra.SW
                                   configLastModifiedTime > new FileInfo(toolBar16Path).LastWriteTime;
             //菜单是否自动更新
             var menuIsModified = lastRefreshTime < configLastModifiedTime;
-            var logoFiles = Directory.GetFiles(SwToolConfig.PluginMainDirectory + "logo\\", "*.jpg");
+            var logoFiles = Directory.GetFiles(SwToolConfig.PluginMainDirectory + "Logo\\", "*.jpg");
             var loadModelPlugins = defaultConfigList.Where(x => x.MenuType == MenuTypeEnum.button && x.IsFixed).Select(x => x.SoftKey)
                 .Intersect(logoFiles.Select(f => Path.GetFileNameWithoutExtension(f)));
             // A fixed button whose key matches a jpg in the logo folder forces both the icon strip
