@@ -90,7 +90,20 @@ namespace SolidWorks.Interop.sldworks
         {
             bool done = false;
             string key = Names.Key(oldPath);
-            foreach (CompData c in Components) if (Names.Key(c.Path) == key) { c.Path = newPath; done = true; }
+            string oldBase = Path.GetFileNameWithoutExtension(Names.FileName(oldPath)) + "-", newBase = Path.GetFileNameWithoutExtension(Names.FileName(newPath)) + "-";
+            foreach (CompData c in Components)
+            {
+                if (Names.Key(c.Path) == key)
+                {
+                    // Instance names follow the file name ("Old-1" becomes "New-1").
+                    if (c.Name != null && c.Name.StartsWith(oldBase, StringComparison.OrdinalIgnoreCase))
+                    {
+                        c.Name = newBase + c.Name.Substring(oldBase.Length);
+                    }
+                    c.Path = newPath;
+                    done = true;
+                }
+            }
             foreach (SheetData s in Sheets) foreach (ViewData v in s.Views) if (v.Document != null && Names.Key(v.Document) == key) { v.Document = newPath; done = true; }
             for (int i = 0; i < ExternalReferences.Count; i++) if (Names.Key(ExternalReferences[i]) == key) { ExternalReferences[i] = newPath; done = true; }
             return done;
