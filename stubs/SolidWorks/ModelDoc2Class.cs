@@ -28,9 +28,6 @@ namespace SolidWorks.Interop.sldworks
         bool sketchNew;
         SegmentData spline;
 
-        /// <summary>The last named view shown (ShowNamedView2), recorded only.</summary>
-        public string NamedView { get; private set; }
-
         internal ModelDoc2Class(SldWorksClass app, DocData data, int type, string path, string title)
         {
             App = app;
@@ -400,7 +397,7 @@ namespace SolidWorks.Interop.sldworks
         public void Rebuild(int Options) { }
         public bool EditRebuild3() { return true; }
         public bool SetUserPreferenceToggle(int UserPreferenceValue, bool OnFlag) { toggles[UserPreferenceValue] = OnFlag; return true; }
-        public void ShowNamedView2(string VName, int ViewId) { NamedView = VName; }
+        public void ShowNamedView2(string VName, int ViewId) { }
         public void ViewZoomtofit2() { }
         public void ViewZoomTo2(double X1, double Y1, double Z1, double X2, double Y2, double Z2) { }
         public void ViewDisplayShaded() { }

@@ -386,6 +386,7 @@ namespace SolidWorks.Interop.sldworks
         int IDimension.GetType() { return data.Type; }
         /// <summary>Stores the value (SI units); 0 = done.</summary>
         public int SetSystemValue2(double NewValue, int WhichConfigurations) { lock (SldWorksClass.Gate) { data.Value = NewValue; } return 0; }
+        /// <summary>Host side (stand-in only): the stored value.</summary>
         public double SystemValue { get { return data.Value; } }
 
         /// <summary>The part before '@'; setting it keeps the "@feature" part.</summary>
@@ -476,8 +477,6 @@ namespace SolidWorks.Interop.sldworks
     {
         readonly SheetData data;
         internal SheetClass(SheetData data) { this.data = data; }
-        public string Name { get { return data.Name; } }
-
         /// <summary>Sets the stored width and height (metres) and returns the stored paper size code.</summary>
         public int GetSize(ref double Width, ref double Height)
         {
@@ -492,7 +491,6 @@ namespace SolidWorks.Interop.sldworks
         readonly SldWorksClass app;
         readonly ViewData data;
         internal ViewClass(SldWorksClass app, ViewData data) { this.app = app; this.data = data; }
-        public string Name { get { return data.Name; } }
         /// <summary>The loaded instance of the view's model; null for a sheet's own view.</summary>
         public ModelDoc2 ReferencedDocument { get { return string.IsNullOrEmpty(data.Document) ? null : app.Load(data.Document); } }
     }
