@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Newtonsoft.Json;
+using Galrarix.Melretra.SW.BomCommand;
 using Galrarix.Melretra.SW.PropWrite;
 using Galrarix.Melretra.SW.Properties;
 namespace Galrarix.Melretra.SW
@@ -146,7 +147,7 @@ namespace Galrarix.Melretra.SW
                                   configLastModifiedTime > new FileInfo(toolBar16Path).LastWriteTime;
             //菜单是否自动更新
             var menuIsModified = lastRefreshTime < configLastModifiedTime;
-            var logoFiles = Directory.GetFiles(SwToolConfig.PluginMainDirectory + "logo\\", "*.jpg");
+            var logoFiles = Directory.GetFiles(SwToolConfig.PluginMainDirectory + "Logo\\", "*.jpg");
             var loadModelPlugins = defaultConfigList.Where(x => x.MenuType == MenuTypeEnum.button && x.IsFixed).Select(x => x.SoftKey)
                 .Intersect(logoFiles.Select(f => Path.GetFileNameWithoutExtension(f)));
             // A fixed button whose key matches a jpg in the logo folder forces both the icon strip
@@ -545,6 +546,9 @@ namespace Galrarix.Melretra.SW
                         case "RewardTool:":
                             // The full message, key included, is forwarded to the client.
                             SwUtility.OpenMdYunClient(dataStr);
+                            break;
+                        case "RefreshMenu:":
+                            form.Invoke(new Action(RefreshMenus));
                             break;
                     }
                 }
