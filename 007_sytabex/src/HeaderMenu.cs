@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Utility = Galrarix.Melretra.Utility;
 
 namespace sytabex
 {
@@ -157,10 +158,10 @@ namespace sytabex
                     case MenuType.SwichUser:
                         // Starts a new instance of this executable with the chosen account name;
                         // OtherUser passes an empty name instead.
-                        Utility.RunProcess(Process.GetCurrentProcess().MainModule.FileName, true, menuItem.Name, Common.ProcessName);
+                        Utility.RunProcess(Application.ExecutablePath, true, menuItem.Name, Common.ProcessName);
                         break;
                     case MenuType.OtherUser:
-                        Utility.RunProcess(Process.GetCurrentProcess().MainModule.FileName, true, "", Common.ProcessName);
+                        Utility.RunProcess(Application.ExecutablePath, true, "", Common.ProcessName);
                         break;
                     case MenuType.Quit:
                         // Logs out and goes offline before exiting. Kill runs after

@@ -17,6 +17,7 @@ using sytabex.addin;
 using Galrarix.WinForm.IM;
 using System.Drawing;
 using System.Collections.Generic;
+using Utility = Galrarix.Melretra.Utility;
 
 namespace sytabex
 {
@@ -319,7 +320,7 @@ namespace sytabex
                         new BaseObject((BaseBrowser)null).EmitEvent("RewardTool", actionStr, false);
                         break;
                     case "ActiveBrowser:":
-                        Config.frmChat.ShowActive();
+                        Config.frmChat.RequireUIThread(Config.frmChat.ShowActive);
                         break;
                     case "OpenDrawingStart:":
                         // The whole message, prefix included, is forwarded.

@@ -2,6 +2,7 @@ using Galrarix.Melretra;
 using Galrarix.WinForm;
 using sytabex.addin;
 using Newtonsoft.Json;
+using Utility = Galrarix.Melretra.Utility;
 
 namespace sytabex
 {

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using NetDimension.NanUI;
 using System.Threading;
 using FSLib.IPMessager.Entity;
+using Utility = Galrarix.Melretra.Utility;
 
 namespace sytabex.addin
 {

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using NetDimension.WinForm;
 using System.Reflection;
 using System.Media;
+using Utility = Galrarix.Melretra.Utility;
 
 namespace sytabex.addin
 {
@@ -84,7 +85,7 @@ namespace sytabex.addin
             if (Owner.RequireUIThread(() =>
             {
                 MelretraTray.tray.Visible = false;
-                Utility.RunProcess(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName, true, args, new string[] { Common.ProcessName });
+                Utility.RunProcess(Application.ExecutablePath, true, args, new string[] { Common.ProcessName });
             }))
             {
                 return;

@@ -27,7 +27,7 @@ namespace sytabex.addin
         [JSProperty(JSName = "uc")]
         public string uc { get; set; } = "https://uc.caldalio.example";
         [JSProperty(JSName = "local")]
-        public string local { get; set; } = "http://local.caldalio.example/web";
+        public string local { get; set; } = "http://local.app.example/web";
 
         private JsUrl() { }
 
