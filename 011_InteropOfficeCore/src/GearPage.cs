@@ -12,21 +12,23 @@ namespace Interop.Office.Core
     /// </summary>
     internal class GearPage
     {
-        internal readonly Panel Panel = new Panel { Width = 330, AutoScroll = true };
+        internal readonly Panel Panel = new Panel { Width = 800, AutoScroll = true };
         private readonly List<Label> labels = new List<Label>();
         private readonly List<TextBox> boxes = new List<TextBox>();
+        private int inputs, results;
 
-        /// <summary>Adds a row; a result row (value null) is read-only.</summary>
+        /// <summary>Adds a row: inputs in the left column, results (value null, read-only) in the right one.</summary>
         internal TextBox Add(string label, string value)
         {
-            int y = 8 + boxes.Count * 26;
-            Label l = new Label { Text = label, Location = new Point(8, y + 3), Size = new Size(190, 20) };
-            TextBox t = new TextBox { Text = value ?? "", ReadOnly = value == null, Location = new Point(200, y), Size = new Size(110, 20) };
+            int x = value == null ? 344 : 8;
+            int y = 8 + (value == null ? results++ : inputs++) * 26;
+            Label l = new Label { Text = label, Location = new Point(x, y + 3), Size = new Size(190, 20) };
+            TextBox t = new TextBox { Text = value ?? "", ReadOnly = value == null, Location = new Point(x + 192, y), Size = new Size(120, 20) };
             labels.Add(l);
             boxes.Add(t);
             Panel.Controls.Add(l);
             Panel.Controls.Add(t);
-            Panel.Height = y + 36;
+            Panel.Height = Math.Max(Panel.Height, y + 36);
             return t;
         }
 

@@ -10,7 +10,7 @@ namespace WormGearAndWormDesign.Tests
         static string Result(Control page, string label)
         {
             var l = page.Controls.OfType<Label>().First(x => x.Text.StartsWith(label));
-            return page.Controls.OfType<TextBox>().First(t => t.Top == l.Top - 3).Text;
+            return page.Controls.OfType<TextBox>().First(t => t.Top == l.Top - 3 && t.Left == l.Left + 192).Text;
         }
 
         [Fact]
