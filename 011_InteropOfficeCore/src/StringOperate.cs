@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
@@ -26,12 +27,23 @@ namespace Interop.Office.Core
             }
         }
 
-        /// <summary>Simplified Chinese text in Traditional characters under a Traditional-Chinese UI, else unchanged.</summary>
+        /// <summary>
+        /// Simplified Chinese text in Traditional characters under a Traditional-Chinese UI, else
+        /// unchanged. The conversion is the Windows one; where the platform has none (Mono), the
+        /// text stays as it is.
+        /// </summary>
         internal static string Big5Convert(string text)
         {
             if (!TraditionalUI || string.IsNullOrEmpty(text))
                 return text;
-            return Strings.StrConv(text, VbStrConv.TraditionalChinese, 0x0804);
+            try
+            {
+                return Strings.StrConv(text, VbStrConv.TraditionalChinese, 0x0804);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return text;
+            }
         }
 
         /// <summary>Converts every text cell of the table.</summary>
