@@ -1,7 +1,7 @@
 // Example host for the SolidWorks add-in 009 (Galrarix.Melretra.SW) on the SolidWorks stand-in: it does the part
 // SolidWorks plays (creates the application, loads the add-in with a cookie, opens documents so the file-open event
 // fires) and shows the add-in's menus and toolbar buttons. Menu item names typed on standard input run them too;
-// "open <path>", "docs", "menus" and "quit" are the host's own commands.
+// "open <path>", "docs", "menus", "pref <id>" (a user preference string) and "quit" are the host's own commands.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -138,6 +138,10 @@ namespace SwHost
             {
                 var active = app.ActiveDoc;
                 return string.Join(Environment.NewLine, app.OpenDocuments.Select(d => DocLine(d, active))) + Environment.NewLine + "ok";
+            }
+            if (line.StartsWith("pref "))
+            {
+                return app.GetUserPreferenceStringValue(int.Parse(line.Substring(5).Trim()));
             }
             if (line == "menus")
             {
