@@ -116,25 +116,25 @@ namespace Galrarix.Melretra.SW.Tests
     {
         public readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
         readonly string name;
+        readonly Thread thread;
         volatile bool stopped;
 
         public PipeListener(string name)
         {
             this.name = name;
             var server = NewServer();
-            new Thread(() =>
+            thread = new Thread(() =>
             {
                 while (true)
                 {
                     server.WaitForConnection();
                     var current = server;
-                    server = NewServer();
                     if (stopped)
                     {
                         current.Dispose();
-                        server.Dispose();
                         return;
                     }
+                    server = NewServer();
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
                         using (current)
@@ -146,7 +146,8 @@ namespace Galrarix.Melretra.SW.Tests
                         }
                     });
                 }
-            }) { IsBackground = true }.Start();
+            }) { IsBackground = true };
+            thread.Start();
         }
 
         NamedPipeServerStream NewServer()
@@ -172,9 +173,14 @@ namespace Galrarix.Melretra.SW.Tests
         public void Dispose()
         {
             stopped = true;
-            using (var client = new NamedPipeClientStream(name))
+            // Ends the listening thread before another listener on the name starts: a pipe's instances share one socket.
+            while (thread.IsAlive)
             {
-                try { client.Connect(500); } catch (Exception) { }
+                using (var client = new NamedPipeClientStream(name))
+                {
+                    try { client.Connect(200); } catch (Exception) { }
+                }
+                thread.Join(200);
             }
         }
     }
