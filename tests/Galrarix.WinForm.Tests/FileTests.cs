@@ -120,3 +120,27 @@ namespace Galrarix.WinForm.Tests
         }
     }
 }
+
+namespace Galrarix.WinForm.Tests
+{
+    public class StorgeTests
+    {
+        [Fact]
+        public void PagesStoreReadListAndRemoveValues()
+        {
+            var page = Ui.Show(() => new WindowBrowser(url: "http://t.example/login.html"));
+            var group = "logins" + Guid.NewGuid().ToString("N");
+            page.Js("storge", "setValue", "login", "{\"UserID\":\"7\"}");
+            page.Js("storge", "setValue", "acc1", "{\"acc\":\"a1\"}", group);
+            Assert.Equal("{\"UserID\":\"7\"}", page.Js("storge", "getValue", "login"));
+            Assert.Equal("{\"acc\":\"a1\"}", page.Js("storge", "getValue", "acc1", group));
+
+            Ui.WaitFor(() => Storge.IsSaved);
+            var listed = JArray.Parse((string)page.Js("storge", "getValues", group)).Single();
+            Assert.Equal("acc1", (string)listed["Key"]);
+            page.Js("storge", "remove", (int)listed["ID"]);
+            Assert.Equal("[]", page.Js("storge", "getValues", group));
+            Ui.Close(page);
+        }
+    }
+}
