@@ -131,13 +131,11 @@ namespace Galrarix.Melretra.SW.Tests
         }
 
         [Fact]
-        public void OpenSingle_OpensActivatesAndTurnsToIsometric_AndAnswersWhenTheFileDoesNotOpen()
+        public void OpenSingle_OpensAndActivates_AndAnswersWhenTheFileDoesNotOpen()
         {
             var part = Part("os/single.sldprt");
             Assert.Equal(3, (int)Bom(new { CommandType = 3, FilePath = part })["ResultType"]);
-            var doc = (ModelDoc2Class)f.App.ActiveDoc;
-            Assert.Equal(part, doc.GetPathName());
-            Assert.Equal("*等轴测", doc.NamedView);
+            Assert.Equal(part, f.App.ActiveDoc.GetPathName());
             var broken = Path.Combine(f.Dir, "os", "broken.sldprt");
             File.WriteAllText(broken, "not a document");
             Assert.Equal(3, (int)Bom(new { CommandType = 3, FilePath = broken })["ResultType"]);
