@@ -20,7 +20,7 @@ namespace Galrarix.Plugin.SwPropWrite
         /// </summary>
         private void LoadPropOnLoad()
         {
-            // In this branch the panel is not rebuilt here; only a read with islodenow true is
+            // In this branch the panel is not rebuilt here; only a read with IsLoadNow true is
             // sent, and a warning appears if the message fails. The other branch sends a read
             // without immediate load and builds the panel right away from the configured property
             // list.
@@ -47,9 +47,9 @@ namespace Galrarix.Plugin.SwPropWrite
         {
             Channel.SendMessage(new
             {
-                msgType = ChannelMsgType.ReadProp,
-                islodenow = IsLoadNow,
-                ReadSelectPropSuffix = GlobalCheck.GetCheckModel().IsReadSldasmSelectedProp
+                MsgType = ChannelMsgType.ReadProp,
+                IsLoadNow = IsLoadNow,
+                IsAsmsSelect = GlobalCheck.GetCheckModel().IsReadSldasmSelectedProp
             }, 2000, null, () =>
             {
                 failedAction?.Invoke();
@@ -120,7 +120,7 @@ namespace Galrarix.Plugin.SwPropWrite
             {
                 Channel.SendMessage(new
                 {
-                    msgType = ChannelMsgType.ClearProp
+                    MsgType = ChannelMsgType.ClearProp
                 }, 2000, null, () => 
                 {
                     Core.Common.RequiredInvoke(this, () =>
@@ -322,9 +322,9 @@ namespace Galrarix.Plugin.SwPropWrite
             // the previous history untouched.
             Channel.SendMessage(new
             {
-                msgType = ChannelMsgType.WriteProp,
-                propList = listProp,
-                saveFilePath = saveFullPath
+                MsgType = ChannelMsgType.WriteProp,
+                Prop = listProp,
+                SavePath = saveFullPath
             }, 2000, () => 
             {
                 //写入成功，保存历史修改值

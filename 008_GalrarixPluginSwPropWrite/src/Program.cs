@@ -89,8 +89,8 @@ namespace Galrarix.Plugin.SwPropWrite
                         {
                             Name = prop.Name.Value,
                             Value = prop.Value.Value,
-                            ResolveValue = prop.ResolveValue.Value,
-                            IsWriteCustom = prop.IsCustom.Value,
+                            ResolveValue = prop.Expression.Value,
+                            IsWriteCustom = prop.IsWriteCustom.Value,
                             SelectVal = seltVal,
                         });
                     }
@@ -112,7 +112,7 @@ namespace Galrarix.Plugin.SwPropWrite
                     this.Text = "属性卡";
             }));
             //非比较模式直接显示
-            if (msgInfo.Data.IsLoadNow.Value)
+            if (msgInfo.IsLoadNow.Value)
                 LoadPropControl(propList);
             else
                 CompareModelExistValue?.Invoke(this, EventArgs.Empty);

@@ -101,7 +101,7 @@ namespace Galrarix.Plugin.SwPropWrite.Core
 
             using (XmlReader reader = XmlReader.Create(content))
             {
-                while (reader.Read())
+                while (!reader.EOF)
                 {
                     if (reader.NodeType == XmlNodeType.Element)
                     {
@@ -123,6 +123,8 @@ namespace Galrarix.Plugin.SwPropWrite.Core
                                 // twice.
                                 MakeChild(stream, classNode);
                             }
+                            // The reader already stands on the node after the classification.
+                            continue;
                         }
                         else if (reader.Name.ToLower() == "material")
                         {
@@ -130,6 +132,7 @@ namespace Galrarix.Plugin.SwPropWrite.Core
                             parentMaterial.Childs.Add(new MaterialModel { Name = reader.GetAttribute("name"), });
                         }
                     }
+                    reader.Read();
                 }
             }
         }

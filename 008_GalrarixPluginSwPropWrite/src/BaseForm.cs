@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Galrarix.Plugin.SwPropWrite
+{
+    /// <summary>
+    /// 窗体基类
+    /// </summary>
+    public class BaseForm : Form
+    {
+    }
+}

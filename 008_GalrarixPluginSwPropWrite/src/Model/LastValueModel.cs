@@ -1,0 +1,11 @@
+namespace Galrarix.Plugin.SwPropWrite.Model
+{
+    /// <summary>
+    /// 上次写入的值
+    /// </summary>
+    public class LastValueModel
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+    }
+}
