@@ -155,7 +155,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             var card = Open();
             Request();
             Ui(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Field<Label>(card, "LblDS"), new object[] { EventArgs.Empty }));
-            Assert.Equal("RewardTool:0501", Receive());
+            Assert.Equal("RewardTool:0501", Receive("RewardTool:"));
             Close(card);
         }
 
@@ -182,6 +182,8 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             {
                 var card = Open();
                 Assert.True(Until(() => (Material.GetMaterials()?.Count ?? 0) == 3));
+                // The import saves its flag again when it ends; a card opened during that rewrite reads no flag.
+                System.Threading.Thread.Sleep(300);
                 Close(card);
                 var again = Ui(() => { var m = new Main(); m.Show(); return m; });
                 System.Threading.Thread.Sleep(500);

@@ -93,18 +93,20 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
 
         public static void Click(Main card, string item) { Ui(() => Field<ToolStripItem>(card, item).PerformClick()); }
 
-        /// <summary>The next message the add-in receives, e.g. "PropWriteChannel:{...}".</summary>
-        public static string Receive()
+        /// <summary>The next message the add-in receives with this prefix, e.g. "PropWriteChannel:{...}"
+        /// (messages other programs on this machine send to the add-in's pipe are passed over).</summary>
+        public static string Receive(string prefix)
         {
-            Assert.True(received.TryTake(out string msg, 5000), "the add-in received nothing");
+            string msg;
+            do Assert.True(received.TryTake(out msg, 5000), "the add-in received nothing");
+            while (!msg.StartsWith(prefix));
             return msg;
         }
 
         /// <summary>The next request sent with the PropWriteChannel prefix, parsed.</summary>
         public static JObject Request()
         {
-            string msg = Receive();
-            Assert.StartsWith("PropWriteChannel:", msg);
+            string msg = Receive("PropWriteChannel:");
             return JObject.Parse(msg.Substring("PropWriteChannel:".Length));
         }
 
