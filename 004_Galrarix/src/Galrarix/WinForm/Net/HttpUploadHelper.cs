@@ -63,16 +63,18 @@ namespace Galrarix.WinForm.Net
             if (putFileSts.Mode == "STSToken:Aws")
             {
                 isAws = true;
-                awsClient = new AmazonS3Client(data.Init.accessKeyId, data.Init.secretAccessKey, new AmazonS3Config()
+                var config = new AmazonS3Config()
                 {
                     ServiceURL = data.Init.endpoint,
                     SignatureVersion = data.Init.signatureVersion,
                     ForcePathStyle = data.Init.s3ForcePathStyle
-                });
+                };
+                // The session token goes with the key when there is one.
+                awsClient = string.IsNullOrEmpty(data.Init.sessionToken)
+                    ? new AmazonS3Client(data.Init.accessKeyId, data.Init.secretAccessKey, config)
+                    : new AmazonS3Client(data.Init.accessKeyId, data.Init.secretAccessKey, data.Init.sessionToken, config);
             }
             else {
-                // The OSS client takes the session token; the S3 client here is built from key id
-                // and secret only.
                 isAws = false;
                 aliClient = new OssClient(data.Init.endpoint, data.Init.accessKeyId, data.Init.secretAccessKey, data.Init.sessionToken);
             }
@@ -165,10 +167,20 @@ namespace Galrarix.WinForm.Net
                 }
             }
             catch{
-                _uploadProgressArgs.Status = UPLOAD_STATUS.MD_ERROR;
-                _uploadProgressArgs.StatusDesc = "上传失败,请确认文件是否被占用";
+                _uploadProgressArgs.Status = isCanceled ? UPLOAD_STATUS.MD_STOP : UPLOAD_STATUS.MD_ERROR;
+                _uploadProgressArgs.StatusDesc = isCanceled ? "" : "上传失败,请确认文件是否被占用";
                 UploadProgressEvent?.Invoke(_uploadProgressArgs);
             }
+        }
+
+        volatile bool isCanceled;
+
+        /// <summary>
+        /// Stops the running upload: the next read of its stream throws.
+        /// </summary>
+        internal void Cancel()
+        {
+            isCanceled = true;
         }
 
         /// <summary>
@@ -250,7 +262,37 @@ namespace Galrarix.WinForm.Net
                 stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             else
                 stream = new MemoryStream(Convert.FromBase64String(filePath));
-            return stream;
+            return new CancelableStream(stream, () => isCanceled);
+        }
+    }
+
+    /// <summary>
+    /// Reads through to the wrapped stream, keeping its length and seeking (both SDKs need them),
+    /// until the canceled test says otherwise.
+    /// </summary>
+    class CancelableStream : Stream
+    {
+        readonly Stream inner;
+        readonly Func<bool> canceled;
+        public CancelableStream(Stream inner, Func<bool> canceled) { this.inner = inner; this.canceled = canceled; }
+        public override bool CanRead => inner.CanRead;
+        public override bool CanSeek => inner.CanSeek;
+        public override bool CanWrite => false;
+        public override long Length => inner.Length;
+        public override long Position { get => inner.Position; set => inner.Position = value; }
+        public override void Flush() { }
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            if (canceled()) throw new OperationCanceledException();
+            return inner.Read(buffer, offset, count);
+        }
+        public override long Seek(long offset, SeekOrigin origin) => inner.Seek(offset, origin);
+        public override void SetLength(long value) => throw new NotSupportedException();
+        public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) inner.Dispose();
+            base.Dispose(disposing);
         }
     }
     /// <summary>

@@ -54,7 +54,8 @@ namespace Galrarix.WinForm.Net
         public static string StartUpload(string filepath,string signatureStr,string contentType="application/octet-stream", UploadProgressEventHandler progress = null,string uploadId=null)
         {
             //转为绝对路径判断
-            if (filepath.StartsWith("\\") || filepath.StartsWith("/") )
+            // Where "/" is the root of absolute paths (Linux), only "\\" leads a relative one.
+            if (filepath.StartsWith("\\") || filepath.StartsWith("/") && Path.DirectorySeparatorChar == '\\')
             {
                 // A leading slash means relative to the assembly folder: "\a.txt" becomes
                 // "<folder>\a.txt".
@@ -90,6 +91,7 @@ namespace Galrarix.WinForm.Net
         {
             if(uploads.TryGetValue(uploadId,out HttpUploadHelper helper))
             {
+                helper.Cancel();
             }
         }
 
@@ -121,7 +123,7 @@ namespace Galrarix.WinForm.Net
             
 
             //转为绝对路径判断
-            if (saveTo.StartsWith("\\") || saveTo.StartsWith("/"))
+            if (saveTo.StartsWith("\\") || saveTo.StartsWith("/") && Path.DirectorySeparatorChar == '\\')
             {
                 saveTo = Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(Net.NetFile)).Location) + saveTo;
             }
@@ -217,6 +219,7 @@ namespace Galrarix.WinForm.Net
                 if (downloads.TryGetValue(downloadId, out DownloadTask task))
                 {
                     downloads.Remove(downloadId);
+                    task.NeedDeleteTempFileForDownloadEnded = deleteTemFile;
                     XLSdk.XL_StopTask(task.Handle);
                 }
             }
