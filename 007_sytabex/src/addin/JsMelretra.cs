@@ -258,7 +258,7 @@ namespace sytabex.addin
                 if (!Enum.TryParse(func, out hotkeyFunc)) return;
                 HotKeyObj hko = JsonConvert.DeserializeObject<HotKeyObj>(keyObjStr);
                 Keys key = Keys.A;
-                if (!Enum.TryParse(hko.key.ToUpper(), out key))
+                if (!Enum.TryParse((hko.key.Length == 1 && char.IsDigit(hko.key[0]) ? "D" : "") + hko.key.ToUpper(), out key))
                     return;
                 int flag = (hko.ctrlKey ? 2 : 0) | (hko.altKey ? 1 : 0) | (hko.shiftKey ? 4 : 0);
                 var addkeyid = HotKeyManage.keyid++;
@@ -337,7 +337,7 @@ namespace sytabex.addin
         private string RelativePath(string filePath)
         {
             if(filePath.StartsWith("\\") || filePath.StartsWith("/"))
-                filePath = Common.StartupPath + filePath;
+                filePath = Common.StartupPath.TrimEnd('\\') + filePath; // GDI+ writes the image and does not map backslashes
             return filePath;
         }
     }
