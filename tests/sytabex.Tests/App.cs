@@ -85,6 +85,7 @@ namespace sytabex.Tests
             var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, exe) + "\" " + args)
             {
                 UseShellExecute = false,
+                RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 WorkingDirectory = Dir,
             };

@@ -77,16 +77,65 @@ namespace sytabex.Tests
         }
 
         [Fact]
-        public void UpgradePackagesHandOverToUpgradeExeAndTheProgramEnds()
+        public void RestartRunsTheProgramAgainWithTheArguments()
         {
-            var upgrade = Path.Combine(App.Dir, "upgrade", "melretra");
-            Directory.CreateDirectory(upgrade);
-            File.WriteAllText(Path.Combine(upgrade, "melretra-2.0.zip"), "zip");
+            var log = Path.GetTempFileName();
+            using (var p = StartDriven(log, "one"))
+            {
+                p.StandardInput.WriteLine("js melretra restart [\"two\"]");
+                var ended = p.WaitForExit(20000);
+                if (!ended) p.Kill();
+                Assert.True(ended);
+            }
+            App.WaitFor(() => Logins(log).Length == 2, 30000);
+            var second = Logins(log)[1].Split(' ');
+            Kill(int.Parse(second[0]));
+            Assert.EndsWith("/login.html?acc=two", second[1]);
+            File.Delete(log);
+        }
+
+        /// <summary>A stand-in upgrade.exe beside the program that leaves upgrade.ran when run.</summary>
+        static string FakeUpgrade()
+        {
             var exe = Path.Combine(App.Dir, "upgrade.exe");
             var ran = Path.Combine(App.Dir, "upgrade.ran");
             File.Delete(ran);
             File.WriteAllText(exe, "#!/bin/sh\ntouch '" + ran + "'\n");
             Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+            return ran;
+        }
+
+        [Fact]
+        public void StartUpgradeRunsUpgradeExeAndTheProgramEnds()
+        {
+            var ran = FakeUpgrade();
+            var log = Path.GetTempFileName();
+            try
+            {
+                using (var p = StartDriven(log, "upgrader"))
+                {
+                    p.StandardInput.WriteLine("js melretra startUpgrade []");
+                    var ended = p.WaitForExit(20000);
+                    if (!ended) p.Kill();
+                    Assert.True(ended);
+                }
+                App.WaitFor(() => File.Exists(ran));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(App.Dir, "upgrade.exe"));
+                File.Delete(ran);
+                File.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void UpgradePackagesHandOverToUpgradeExeAndTheProgramEnds()
+        {
+            var upgrade = Path.Combine(App.Dir, "upgrade", "melretra");
+            Directory.CreateDirectory(upgrade);
+            File.WriteAllText(Path.Combine(upgrade, "melretra-2.0.zip"), "zip");
+            var ran = FakeUpgrade();
             try
             {
                 using (var p = App.Spawn("sytabex.exe", ""))
@@ -100,7 +149,7 @@ namespace sytabex.Tests
             finally
             {
                 Directory.Delete(Path.Combine(App.Dir, "upgrade"), true);
-                File.Delete(exe);
+                File.Delete(Path.Combine(App.Dir, "upgrade.exe"));
                 File.Delete(ran);
             }
         }

@@ -287,7 +287,7 @@ namespace sytabex.addin
         {
             try
             {
-                var root = Path.GetFullPath(string.IsNullOrEmpty(Common.StartupPath) ? "." : Common.StartupPath).TrimEnd('\\', '/') + "\\";
+                var root = Path.GetFullPath(string.IsNullOrEmpty(Common.StartupPath) ? "." : Common.StartupPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 var full = Path.GetFullPath(path);
                 return full.Length > root.Length && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
