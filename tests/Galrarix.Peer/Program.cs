@@ -4,6 +4,10 @@
 //   lan <userId>                  LanMessage on the first free port, online as userId; prints
 //                                 "ready <port>", "host <userId>", "text <sender> <text>"; reads
 //                                 "text <userId> <text>" and "offline" from stdin
+//   im <userId>                   NetMessage login as userId; prints "login <state>", "recv <sender>
+//                                 <text>", "sent <result> <error>", "notice <type> <json>", "done
+//                                 <result> <group> <attach>"; reads "text <userId> <text>",
+//                                 "apply <group> <declared>", "quit <group>" from stdin
 using System;
 using Galrarix.WinForm.IM;
 using Galrarix.WinForm.Net;
@@ -39,6 +43,22 @@ namespace Galrarix.Peer
                         var words = line.Split(new[] { ' ' }, 3);
                         if (words[0] == "text") LanMessage.SendText(words[2], words[1]);
                         if (words[0] == "offline") LanMessage.OffLine();
+                    }
+                    return 0;
+                case "im":
+                    NetMessage.OnLoginStateChanged += code => Console.WriteLine("login " + code);
+                    NetMessage.OnReceiveTextMessage += (sender, receiver, text) => Console.WriteLine("recv " + sender + " " + text);
+                    NetMessage.OnSendTextMessageResult += (key, result, error) => Console.WriteLine("sent " + result + " " + error);
+                    NetMessage.OnReceiveGroupNotice += (type, notice) => Console.WriteLine("notice " + type + " " + JsonConvert.SerializeObject(notice));
+                    GroupCompleteHandler done = (result, group, attach) => Console.WriteLine("done " + result + " " + group + " " + attach);
+                    NetMessage.Init("token", "key");
+                    NetMessage.Login(args[1]);
+                    for (string line; (line = Console.ReadLine()) != null;)
+                    {
+                        var words = line.Split(new[] { ' ' }, 3);
+                        if (words[0] == "text") NetMessage.SendText(words[2], words[1], out _);
+                        if (words[0] == "apply") NetMessage.ApplyJoinGroup(words[1], words[2], done);
+                        if (words[0] == "quit") NetMessage.QuitGroup(words[1], done);
                     }
                     return 0;
             }

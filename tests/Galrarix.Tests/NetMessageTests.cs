@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using CCPDemo_CSharp;
+using Galrarix.WinForm.IM;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Galrarix.Tests
+{
+    public class NetMessageTests
+    {
+        static NetMessageTests()
+        {
+            // The relay of these tests (started by the first login here) gets a port of its own;
+            // the peer processes inherit it.
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+            free.Stop();
+        }
+
+        static ECConnectStateCode? Login(string user)
+        {
+            var states = new BlockingCollection<ECConnectStateCode>();
+            LoginStateChangedHander handler = states.Add;
+            NetMessage.OnLoginStateChanged += handler;
+            NetMessage.Init("token", "key");
+            NetMessage.Login(user);
+            var got = states.TryTake(out var state, 10000);
+            NetMessage.OnLoginStateChanged -= handler;
+            return got ? state : (ECConnectStateCode?)null;
+        }
+
+        /// <summary>Runs one group call and waits for its completion: "result group attach".</summary>
+        static string Call(Action<GroupCompleteHandler> call)
+        {
+            var results = new BlockingCollection<string>();
+            call((result, group, attach) => results.Add(result + " " + group + " " + attach));
+            return results.TryTake(out var text, 10000) ? text : null;
+        }
+
+        /// <summary>This process and a peer process, each logged in to the relay.</summary>
+        sealed class ImPair : IDisposable
+        {
+            public readonly string Me = "me" + Guid.NewGuid().ToString("N"), Other = "peer" + Guid.NewGuid().ToString("N");
+            public readonly PeerProcess Peer;
+            public readonly BlockingCollection<string> Notices = new BlockingCollection<string>();
+
+            public ImPair()
+            {
+                Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login(Me));
+                NetMessage.OnReceiveGroupNotice += (type, notice) => Notices.Add(type + " " + JsonConvert.SerializeObject(notice));
+                Peer = new PeerProcess("im", Other);
+                Assert.Equal("login State_ConnectSuccess", Peer.ReadLine());
+            }
+
+            /// <summary>The first peer line starting with the prefix, or null.</summary>
+            public string PeerLine(string prefix)
+            {
+                string line;
+                while ((line = Peer.ReadLine()) != null && !line.StartsWith(prefix)) { }
+                return line;
+            }
+
+            public void Tell(string line) => Peer.Process.StandardInput.WriteLine(line);
+
+            public string Notice() => Notices.TryTake(out var notice, 10000) ? notice : null;
+
+            public void Dispose() => Peer.Dispose();
+        }
+
+        [Fact]
+        public void Two_processes_exchange_text_and_an_offline_receiver_fails()
+        {
+            using (var im = new ImPair())
+            {
+                var results = new BlockingCollection<string>();
+                var received = new BlockingCollection<string>();
+                NetMessage.OnSendTextMessageResult += (key, result, error) => results.Add(key + " " + result + " " + error);
+                NetMessage.OnReceiveTextMessage += (sender, receiver, text) => received.Add(sender + " " + receiver + " " + text);
+
+                Assert.Equal(0, NetMessage.SendText("hello peer", im.Other, out var key));
+                Assert.True(results.TryTake(out var sent, 10000));
+                Assert.Equal(key + " 1 ", sent);
+                Assert.Equal("recv " + im.Me + " hello peer", im.PeerLine("recv "));
+
+                im.Tell("text " + im.Me + " hello back");
+                Assert.True(received.TryTake(out var text, 10000));
+                Assert.Equal(im.Other + " " + im.Me + " hello back", text);
+                Assert.Equal("sent 1 ", im.PeerLine("sent "));
+
+                NetMessage.SendText("anyone?", "nobody" + Guid.NewGuid().ToString("N"), out var offlineKey);
+                Assert.True(results.TryTake(out sent, 10000));
+                Assert.Equal(offlineKey + " 0 " + CCErrorCode.ErrorDesc("410"), sent);
+            }
+        }
+
+        [Fact]
+        public void Group_operations_answer_the_caller_and_notify_the_other_member()
+        {
+            using (var im = new ImPair())
+            {
+                var created = Call(done => NetMessage.CreateGroup("team", 300, done));
+                Assert.StartsWith("1 g", created);
+                var g = created.Split(' ')[1];
+
+                Assert.Equal("1 " + g + " ", Call(done => NetMessage.InviteJoinGroup(g, new[] { im.Other }, done)));
+                Assert.Contains("\"Admin\":\"" + im.Me + "\"", im.PeerLine("notice InviteJoinGroup {\"GroupID\":\"" + g));
+
+                Assert.Equal("1  ", Call(done => NetMessage.SetGroupMemberRole(g, im.Other, 2, done)));
+                Assert.Contains("\"Role\":2", im.PeerLine("notice GroupSetRole {\"GroupID\":\"" + g));
+
+                Assert.Equal("1 " + g + " " + im.Other, Call(done => NetMessage.DeleteGroupMember(g, im.Other, done)));
+                Assert.Contains("\"Member\":\"" + im.Other + "\"", im.PeerLine("notice MemberKick {\"GroupID\":\"" + g));
+
+                im.Tell("apply " + g + " let me in");
+                Assert.Equal("done 1 " + g + " ", im.PeerLine("done "));
+                Assert.Contains("\"Proposer\":\"" + im.Other + "\",\"Declared\":\"let me in\"", im.Notice());
+
+                Assert.Equal("1 " + g + " ", Call(done => NetMessage.ReplyRequestJoinGroup(g, im.Other, 1, done)));
+                Assert.Contains("\"Confirm\":1", im.PeerLine("notice ReplyApplyJoinGroup {\"GroupID\":\"" + g));
+
+                im.Tell("quit " + g);
+                Assert.Equal("done 1 " + g + " ", im.PeerLine("done "));
+                Assert.StartsWith("MemberQuit {\"GroupID\":\"" + g, im.Notice());
+
+                Call(done => NetMessage.InviteJoinGroup(g, new[] { im.Other }, done));
+                Assert.Equal("1 " + g + " ", Call(done => NetMessage.DismissGroup(g, done)));
+                Assert.NotNull(im.PeerLine("notice DismissGroup {\"GroupID\":\"" + g));
+            }
+        }
+
+        [Fact]
+        public void Unknown_groups_missing_rights_and_an_unreachable_relay_give_failures()
+        {
+            var owner = "owner" + Guid.NewGuid().ToString("N");
+            Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login(owner));
+            Assert.Equal("0 nogroup " + CCErrorCode.ErrorDesc("404"), Call(done => NetMessage.DismissGroup("nogroup", done)));
+            var g = Call(done => NetMessage.CreateGroup("team", 300, done)).Split(' ')[1];
+
+            Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login("other" + Guid.NewGuid().ToString("N")));
+            Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("406"), Call(done => NetMessage.QuitGroup(g, done)));
+            Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("403"), Call(done => NetMessage.DeleteGroupMember(g, owner, done)));
+            Assert.Equal(ECConnectStateCode.ECConnectState_Unauthorized, Login(""));
+
+            // The relay port held by something that is no relay.
+            var port = Environment.GetEnvironmentVariable("CCP_RELAY_PORT");
+            var other = new TcpListener(IPAddress.Loopback, 0);
+            other.Start();
+            other.BeginAcceptTcpClient(ar => other.EndAcceptTcpClient(ar).Close(), null);
+            try
+            {
+                Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)other.LocalEndpoint).Port.ToString());
+                Assert.Equal(ECConnectStateCode.ECConnectState_ConnectFailed, Login(owner));
+                Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("401"), Call(done => NetMessage.QuitGroup(g, done)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CCP_RELAY_PORT", port);
+                other.Stop();
+            }
+        }
+    }
+}
