@@ -4,7 +4,7 @@
 //   lan <userId>                  LanMessage on the first free port, online as userId; prints
 //                                 "ready <port>", "host <userId>", "text <sender> <text>"; reads
 //                                 "text <userId> <text>" and "offline" from stdin
-//   im <userId>                   NetMessage login as userId; prints "login <state>", "recv <sender>
+//   im <userId> [proxyPort]       NetMessage login as userId (through the HTTP proxy); prints "login <state>", "recv <sender>
 //                                 <text>", "sent <result> <error>", "notice <type> <json>", "done
 //                                 <result> <group> <attach>"; reads "text <userId> <text>",
 //                                 "apply <group> <declared>", "quit <group>" from stdin
@@ -51,6 +51,7 @@ namespace Galrarix.Peer
                     NetMessage.OnSendTextMessageResult += (key, result, error) => Console.WriteLine("sent " + result + " " + error);
                     NetMessage.OnReceiveGroupNotice += (type, notice) => Console.WriteLine("notice " + type + " " + JsonConvert.SerializeObject(notice));
                     GroupCompleteHandler done = (result, group, attach) => Console.WriteLine("done " + result + " " + group + " " + attach);
+                    if (args.Length > 2) Galrarix.WinForm.Utility.SetProxy(new Galrarix.WinForm.ProxyInfo { host = "127.0.0.1", port = int.Parse(args[2]) });
                     NetMessage.Init("token", "key");
                     NetMessage.Login(args[1]);
                     for (string line; (line = Console.ReadLine()) != null;)

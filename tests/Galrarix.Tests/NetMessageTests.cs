@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using CCPDemo_CSharp;
+using Galrarix.WinForm;
 using Galrarix.WinForm.IM;
 using Newtonsoft.Json;
 using Xunit;
@@ -26,6 +30,8 @@ namespace Galrarix.Tests
             var states = new BlockingCollection<ECConnectStateCode>();
             LoginStateChangedHander handler = states.Add;
             NetMessage.OnLoginStateChanged += handler;
+            // No proxy of another test: Init would hand it to the relay connection.
+            Utility.SetProxy(null);
             NetMessage.Init("token", "key");
             NetMessage.Login(user);
             var got = states.TryTake(out var state, 10000);
@@ -48,11 +54,11 @@ namespace Galrarix.Tests
             public readonly PeerProcess Peer;
             public readonly BlockingCollection<string> Notices = new BlockingCollection<string>();
 
-            public ImPair()
+            public ImPair(params string[] peerArgs)
             {
                 Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login(Me));
                 NetMessage.OnReceiveGroupNotice += (type, notice) => Notices.Add(type + " " + JsonConvert.SerializeObject(notice));
-                Peer = new PeerProcess("im", Other);
+                Peer = new PeerProcess(new[] { "im", Other }.Concat(peerArgs).ToArray());
                 Assert.Equal("login State_ConnectSuccess", Peer.ReadLine());
             }
 
@@ -129,6 +135,41 @@ namespace Galrarix.Tests
                 Call(done => NetMessage.InviteJoinGroup(g, new[] { im.Other }, done));
                 Assert.Equal("1 " + g + " ", Call(done => NetMessage.DismissGroup(g, done)));
                 Assert.NotNull(im.PeerLine("notice DismissGroup {\"GroupID\":\"" + g));
+            }
+        }
+
+        [Fact]
+        public void The_proxy_setting_carries_the_relay_connection()
+        {
+            // An HTTP proxy that tunnels CONNECT to the relay.
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            string head = "";
+            Task.Run(() =>
+            {
+                using (var client = proxy.AcceptTcpClient())
+                using (var relay = new TcpClient())
+                {
+                    var stream = client.GetStream();
+                    while (!head.EndsWith("\r\n\r\n")) head += (char)stream.ReadByte();
+                    relay.Connect(IPAddress.Loopback, int.Parse(Environment.GetEnvironmentVariable("CCP_RELAY_PORT")));
+                    var ok = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+                    stream.Write(ok, 0, ok.Length);
+                    Task.WaitAny(stream.CopyToAsync(relay.GetStream()), relay.GetStream().CopyToAsync(stream));
+                }
+            });
+            try
+            {
+                using (var im = new ImPair(((IPEndPoint)proxy.LocalEndpoint).Port.ToString()))
+                {
+                    Assert.StartsWith("CONNECT 127.0.0.1:" + Environment.GetEnvironmentVariable("CCP_RELAY_PORT") + " ", head);
+                    NetMessage.SendText("via proxy", im.Other, out _);
+                    Assert.Equal("recv " + im.Me + " via proxy", im.PeerLine("recv "));
+                }
+            }
+            finally
+            {
+                proxy.Stop();
             }
         }
 
