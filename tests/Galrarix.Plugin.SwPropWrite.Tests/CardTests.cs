@@ -88,15 +88,21 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             Reply(ModelReply(false, false, Prop("代号", "A01", false)));
             Assert.True(Until(() => RowValue(card, "代号") == "A01"));
             Ui(() => Field<ToolStripItem>(card, "menuWriteProp").GetCurrentParent().BeginInvoke(new Action(() => Field<ToolStripItem>(card, "menuWriteProp").PerformClick())));
+            // Saved into a folder of its own, so no file there asks to be overwritten.
+            string folder = Path.Combine(Path.GetTempPath(), "swpropwrite-saveas-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
             Form dialog = null;
             Assert.True(Until(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "属性卡-模型文件另存" && f.Visible))) != null));
             Ui(() =>
             {
                 var owner = dialog.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+                ComboBox name = Field<ComboBox>(owner, "fileNameComboBox");
+                name.Text = Path.Combine(folder, name.Text);
                 Field<Button>(owner, "openSaveButton").PerformClick();
             });
             var req = Request();
-            Assert.Equal("A01-轴.SLDPRT", Path.GetFileName((string)req["SavePath"]));
+            Assert.Equal(Path.Combine(folder, "A01-轴.SLDPRT"), (string)req["SavePath"]);
+            Directory.Delete(folder);
             Close(card);
         }
 

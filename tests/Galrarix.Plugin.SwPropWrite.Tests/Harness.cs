@@ -30,6 +30,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
         {
             string home = Path.Combine(Path.GetTempPath(), "swpropwrite-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(home, true); } catch { } };
             ConfigFolder = Common.ConfigFolder;
         }
 
@@ -65,8 +66,16 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             server.Start();
         }
 
-        public static T Ui<T>(Func<T> f) { Start(); return (T)host.Invoke(f); }
-        public static void Ui(Action a) { Start(); host.Invoke(a); }
+        /// <summary>Runs f on the UI thread; a dialog that f leaves open fails the test instead of hanging it.</summary>
+        public static T Ui<T>(Func<T> f)
+        {
+            Start();
+            IAsyncResult r = host.BeginInvoke(f);
+            Assert.True(r.AsyncWaitHandle.WaitOne(10000), "the UI thread is held by a dialog");
+            return (T)host.EndInvoke(r);
+        }
+
+        public static void Ui(Action a) { Ui(() => { a(); return 0; }); }
 
         /// <summary>Fresh config files and model record, then the card shown as Program starts it.</summary>
         public static Main Open(Action<string> prepare = null)
