@@ -111,18 +111,21 @@ namespace Galrarix.Tests
             Directory.Delete(dir, true);
         }
 
-        static ProgressArgs WaitFor(List<ProgressArgs> seen, DOWN_STATUS status)
+        static ProgressArgs WaitFor(List<ProgressArgs> seen, DOWN_STATUS status) => WaitFor(seen, a => a.Status == status);
+        static UploadProgressArgs WaitFor(List<UploadProgressArgs> seen, UPLOAD_STATUS status) => WaitFor(seen, a => a.Status == status);
+
+        static T WaitFor<T>(List<T> seen, Func<T, bool> match)
         {
             for (var i = 0; i < 300; i++)
             {
                 lock (seen)
                 {
-                    var found = seen.FirstOrDefault(a => a.Status == status);
+                    var found = seen.FirstOrDefault(match);
                     if (found != null) return found;
                 }
                 Thread.Sleep(50);
             }
-            throw new TimeoutException(status.ToString());
+            throw new TimeoutException();
         }
 
         static void Record(List<ProgressArgs> seen, ProgressArgs a)
@@ -182,20 +185,7 @@ namespace Galrarix.Tests
             Assert.Equal("{\"a\":1}", posted["body"]);
             Assert.Throws<WebException>(() => new HttpRequest().Get<object>(url, null, "bad"));
         }
-    
-        static UploadProgressArgs WaitFor(List<UploadProgressArgs> seen, UPLOAD_STATUS status)
-        {
-            for (var i = 0; i < 300; i++)
-            {
-                lock (seen)
-                {
-                    var found = seen.FirstOrDefault(a => a.Status == status);
-                    if (found != null) return found;
-                }
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException(status.ToString());
-        }
+
 
         static string Signature(string mode, int port, string secret, string key) => JsonConvert.SerializeObject(new
         {
