@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Galrarix.WinForm;
 using Galrarix.WinForm.Net;
 using ICSharpCode.SharpZipLib.Zip;
@@ -11,6 +12,14 @@ using Xunit;
 
 namespace Galrarix.Tests
 {
+    /// <summary>Runs each task on a new background thread.</summary>
+    sealed class OwnThreadScheduler : TaskScheduler
+    {
+        protected override void QueueTask(Task task) => new Thread(() => TryExecuteTask(task)) { IsBackground = true }.Start();
+        protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
+        protected override IEnumerable<Task> GetScheduledTasks() => new Task[0];
+    }
+
     public class GalrarixTests
     {
         static void WaitSaved()
@@ -68,7 +77,11 @@ namespace Galrarix.Tests
         {
             var channel = "test_" + Guid.NewGuid().ToString("N");
             var received = new List<object>();
-            LocalChannel.Listen(channel, msg => { lock (received) received.Add(msg); });
+            // Listen's endless loop runs on TaskScheduler.Current: on a thread of its own Mono can
+            // abort it when the test domain unloads; on a pool thread blocked in WaitForConnection
+            // the unload (and the runner) hangs.
+            Task.Factory.StartNew(() => LocalChannel.Listen(channel, msg => { lock (received) received.Add(msg); }),
+                CancellationToken.None, TaskCreationOptions.None, new OwnThreadScheduler()).Wait();
             using (var peer = new PeerProcess("send", channel, "a", "b", "c", "d"))
             {
                 Assert.True(peer.Process.WaitForExit(15000));
