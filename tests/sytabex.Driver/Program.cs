@@ -5,6 +5,8 @@
 //   header <item>[/<sub item>]    clicks an item of the chat window's header menu
 //   tray <item>                   clicks an item of the tray menu
 //   js <object> <function> <json array>   a call of the chat window's page
+//   scripts                       prints the scripts the chat window executed, one "js <script>"
+//                                 a line, then "end"
 using System;
 using System.IO;
 using System.Linq;
@@ -52,6 +54,12 @@ namespace sytabex.Driver
             for (string line; (line = Console.ReadLine()) != null;)
             {
                 var words = line.Split(new[] { ' ' }, 4);
+                if (words[0] == "scripts")
+                {
+                    foreach (var script in chat.WebBrowser.Scripts) Console.WriteLine("js " + script.Replace("\n", " "));
+                    Console.WriteLine("end");
+                    continue;
+                }
                 if (words[0] == "js")
                 {
                     chat.GlobalObject.Call(words[1], words[2], words[3]);

@@ -26,6 +26,8 @@ namespace sytabex.Tests
         static App()
         {
             // the debug switch: Galrarix.Melretra.RunDb.dll beside the program
+            // a relay port of these tests for the cloud IM stand-in, also for the processes they start
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", "25431");
             var runDb = Path.Combine(Dir, "Galrarix.Melretra.RunDb.dll");
             File.WriteAllText(runDb, "");
             var main = new Thread(() => typeof(sytabex.addin.JsUrl).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "tester" } })) { IsBackground = true };

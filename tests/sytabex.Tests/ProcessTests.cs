@@ -13,7 +13,7 @@ namespace sytabex.Tests
     public class ProcessTests
     {
         /// <summary>Starts the driven program with args; returns it once its chat window is up.</summary>
-        static Process StartDriven(string log, string args)
+        internal static Process StartDriven(string log, string args)
         {
             var info = new ProcessStartInfo("mono", "\"" + Path.Combine(App.Dir, "sytabex.Driver.exe") + "\" " + args)
             {

@@ -112,7 +112,7 @@ namespace sytabex.addin
         {
             if (proxy_port > 0 && Regex.IsMatch(e.Host.GroupName, @"[a-zA-Z0-9]{22}"))
             {
-                LanMessage.SendText(string.Format("<proxyserver:{0}>", proxy_port), e.Host);
+                LanMessage.SendText(string.Format("<proxyserver:{0}><proxycomp:{1}>", proxy_port, Utility.GetLoginInfo().CompID), e.Host);
             }
         }
 
