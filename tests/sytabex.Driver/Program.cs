@@ -1,19 +1,12 @@
-// The tray program run in this process for the cross-process tests, driven the way a person drives
-// its call panels: testnet answers "ok"; the login page of the account in its address stores a user
-// and the account and answers "ok". Each login page address is appended to the file named by
-// SYTABEX_DRIVER_LOG as "<pid> <address>". Then lines on stdin:
-//   header <item>[/<sub item>]    clicks an item of the chat window's header menu
-//   tray <item>                   clicks an item of the tray menu
-//   js <object> <function> <json array>   a call of the chat window's page
-//   scripts                       prints the scripts the chat window executed, one "js <script>"
-//                                 a line, then "end"
+// The tray program for the tests, its pages answered as on the call panel (login: "<pid> <address>"
+// appended to $SYTABEX_DRIVER_LOG). Then on stdin: "header <item>[/<sub>]", "tray <item>" (clicks),
+// "js <object> <function> <json args>" (a call of the chat window's page).
 using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Galrarix.WinForm;
-using Newtonsoft.Json;
 
 namespace sytabex.Driver
 {
@@ -23,20 +16,15 @@ namespace sytabex.Driver
         static void Main(string[] args)
         {
             new Thread(Drive) { IsBackground = true }.Start();
-            typeof(sytabex.addin.JsUrl).Assembly.EntryPoint.Invoke(null, new object[] { args });
+            typeof(MelretraTray).Assembly.EntryPoint.Invoke(null, new object[] { args });
         }
 
         static T Find<T>(string url) where T : BaseBrowser
         {
-            while (true)
+            for (; ; Thread.Sleep(20))
             {
-                try
-                {
-                    var found = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Url != null && f.Url.ToString().Contains(url));
-                    if (found != null) return found;
-                }
+                try { return Application.OpenForms.OfType<T>().Last(f => f.Url != null && f.Url.ToString().Contains(url)); }
                 catch (InvalidOperationException) { }
-                Thread.Sleep(20);
             }
         }
 
@@ -45,33 +33,21 @@ namespace sytabex.Driver
             Find<WindowBrowser>("/testnet.html").GlobalObject.Call("win", "close", "[\"ok\"]");
             var login = Find<WindowBrowser>("/login.html");
             File.AppendAllText(Environment.GetEnvironmentVariable("SYTABEX_DRIVER_LOG"), System.Diagnostics.Process.GetCurrentProcess().Id + " " + login.Url + "\n");
-            var acc = login.Url.Query.Substring("?acc=".Length);
-            login.GlobalObject.Call("storge", "setValue", JsonConvert.SerializeObject(new[] { "login", "{\"UserID\":\"u2002\",\"UserName\":\"driver\",\"CompID\":\"0\"}", "" }));
-            login.GlobalObject.Call("storge", "setValue", JsonConvert.SerializeObject(new[] { acc, "{\"acc\":\"" + acc + "\"}", "logins" }));
+            var acc = login.Url.Query.Substring(5);
+            login.GlobalObject.Call("storge", "setValue", "[\"login\",\"{\\\"UserID\\\":\\\"u2002\\\",\\\"UserName\\\":\\\"driver\\\",\\\"CompID\\\":\\\"0\\\"}\",\"\"]");
+            login.GlobalObject.Call("storge", "setValue", "[\"" + acc + "\",\"{\\\"acc\\\":\\\"" + acc + "\\\"}\",\"logins\"]");
             login.GlobalObject.Call("win", "close", "[\"ok\"]");
             var chat = Find<FrameBrowser>("/header.html?type=chat");
             Console.WriteLine("ready");
             for (string line; (line = Console.ReadLine()) != null;)
             {
                 var words = line.Split(new[] { ' ' }, 4);
-                if (words[0] == "scripts")
+                if (words[0] == "js") chat.GlobalObject.Call(words[1], words[2], words[3]);
+                else chat.Invoke(new Action(() =>
                 {
-                    foreach (var script in chat.WebBrowser.Scripts) Console.WriteLine("js " + script.Replace("\n", " "));
-                    Console.WriteLine("end");
-                    continue;
-                }
-                if (words[0] == "js")
-                {
-                    chat.GlobalObject.Call(words[1], words[2], words[3]);
-                    continue;
-                }
-                var path = words[1].Split('/');
-                chat.Invoke(new Action(() =>
-                {
-                    var items = (words[0] == "tray" ? MelretraTray.tray.ContextMenuStrip : chat.ContextMenuStrip).Items;
-                    var item = items.OfType<ToolStripMenuItem>().First(i => i.Text == path[0]);
-                    if (path.Length > 1) item = item.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == path[1]);
-                    item.PerformClick();
+                    var path = words[1].Split('/');
+                    var item = (words[0] == "tray" ? MelretraTray.tray.ContextMenuStrip : chat.ContextMenuStrip).Items.OfType<ToolStripMenuItem>().First(i => i.Text == path[0]);
+                    (path.Length > 1 ? item.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == path[1]) : item).PerformClick();
                 }));
             }
         }

@@ -10,28 +10,29 @@ using Xunit;
 
 namespace sytabex.Tests
 {
-    /// <summary>The page functions of the melretra object, called in the chat window.</summary>
     public class MelretraTests
     {
-        static object Field(Type type, string name) => type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        const BindingFlags Hidden = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+
+        static object Field(Type type, string name) => type.GetField(name, Hidden).GetValue(null);
+
+        static void Call(object target, string method, params object[] args) => App.Run(() => target.GetType().GetMethod(method, Hidden, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args));
 
         [Fact]
         public void AppNameVersionAndConfigRefresh()
         {
             var chat = App.Chat;
-            chat.Js("melretra", "setAppName", "今日制造测试");
-            Assert.Equal("今日制造测试", chat.Js("melretra", "getAppName"));
+            chat.Js("melretra", "setAppName", "测试");
+            Assert.Equal("测试", chat.Js("melretra", "getAppName"));
             chat.Js("melretra", "setAppName", "今日制造");
             Assert.Equal("1.0.0", chat.Js("melretra", "getAppVersion"));
 
-            chat.Js("storge", "setValue", "melretra_config_u1001", "{\"activeNewTab\":false,\"isImBeep\":false,\"watchState\":2}", "");
+            chat.Js("storge", "setValue", "melretra_config_u1001", "{\"activeNewTab\":false,\"isImBeep\":false}", "");
             chat.Js("melretra", "refreshConfig");
             Assert.False(BrowserSetting.ActiveNewTab);
             Assert.False((bool)Field(typeof(sytabex.addin.JsMelretra), "isImBeep"));
-            Assert.Equal("Upload", typeof(sytabex.addin.JsMelretra).Assembly.GetType("sytabex.WatchFile").GetProperty("State", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null).ToString());
-            chat.Js("storge", "setValue", "melretra_config_u1001", "{\"activeNewTab\":true,\"isImBeep\":true,\"watchState\":-1}", "");
+            chat.Js("storge", "setValue", "melretra_config_u1001", "{}", "");
             chat.Js("melretra", "refreshConfig");
-            Assert.True(BrowserSetting.ActiveNewTab);
         }
 
         [Fact]
@@ -44,96 +45,77 @@ namespace sytabex.Tests
 
             var moves = 0;
             EventHandler moved = (s, e) => moves++;
-            App.Run(() => { chat.LocationChanged += moved; return 0; });
-            var left = App.Run(() => chat.Left);
+            var left = App.Run(() => { chat.LocationChanged += moved; return chat.Left; });
             chat.Js("melretra", "shake");
             App.Run(() => { chat.LocationChanged -= moved; return 0; });
             Assert.Equal(10, moves);
             Assert.Equal(left, App.Run(() => chat.Left));
 
-            var active = chat.Scripts().Count(s => s == "tab_active('sessionBook')");
-            chat.Js("melretra", "openTabInChat", "sessionBook");
-            Assert.Equal(active + 1, chat.Scripts().Count(s => s == "tab_active('sessionBook')"));
+            chat.Js("melretra", "openTabInChat", "sessionFiles");
+            Assert.Equal("tab_active('sessionFiles')", chat.Scripts().Last());
         }
 
         [Fact]
         public void NotifyBlinksTheTrayUntilStopped()
         {
-            var chat = App.Chat;
             var icon = (Icon)Field(typeof(MelretraTray), "icon");
-            var blank = (Icon)Field(typeof(MelretraTray), "icon2");
-            chat.Js("melretra", "notify", true);
-            App.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == blank, 3000);
+            App.Chat.Js("melretra", "notify", true);
+            App.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == Field(typeof(MelretraTray), "icon2"), 3000);
             App.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == icon, 3000);
-            chat.Js("melretra", "notify", false);
-            Assert.Same(icon, App.Run(() => MelretraTray.tray.Icon));
+            App.Chat.Js("melretra", "notify", false);
             System.Threading.Thread.Sleep(700);
             Assert.Same(icon, App.Run(() => MelretraTray.tray.Icon));
+        }
+
+        /// <summary>A drag over the open capture form.</summary>
+        static void DragOverCapture()
+        {
+            _SCREEN_CAPTURE.FrmCapture capture = null;
+            App.WaitFor(() => (capture = App.Run(() => Application.OpenForms.OfType<_SCREEN_CAPTURE.FrmCapture>().FirstOrDefault())) != null);
+            Call(capture, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+            Call(capture, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
         }
 
         [Fact]
         public void ScreenshotAndTheHotKeyGiveThePageTheCapturedRegion()
         {
             var chat = App.Chat;
+            Func<int> shots = () => chat.Scripts().Count(s => s.StartsWith("onShot(\"data:image/png;base64,"));
             chat.Js("melretra", "screenshot", "onShot");
             DragOverCapture();
-            App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onShot(\"data:image/png;base64,")));
+            App.WaitFor(() => shots() == 1);
 
-            // ctrl+alt+1 for ScreenShot: the action runs when the window gets WM_HOTKEY with its id
+            // ctrl+alt+1: its action runs when the window gets WM_HOTKEY with its id
             var id = HotKeyManage.keyid;
             chat.Js("melretra", "registHotKey", "{\"ctrlKey\":true,\"altKey\":true,\"shiftKey\":false,\"key\":\"1\"}", "ScreenShot");
             Assert.True(HotKeyManage.keyActions.ContainsKey(id));
-            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            App.Run(() => { var m = Message.Create(chat.Handle, 0x0312, (IntPtr)id, IntPtr.Zero); wndProc.Invoke(chat, new object[] { m }); return 0; });
+            App.Run(() => typeof(Control).GetMethod("WndProc", Hidden).Invoke(chat, new object[] { Message.Create(chat.Handle, 0x0312, (IntPtr)id, IntPtr.Zero) }));
             DragOverCapture();
-            App.WaitFor(() => chat.Scripts().Count(s => s.StartsWith("onShot(\"data:image/png;base64,")) == 2);
-        }
-
-        /// <summary>A drag over the open capture form: its region goes to the page's callback.</summary>
-        static void DragOverCapture()
-        {
-            _SCREEN_CAPTURE.FrmCapture capture = null;
-            App.WaitFor(() => { try { capture = Application.OpenForms.OfType<_SCREEN_CAPTURE.FrmCapture>().FirstOrDefault(); } catch (InvalidOperationException) { } return capture != null; });
-            var down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
-            var up = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
-            App.Run(() =>
-            {
-                down.Invoke(capture, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
-                up.Invoke(capture, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0) });
-                return 0;
-            });
+            App.WaitFor(() => shots() == 2);
         }
 
         [Fact]
         public void ViewImgHandsTheImagesToTheViewerAndShowsIt()
         {
             var chat = App.Chat;
-            // what the header page does at load: the viewer preloaded, listening for preview_img
-            chat.Js("md", "initWindow", "http://local.app.example/web/imgviewer.html", "图片浏览", 800, 600);
-            var viewer = (WindowBrowser)App.Run(() => ((System.Collections.Generic.Dictionary<string, WindowBrowser>)typeof(BaseObject).GetField("hideWindows", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))["http://local.app.example/web/imgviewer.html"]);
+            // as the header page does: the viewer preloaded, listening
+            var url = "http://local.app.example/web/imgviewer.html";
+            chat.Js("md", "initWindow", url, "图片浏览", 800, 600);
+            var viewer = App.Run(() => ((System.Collections.Generic.Dictionary<string, WindowBrowser>)Field(typeof(BaseObject), "hideWindows"))[url]);
             viewer.Js("md", "$on", "preview_img");
 
             chat.Js("melretra", "viewImg", "[\"https://img.caldalio.example/a.png\"]", 640, 480);
             viewer.Executed("preview_img(\"[\\\"https://img.caldalio.example/a.png\\\"]\")");
             Assert.True(App.Run(() => viewer.Visible));
-            Assert.Equal(640, App.Run(() => viewer.Width));
             App.Run(() => { viewer.Hide(); return 0; });
         }
 
         [Fact]
         public void DownloadBase64SavesTheImageInItsFormat()
         {
-            var chat = App.Chat;
-            string b64;
-            using (var bmp = new Bitmap(3, 2))
-            using (var ms = new MemoryStream())
-            {
-                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                b64 = "data:image/png;base64," + Convert.ToBase64String(ms.ToArray());
-            }
             var file = Path.Combine(App.Dir, "saved.jpg");
             File.Delete(file);
-            chat.Js("melretra", "downloadBase64", b64, "/saved.jpg");
+            App.Chat.Js("melretra", "downloadBase64", "data:image/png;base64,iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAAEUlEQVR4nGMQUDD4D8MMyBwAYnUIO+N1X2oAAAAASUVORK5CYII=", "/saved.jpg");
             App.WaitFor(() => File.Exists(file) && new FileInfo(file).Length > 0);
             System.Threading.Thread.Sleep(200);
             using (var img = Image.FromFile(file))

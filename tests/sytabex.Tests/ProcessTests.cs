@@ -1,132 +1,96 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace sytabex.Tests
 {
-    /// <summary>
-    /// Jobs that end or replace the process, run in tests/sytabex.Driver (the program in a process
-    /// of its own, its pages answered there) or in sytabex.exe itself.
-    /// </summary>
     public class ProcessTests
     {
-        /// <summary>Starts the driven program with args; returns it once its chat window is up.</summary>
+        /// <summary>The driven program (args), once its chat window is up.</summary>
         internal static Process StartDriven(string log, string args)
         {
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(App.Dir, "sytabex.Driver.exe") + "\" " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                WorkingDirectory = App.Dir,
-            };
-            info.EnvironmentVariables["SYTABEX_DRIVER_LOG"] = log;
-            // its own temp folder: its local channel (a Unix socket there) leaves this process's alone
-            var tmp = Path.Combine(Path.GetTempPath(), "sytabex-driver");
-            Directory.CreateDirectory(tmp);
-            info.EnvironmentVariables["TMPDIR"] = tmp;
-            var p = Process.Start(info);
+            // a temp folder of its own: its local channel (a Unix socket there) leaves ours alone
+            var tmp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sytabex-driver")).FullName;
+            var p = App.Spawn("sytabex.Driver.exe", args, "SYTABEX_DRIVER_LOG=" + log, "TMPDIR=" + tmp);
             var ready = p.StandardOutput.ReadLineAsync();
             if (!ready.Wait(30000)) p.Kill();
             Assert.Equal("ready", ready.Result);
             return p;
         }
 
-        static string[] Logins(string log) => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-
-        static void Kill(int pid)
+        static void Ends(Process p)
         {
-            try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { } catch (InvalidOperationException) { }
+            var ended = p.WaitForExit(20000);
+            if (!ended) p.Kill();
+            Assert.True(ended);
+            p.Dispose();
+        }
+
+        /// <summary>The login address of the instance that replaces the driven one after command.</summary>
+        static string Relaunched(string args, string command)
+        {
+            var log = Path.GetTempFileName();
+            var p = StartDriven(log, args);
+            p.StandardInput.WriteLine(command);
+            Ends(p);
+            string[] lines = null;
+            App.WaitFor(() => (lines = File.ReadAllLines(log)).Length == 2, 30000);
+            var second = lines[1].Split(' ');
+            try { Process.GetProcessById(int.Parse(second[0])).Kill(); } catch (ArgumentException) { }
+            File.Delete(log);
+            return second[1];
         }
 
         [Fact]
         public void TrayQuitEndsTheProcess()
         {
-            var log = Path.GetTempFileName();
-            using (var p = StartDriven(log, "quitter"))
-            {
-                p.StandardInput.WriteLine("tray 退出");
-                var ended = p.WaitForExit(20000);
-                if (!ended) p.Kill();
-                Assert.True(ended);
-            }
-            File.Delete(log);
+            var p = StartDriven(Path.GetTempPath() + "sytabex-driver.log", "quitter");
+            p.StandardInput.WriteLine("tray 退出");
+            Ends(p);
         }
 
         [Fact]
         public void SwitchingAccountRestartsTheProgramWithThatAccount()
         {
-            // the menu lists the accounts saved before it was built: the one of the tests' own login
             App.Chat.ToString();
-            App.WaitFor(() => Galrarix.WinForm.Storge.IsSaved);
-            var log = Path.GetTempFileName();
-            using (var p = StartDriven(log, "first"))
-            {
-                p.StandardInput.WriteLine("header 切换账号/tester");
-                var ended = p.WaitForExit(20000);
-                if (!ended) p.Kill();
-                Assert.True(ended);
-            }
-            App.WaitFor(() => Logins(log).Length == 2, 30000);
-            var second = Logins(log)[1].Split(' ');
-            Kill(int.Parse(second[0]));
-            Assert.EndsWith("/login.html?acc=tester", second[1]);
-            File.Delete(log);
+            Assert.EndsWith("/login.html?acc=earlier", Relaunched("first", "header 切换账号/earlier"));
         }
 
         [Fact]
         public void RestartRunsTheProgramAgainWithTheArguments()
         {
-            var log = Path.GetTempFileName();
-            using (var p = StartDriven(log, "one"))
-            {
-                p.StandardInput.WriteLine("js melretra restart [\"two\"]");
-                var ended = p.WaitForExit(20000);
-                if (!ended) p.Kill();
-                Assert.True(ended);
-            }
-            App.WaitFor(() => Logins(log).Length == 2, 30000);
-            var second = Logins(log)[1].Split(' ');
-            Kill(int.Parse(second[0]));
-            Assert.EndsWith("/login.html?acc=two", second[1]);
-            File.Delete(log);
+            Assert.EndsWith("/login.html?acc=two", Relaunched("one", "js melretra restart [\"two\"]"));
         }
 
-        /// <summary>A stand-in upgrade.exe beside the program that leaves upgrade.ran when run.</summary>
-        static string FakeUpgrade()
+        /// <summary>start, then the stand-in upgrade.exe beside the program runs.</summary>
+        static void UpgradeRuns(Action start)
         {
             var exe = Path.Combine(App.Dir, "upgrade.exe");
             var ran = Path.Combine(App.Dir, "upgrade.ran");
-            File.Delete(ran);
             File.WriteAllText(exe, "#!/bin/sh\ntouch '" + ran + "'\n");
             Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
-            return ran;
+            try
+            {
+                start();
+                App.WaitFor(() => File.Exists(ran));
+            }
+            finally
+            {
+                File.Delete(exe);
+                File.Delete(ran);
+            }
         }
 
         [Fact]
         public void StartUpgradeRunsUpgradeExeAndTheProgramEnds()
         {
-            var ran = FakeUpgrade();
-            var log = Path.GetTempFileName();
-            try
+            UpgradeRuns(() =>
             {
-                using (var p = StartDriven(log, "upgrader"))
-                {
-                    p.StandardInput.WriteLine("js melretra startUpgrade []");
-                    var ended = p.WaitForExit(20000);
-                    if (!ended) p.Kill();
-                    Assert.True(ended);
-                }
-                App.WaitFor(() => File.Exists(ran));
-            }
-            finally
-            {
-                File.Delete(Path.Combine(App.Dir, "upgrade.exe"));
-                File.Delete(ran);
-                File.Delete(log);
-            }
+                var p = StartDriven(Path.GetTempPath() + "sytabex-driver.log", "upgrader");
+                p.StandardInput.WriteLine("js melretra startUpgrade []");
+                Ends(p);
+            });
         }
 
         [Fact]
@@ -135,23 +99,8 @@ namespace sytabex.Tests
             var upgrade = Path.Combine(App.Dir, "upgrade", "melretra");
             Directory.CreateDirectory(upgrade);
             File.WriteAllText(Path.Combine(upgrade, "melretra-2.0.zip"), "zip");
-            var ran = FakeUpgrade();
-            try
-            {
-                using (var p = App.Spawn("sytabex.exe", ""))
-                {
-                    var ended = p.WaitForExit(30000);
-                    if (!ended) p.Kill();
-                    Assert.True(ended);
-                }
-                App.WaitFor(() => File.Exists(ran));
-            }
-            finally
-            {
-                Directory.Delete(Path.Combine(App.Dir, "upgrade"), true);
-                File.Delete(Path.Combine(App.Dir, "upgrade.exe"));
-                File.Delete(ran);
-            }
+            try { UpgradeRuns(() => Ends(App.Spawn("sytabex.exe", ""))); }
+            finally { Directory.Delete(Path.Combine(App.Dir, "upgrade"), true); }
         }
     }
 }

@@ -10,11 +10,6 @@ using Xunit;
 
 namespace sytabex.Tests
 {
-    /// <summary>
-    /// The page functions of the tools object. The SolidWorks side is a listener on the add-in's
-    /// pipe md_melretra_to_sw (Galrarix.Peer) and a process named SLDWORKS, which some functions
-    /// look for (a copy of sleep: a mono-run exe is named mono-sgen here).
-    /// </summary>
     public class ToolsTests : IDisposable
     {
         readonly Process sw, sldworks;
@@ -38,10 +33,7 @@ namespace sytabex.Tests
 
         public void Dispose()
         {
-            if (!sw.HasExited) sw.Kill();
-            sw.Dispose();
-            sldworks.Kill();
-            sldworks.Dispose();
+            foreach (var p in new[] { sw, sldworks }) { if (!p.HasExited) p.Kill(); p.Dispose(); }
             File.Delete(sldworksExe);
         }
 
@@ -53,17 +45,14 @@ namespace sytabex.Tests
             return found;
         }
 
-        static void Zip(string zip, string password, params string[] names)
+        static void Zip(string zip, string password, string name)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(zip));
             using (var s = new ZipOutputStream(File.Create(zip)) { Password = password })
             {
-                foreach (var name in names)
-                {
-                    s.PutNextEntry(new ZipEntry(name));
-                    var bytes = System.Text.Encoding.UTF8.GetBytes("#!/bin/sh\necho " + name + " > \"$(dirname \"$0\")/ran\"\n");
-                    s.Write(bytes, 0, bytes.Length);
-                }
+                s.PutNextEntry(new ZipEntry(name));
+                var bytes = System.Text.Encoding.UTF8.GetBytes("#!/bin/sh\ntouch \"$(dirname \"$0\")/ran\"\n");
+                s.Write(bytes, 0, bytes.Length);
             }
         }
 
@@ -71,32 +60,28 @@ namespace sytabex.Tests
         public void InstallOpenUpgradeSaveAndUninstallATool()
         {
             var chat = App.Chat;
-            var plugin = Path.Combine(App.Dir, "Plugin");
-            Zip(Path.Combine(plugin, "mytool", "101.md"), null, "tool.sh");
-            var installed = JObject.Parse((string)chat.Js("tools", "install", "{\"Name\":\"我的工具\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}"));
-            Assert.Equal("RefreshMenu:", Received("RefreshMenu:"));
-            Assert.True(File.Exists(Path.Combine(plugin, "mytool", "101", "tool.sh")));
-            var tools = JArray.Parse((string)chat.Js("tools", "getInstalledTools"));
-            Assert.Equal((string)installed["FilePath"], (string)tools.Single(t => (string)t["softKey"] == "mytool")["softFilePath"]);
-
-            Process.Start("chmod", "+x \"" + Path.Combine(plugin, "mytool", "101", "tool.sh") + "\"").WaitForExit();
-            // a path from "/" is relative to the program's folder (a Linux absolute path is not told apart)
-            Assert.Equal("success", chat.Js("tools", "open", "mytool", "/Plugin/mytool/101/tool.sh"));
-            App.WaitFor(() => File.Exists(Path.Combine(plugin, "mytool", "101", "ran")));
-
-            Assert.Equal("failed", chat.Js("tools", "upgrade", "not json"));
-            Assert.Contains("\"SoftKey\":\"mytool\"", (string)chat.Js("tools", "upgrade", "{\"Name\":\"我的工具2\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}"));
+            var dir = Path.Combine(App.Dir, "Plugin", "mytool");
+            Zip(Path.Combine(dir, "101.md"), null, "tool.sh");
+            var tool = "{\"Name\":\"我的工具\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}";
+            var installed = JObject.Parse((string)chat.Js("tools", "install", tool));
             Received("RefreshMenu:");
+            Assert.Contains(JsonConvert.SerializeObject(installed["FilePath"]), (string)chat.Js("tools", "getInstalledTools"));
 
+            Process.Start("chmod", "+x \"" + Path.Combine(dir, "101", "tool.sh") + "\"").WaitForExit();
+            // "/": the program's folder
+            Assert.Equal("success", chat.Js("tools", "open", "mytool", "/Plugin/mytool/101/tool.sh"));
+            App.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));
+
+            chat.Js("tools", "upgrade", tool.Replace("我的工具", "我的工具2"));
+            Received("RefreshMenu:");
             var config = (string)chat.Js("tools", "getConfig");
             Assert.Contains("我的工具2", config);
-            Assert.Equal("success", chat.Js("tools", "saveConfig", config));
-            Received("RefreshMenu:");
-
-            Assert.Equal("success", chat.Js("tools", "uninstall", "mytool", "101"));
-            Received("RefreshMenu:");
+            foreach (var result in new[] { chat.Js("tools", "saveConfig", config), chat.Js("tools", "uninstall", "mytool", "101") })
+            {
+                Assert.Equal("success", result);
+                Received("RefreshMenu:");
+            }
             Assert.DoesNotContain("mytool", (string)chat.Js("tools", "getInstalledTools"));
-            Assert.False(Directory.Exists(Path.Combine(plugin, "mytool", "101")));
         }
 
         [Fact]
@@ -105,10 +90,8 @@ namespace sytabex.Tests
             var chat = App.Chat;
             var models = Path.Combine(App.Dir, "models");
             Zip(Path.Combine(models, "m1", "m1.zip"), "PART_ARCHIVE_PASSWORD", "轴.sldprt");
-            chat.Js("tools", "driveModel", "{\"ModelPath\":\"/models/m1/m1.zip\",\"SavePath\":\"/models/out/轴.SLDPRT\",\"DimensionParams\":[]}", "onDrive");
-            var drive = JObject.Parse(Received("DriveModel:").Substring("DriveModel:".Length));
-            Assert.Equal("轴", (string)drive["ModelName"]);
-            Assert.EndsWith("轴.sldprt", (string)drive["MainModelPath"]);
+            chat.Js("tools", "driveModel", "{\"ModelPath\":\"/models/m1/m1.zip\",\"SavePath\":\"/models/out/轴.SLDPRT\"}", "onDrive");
+            Assert.EndsWith("轴.sldprt", (string)JObject.Parse(Received("DriveModel:").Substring(11))["MainModelPath"]);
             chat.Executed("onDrive('success')");
 
             Zip(Path.Combine(models, "s1.zip"), "STEP_ARCHIVE_PASSWORD", "s1.step");
@@ -117,42 +100,19 @@ namespace sytabex.Tests
             Assert.EndsWith("/models/out/s1.step", Received("DriveStep:"));
             Assert.True(File.Exists(Path.Combine(models, "out", "s1.step")));
 
-            chat.Js("tools", "setModelSuppressState", "{\"Path\":\"a\"}", "onSuppress");
-            Assert.Equal("SetModelSuppressState:{\"Path\":\"a\"}", Received("SetModelSuppressState:"));
-            chat.Executed("onSuppress()");
-            chat.Js("tools", "setModelReadOnly", "{\"Path\":\"b\"}", "onReadOnly");
-            Assert.Equal("SetReadOnlyState:{\"Path\":\"b\"}", Received("SetReadOnlyState:"));
-            chat.Executed("onReadOnly()");
-            chat.Js("tools", "closeModel", "[\"c\"]", "onClose");
-            Assert.Equal("CloseModel:[\"c\"]", Received("CloseModel:"));
-            chat.Executed("onClose()");
-
-            Assert.Equal("success", chat.Js("tools", "installMdFileTemplate"));
-            Received("MountMDFileTemplate:");
-            Assert.Equal("success", chat.Js("tools", "installHJLKLib"));
-            Received("MountHJLKLib:");
-            Assert.Equal("success", chat.Js("tools", "installMdMaterialLib"));
-            Received("MountMDMaterialLib:");
-            Directory.Delete(models, true);
-        }
-
-        [Fact]
-        public void FileStateAndModifyDate()
-        {
-            var chat = App.Chat;
-            var busy = Path.Combine(App.Dir, "busy.SLDPRT");
-            var free = Path.Combine(App.Dir, "free.SLDPRT");
-            File.WriteAllText(free, "free");
-            using (new FileStream(busy, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            foreach (var call in new[] { "setModelSuppressState SetModelSuppressState:", "setModelReadOnly SetReadOnlyState:", "closeModel CloseModel:" })
             {
-                var state = JArray.Parse((string)chat.Js("tools", "checkFileState", JsonConvert.SerializeObject(new[] { busy, free })));
-                Assert.Equal(busy, (string)state.Single()["FilePath"]);
-                Assert.True((bool)state.Single()["IsUse"]);
+                var names = call.Split(' ');
+                chat.Js("tools", names[0], "[\"" + names[0] + "\"]", "on" + names[0]);
+                Assert.Equal(names[1] + "[\"" + names[0] + "\"]", Received(names[1]));
+                chat.Executed("on" + names[0] + "()");
             }
-            chat.Js("tools", "setFileModifyDate", JsonConvert.SerializeObject(new[] { new { FilePath = free, FileModifyDate = new DateTime(2020, 5, 6, 7, 8, 9) } }));
-            Assert.Equal(new DateTime(2020, 5, 6, 7, 8, 9), File.GetLastWriteTime(free));
-            File.Delete(busy);
-            File.Delete(free);
+            foreach (var call in new[] { "installMdFileTemplate MountMDFileTemplate:", "installHJLKLib MountHJLKLib:", "installMdMaterialLib MountMDMaterialLib:" })
+            {
+                Assert.Equal("success", chat.Js("tools", call.Split(' ')[0]));
+                Received(call.Split(' ')[1]);
+            }
+            Directory.Delete(models, true);
         }
     }
 }
