@@ -52,7 +52,7 @@ namespace sytabex.Tests
 
             var accounts = App.Run(() => Item(menu.Items, "切换账号").DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray());
             Assert.Contains("earlier", accounts);
-            Assert.Equal("其他账号", accounts[accounts.Length - 1]);
+            Assert.Equal("其他账号", accounts.Last());
         }
 
         [Fact]
