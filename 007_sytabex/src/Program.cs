@@ -420,8 +420,6 @@ namespace sytabex
         {
             Graphics g = e.Graphics;
 
-            g.Clear(Color.White);
-
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
             Rectangle rectangle = GetItemRect(e.Item);

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using Galrarix.WinForm;
@@ -18,8 +20,11 @@ namespace sytabex.Tests
 
         static App()
         {
-            // the cloud IM stand-in's relay port for these tests and the processes they start
-            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", "25431");
+            // the cloud IM relay's port for this run
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+            free.Stop();
             // the debug switch: Galrarix.Melretra.RunDb.dll beside the program
             var runDb = Path.Combine(Dir, "Galrarix.Melretra.RunDb.dll");
             File.WriteAllText(runDb, "");

@@ -16,7 +16,7 @@ namespace sytabex.Tests
             try
             {
                 b.StandardInput.WriteLine("js lan startProxy [\"userBbbbbbbbbbbbbbbbb2\"]");
-                // lan calls back in the latest window; a host coming online is told the proxy
+                // lan calls back in the latest window
                 var page = App.Run(() => { var w = new WindowBrowser(url: "http://local.app.example/web/lan"); w.Show(); return w; });
                 App.WaitFor(() =>
                 {
@@ -50,7 +50,7 @@ namespace sytabex.Tests
                 chat.Js("im", "login", "ima", "onLogin");
                 chat.Executed("onLogin(1)");
                 chat.Executed("onLogin(0)");
-                // the other instance sends once it is logged in; then it receives
+                // b sends once logged in
                 App.WaitFor(() =>
                 {
                     b.StandardInput.WriteLine("js im sendText [\"hi\",\"ima\"]");

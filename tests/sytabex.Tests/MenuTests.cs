@@ -22,7 +22,6 @@ namespace sytabex.Tests
             App.Run(() => { Item(MelretraTray.tray.ContextMenuStrip.Items, "主窗口").PerformClick(); return 0; });
             Assert.True(App.Run(() => chat.Visible));
 
-            // a left click on the tray icon
             App.Run(() => { chat.Hide(); return 0; });
             App.Run(() => typeof(NotifyIcon).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MelretraTray.tray, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
             Assert.True(App.Run(() => chat.Visible));

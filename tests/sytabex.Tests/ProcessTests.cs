@@ -10,7 +10,7 @@ namespace sytabex.Tests
         /// <summary>The driven program (args), once its chat window is up.</summary>
         internal static Process StartDriven(string log, string args)
         {
-            // a temp folder of its own: its local channel (a Unix socket there) leaves ours alone
+            // its own temp folder, where its local channel's socket is
             var tmp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sytabex-driver")).FullName;
             var p = App.Spawn("sytabex.Driver.exe", args, "SYTABEX_DRIVER_LOG=" + log, "TMPDIR=" + tmp);
             var ready = p.StandardOutput.ReadLineAsync();

@@ -33,7 +33,7 @@ namespace sytabex.Tests
 
         public void Dispose()
         {
-            foreach (var p in new[] { sw, sldworks }) { if (!p.HasExited) p.Kill(); p.Dispose(); }
+            foreach (var p in new[] { sw, sldworks }) if (!p.HasExited) p.Kill();
             File.Delete(sldworksExe);
         }
 

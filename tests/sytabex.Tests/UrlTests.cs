@@ -22,7 +22,6 @@ namespace sytabex.Tests
             Assert.Equal("https://pdm.caldalio.example", url.pdm);
             chat.Js("$url", "img", "http://127.0.0.1:9/img");
             Assert.Equal("http://127.0.0.1:9/img", JsUrl.Instance().img);
-            chat.Js("$url", "img", "https://img.caldalio.example");
         }
     }
 }
