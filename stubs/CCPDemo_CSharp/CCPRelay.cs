@@ -33,7 +33,6 @@ namespace CCPDemo_CSharp
             var listener = new TcpListener(IPAddress.Loopback, port);
             try
             {
-                listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
                 listener.Start();
             }
             catch (SocketException)
