@@ -21,10 +21,7 @@ namespace sytabex.Tests
         static App()
         {
             // the cloud IM relay's port for this run
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
-            free.Stop();
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", FreePort().ToString());
             // the debug switch: Galrarix.Melretra.RunDb.dll beside the program
             var runDb = Path.Combine(Dir, "Galrarix.Melretra.RunDb.dll");
             File.WriteAllText(runDb, "");
@@ -44,6 +41,15 @@ namespace sytabex.Tests
             WaitFor(() => (bool)chat.Invoke(new Func<bool>(() => chat.Visible)) && chat.Scripts().Any(s => s.StartsWith("tab_active")));
             Chat = chat;
             File.Delete(runDb);
+        }
+
+        public static int FreePort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         public static T Run<T>(Func<T> func) => (T)Chat.Invoke(func);
