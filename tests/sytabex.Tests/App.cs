@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Galrarix.WinForm;
 using Newtonsoft.Json;
@@ -13,6 +15,19 @@ using Xunit;
 namespace sytabex.Tests
 {
     /// <summary>The program, started once here as "sytabex.exe tester"; the test thread answers its pages.</summary>
+    /// <summary>Runs each task on a new background STA thread.</summary>
+    sealed class OwnThreadScheduler : TaskScheduler
+    {
+        protected override void QueueTask(Task task)
+        {
+            var thread = new Thread(() => TryExecuteTask(task)) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+        protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
+        protected override IEnumerable<Task> GetScheduledTasks() => new Task[0];
+    }
+
     static class App
     {
         public static readonly FrameBrowser Chat;
@@ -28,9 +43,10 @@ namespace sytabex.Tests
             // an account saved by an earlier login, for the header menu
             Storge.SetValue("earlier", "{\"acc\":\"earlier\"}", "logins");
             WaitFor(() => Storge.IsSaved);
-            var main = new Thread(() => typeof(MelretraTray).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "tester" } })) { IsBackground = true };
-            main.SetApartmentState(ApartmentState.STA);
-            main.Start();
+            // Main runs as a task on a thread of its own, and so do the tasks it starts (TaskScheduler.Current):
+            // the channel listener's endless loop on a pool thread would hang the test domain's unload.
+            Task.Factory.StartNew(() => typeof(MelretraTray).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "tester" } }),
+                CancellationToken.None, TaskCreationOptions.None, new OwnThreadScheduler());
             Find<WindowBrowser>("/testnet.html?ver=1.0.0").Js("win", "close", "ok");
             var login = Find<WindowBrowser>("/login.html?acc=tester");
             login.Js("storge", "setValue", "login", "{\"UserID\":\"u1001\",\"NickName\":\"小张\",\"UserName\":\"张工\",\"CompID\":\"88\",\"CompName\":\"测试机械厂\"}", "");
