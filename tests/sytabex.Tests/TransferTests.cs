@@ -73,6 +73,7 @@ namespace sytabex.Tests
             {
                 store.Kill();
                 File.Delete(file);
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }
         }
     }
