@@ -60,10 +60,5 @@ namespace Galrarix.WinForm.Tests
             }
         }
 
-        /// <summary>A page's call of objectName.function(args...).</summary>
-        public static object Js(this BaseBrowser browser, string objectName, string function, params object[] args)
-            => browser.GlobalObject.Call(objectName, function, JsonConvert.SerializeObject(args));
-
-        public static string[] Scripts(this BaseBrowser browser) => browser.WebBrowser.Scripts;
     }
 }

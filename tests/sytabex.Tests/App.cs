@@ -92,12 +92,6 @@ namespace sytabex.Tests
             }
         }
 
-        /// <summary>A page's call objectName.function(args...).</summary>
-        public static object Js(this BaseBrowser browser, string objectName, string function, params object[] args)
-            => browser.GlobalObject.Call(objectName, function, JsonConvert.SerializeObject(args));
-
-        public static string[] Scripts(this BaseBrowser browser) => browser.WebBrowser.Scripts;
-
         public static void Executed(this BaseBrowser browser, string script) => WaitFor(() => browser.Scripts().Contains(script));
 
         /// <summary>mono exe args in the test folder; env "K=V".</summary>
