@@ -59,6 +59,5 @@ namespace Galrarix.WinForm.Tests
                 Thread.Sleep(20);
             }
         }
-
     }
 }
