@@ -203,13 +203,17 @@ namespace AsmNameChanged.Tests
         [Fact]
         public void FailedMove_IsReportedAndLeavesReferencesAlone()
         {
+            // A-101 is shared with sub.SLDASM, which stores it with a Windows path.
+            Write("sub.SLDASM", "{\"components\":[{\"name\":\"A-101-2\",\"path\":\"D:\\\\old\\\\A-101.SLDPRT\"}]}");
             Open();
+            Assert.Equal("A-101", Find("sub").Nodes[0][OLDNAME]);
             Write("A-900.SLDPRT", "{}");
             Ctl<ComboBox>("cbOldRep").Text = "A-101";
             Ctl<TextBox>("txtNewRep").Text = "A-900";
             Assert.Contains("零件名称修改失败", Apply("btnRepModify"));
             Assert.True(File.Exists(P("A-101.SLDPRT")));
             Assert.Contains(P("A-101.SLDPRT"), Text("top.SLDASM"));
+            Assert.Contains("D:\\\\old\\\\A-101.SLDPRT", Text("sub.SLDASM"));
             Assert.Contains(P("A-101.SLDPRT"), Text("dwg/A-101.SLDDRW"));
             Assert.Equal("零件名称修改失败", Find("A-101")[REMAK]);
         }

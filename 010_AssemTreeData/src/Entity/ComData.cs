@@ -78,7 +78,7 @@ namespace AssemTreeData.Entity
 					// Rebuilds the child path under the parent's folder by keeping only the file
 					// name of the reported path, e.g. "D:\A\top.SLDASM" with "X:\old\p1.SLDPRT"
 					// gives "D:\A\p1.SLDPRT".
-					string comPath = SubLastString(parentPath, SPRIT.ToString()) + path.Replace(SubLastString(path,SPRIT.ToString()),"");
+					string comPath = SubLastString(parentPath, SPRIT.ToString()) + path.Substring(path.LastIndexOfAny(new[] { '\\', '/' }) + 1);
 					// IDs are handed out in traversal order before the child is recorded, so a
 					// sub-assembly's own ID is the current value when it recurses.
 					currentID++;
@@ -234,6 +234,7 @@ namespace AssemTreeData.Entity
 		{
 			bool bresult = true;//修改文件关联
 			bool bFileRenameSucc = true;//文件重命名
+			bool bMoved;//文件已移动
 			string spathOld = null;
 			string spathNew = null;
 			List<string> lsOldName = new List<string>();//已修改的零件名称
@@ -274,24 +275,24 @@ namespace AssemTreeData.Entity
 					if (comp[i].ParentID == null && comp[i].CurrentID == 0)//父组件为空次组件为顶层位置组件
 					{
 						// lsOldName stops a file shared by several entries from being moved twice.
-						bFileRenameSucc = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
-						bresult = !bFileRenameSucc || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
+						bFileRenameSucc = bMoved = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
+						bresult = !bMoved || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
 					}
 					else
 					{
 						sCompPath = GetParentPath(Convert.ToInt32(comp[i].ParentID), comp);//父组件的路径
-						bFileRenameSucc = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
-						bresult = !bFileRenameSucc || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
+						bFileRenameSucc = bMoved = lsOldName.IndexOf(spathOld) != -1 || ModifyFileName(spathOld, spathNew);
 						// A parent's reference to the same child name is replaced only once.
-						if (bFileRenameSucc && lsCurrentAssem.IndexOf(sCompPath + comp[i].OldName) == -1)
+						if (bMoved && lsCurrentAssem.IndexOf(sCompPath + comp[i].OldName) == -1)
 						{
 							bFileRenameSucc = _swApp.ReplaceReferencedDocument(sCompPath, spathOld, spathNew);
 						}
+						bresult = !bMoved || ModifyRefrencePicture(comp[i], lsCurrentChildren, spathOld, spathNew);
 					}
 
 					if (lsCurrentChildren.IndexOf(comp[i].OldName) == -1) lsCurrentChildren.Add(comp[i].OldName);
 					if (lsCurrentAssem.IndexOf(sCompPath + comp[i].OldName) == -1) lsCurrentAssem.Add(sCompPath + comp[i].OldName);
-					if (lsOldName.IndexOf(spathOld) == -1) lsOldName.Add(spathOld);
+					if (bMoved && lsOldName.IndexOf(spathOld) == -1) lsOldName.Add(spathOld);
 
 					// Must run after the rename so the stored path and name follow a NewName that
 					// contains a subfolder.
