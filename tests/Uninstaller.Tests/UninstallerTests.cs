@@ -20,7 +20,7 @@ namespace Uninstaller.Tests
     /// <summary>
     /// Drives the wizard's pages in the host form on an install folder made per test: files and
     /// folders with the install log, an Uninstall entry in a private Mono registry, a desktop
-    /// shortcut, and a client process named like the real one.
+    /// shortcut, and the client run as users run it (mono sytabex.exe).
     /// </summary>
     public class UninstallerTests : IDisposable
     {
@@ -85,11 +85,10 @@ namespace Uninstaller.Tests
         [Fact]
         public void ChooseUninstall_AsksAndKillsRunningClient()
         {
-            // A copy of the runtime named like the client gives the process the client's name.
-            string runtime = Path.Combine(Root, "sytabex");
-            if (!File.Exists(runtime)) File.Copy("/proc/self/exe", runtime);
-            Process.Start("chmod", "+x " + runtime).WaitForExit();
-            Process client = Process.Start(new ProcessStartInfo(runtime, "\"" + ClientExe.Value + "\"") { UseShellExecute = false });
+            // The client runs from the install folder as users start it: mono sytabex.exe.
+            string exe = Path.Combine(dir, Config.MainExeName);
+            File.Copy(ClientExe.Value, exe);
+            Process client = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
             started.Add(client);
             Assert.True(SpinWait.SpinUntil(Utility.IsHasMainExeRunning, 10000), "client not seen");
             OnUiThread(() =>
