@@ -55,6 +55,20 @@ namespace sytabex.Tests
         }
 
         [Fact]
+        public void HeaderMenuFromATabPageOpensTheWorkbenchOnTheUiThread()
+        {
+            App.Run(() => { var open = BrowserSetting.DefaultBrowser; open.Size = new Size(1020, 730); open.Close(); return 0; });
+            App.WaitFor(() => Storge.IsSaved);
+            App.Chat.Js("frame", "show", "sessionChat");
+            App.Find<FrameContentBrowser>("/views/message.html").Js("melretra", "openHeaderMenu");
+            var bench = App.Run(() => BrowserSetting.DefaultBrowser);
+            Assert.False(App.Run(() => bench.InvokeRequired));
+            Assert.Equal(new Size(1020, 730), App.Run(() => bench.Size));
+            Assert.True(App.Run(() => bench.ContextMenuStrip.Visible));
+            App.Run(() => { bench.ContextMenuStrip.Close(); bench.Close(); return 0; });
+        }
+
+        [Fact]
         public void WorkbenchRestoresTheSizeAndStateItWasClosedWith()
         {
             var bench = App.Run(() => BrowserSetting.DefaultBrowser);

@@ -229,6 +229,7 @@ namespace sytabex.addin
                         for (int i = 1; i <= 10; i++)
                         {
                             form.Left += i % 2 == 0 ? -10 : 10;
+                            Application.DoEvents();
                             System.Threading.Thread.Sleep(20);
                         }
                     }
@@ -283,9 +284,9 @@ namespace sytabex.addin
         public void ShowHeaderMenu()
         {
             var isChat = ((Formium)Owner).Url.Query == "?type=chat";
-            var frame = isChat ? Config.frmChat : BrowserSetting.DefaultBrowser;
             if (Owner.RequireUIThread(() =>
             {
+                var frame = isChat ? Config.frmChat : BrowserSetting.DefaultBrowser;
                 if(frame.ContextMenuStrip.Visible)
                 {
                     frame.ContextMenuStrip.Close();
