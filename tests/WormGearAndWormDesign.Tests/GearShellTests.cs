@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Galrarix.Plugin;
 using Interop.Office.Core;
 using Xunit;
 
@@ -11,6 +15,18 @@ namespace WormGearAndWormDesign.Tests
         {
             var l = page.Controls.OfType<Label>().First(x => x.Text.StartsWith(label));
             return page.Controls.OfType<TextBox>().First(t => t.Top == l.Top - 3 && t.Left == l.Left + 192).Text;
+        }
+
+        [Fact]
+        public void HostListsBothPluginsAndRunsTheGearWindow()
+        {
+            Type host = Assembly.Load("PluginHost").GetType("PluginHost.Program");
+            const BindingFlags S = BindingFlags.Static | BindingFlags.NonPublic;
+            var plugins = (List<IPlugin>)host.GetMethod("Scan", S).Invoke(null, new object[] { AppDomain.CurrentDomain.BaseDirectory });
+            Assert.Equal(new[] { "0214", "0215" }, plugins.Select(p => p.GUID).OrderBy(g => g));
+            bool shown = false;
+            Ui.Answer(() => host.GetMethod("RunPlugin", S).Invoke(null, new object[] { plugins.Single(p => p.GUID == "0215") }), close: f => shown = f is frmGear);
+            Assert.True(shown);
         }
 
         [Fact]
