@@ -239,10 +239,16 @@ namespace SolidWorks.Interop.sldworks
             return p.Substring(p.LastIndexOf('/') + 1);
         }
 
-        /// <summary>The path for System.IO calls on this platform.</summary>
+        /// <summary>The path for System.IO calls on this platform; when no file has that exact name, the file whose name differs only in case (as on Windows).</summary>
         public static string Io(string path)
         {
-            return Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
+            string p = Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
+            string dir = Path.GetDirectoryName(p);
+            if (File.Exists(p) || string.IsNullOrEmpty(dir) || !Directory.Exists(dir))
+            {
+                return p;
+            }
+            return Array.Find(Directory.GetFiles(dir), f => string.Equals(Path.GetFileName(f), Path.GetFileName(p), StringComparison.OrdinalIgnoreCase)) ?? p;
         }
     }
 }

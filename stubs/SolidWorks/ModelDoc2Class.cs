@@ -55,7 +55,8 @@ namespace SolidWorks.Interop.sldworks
         int IModelDoc2.GetType() { return Type; }
         public string GetPathName() { return PathName; }
         public string GetTitle() { return Title; }
-        public bool SetTitle2(string NewTitle) { Title = NewTitle; return true; }
+        /// <summary>Only a new, never-saved document takes a title (as in SolidWorks): false for one with a path.</summary>
+        public bool SetTitle2(string NewTitle) { if (PathName != "") { return false; } Title = NewTitle; return true; }
         public bool Visible { get; set; }
         public bool IsOpenedReadOnly() { return readOnly; }
         public bool SetReadOnlyState(bool SetReadOnly) { readOnly = SetReadOnly; return true; }

@@ -208,7 +208,7 @@ namespace SolidWorks.Interop.sldworks
             }
         }
 
-        /// <summary>Called by a document saved under a new path: lookups follow it.</summary>
+        /// <summary>Called by a document saved under a new path: lookups, and the other loaded documents' references to the old path, follow it.</summary>
         internal void Renamed(ModelDoc2Class doc, string oldPath)
         {
             lock (Gate)
@@ -217,6 +217,13 @@ namespace SolidWorks.Interop.sldworks
                 if (oldPath != "" && loaded.TryGetValue(Names.Key(oldPath), out old) && old == doc)
                 {
                     loaded.Remove(Names.Key(oldPath));
+                }
+                foreach (ModelDoc2Class d in loaded.Values)
+                {
+                    if (oldPath != "" && d != doc)
+                    {
+                        d.Data.ReplaceReference(oldPath, doc.PathName);
+                    }
                 }
                 loaded[Names.Key(doc.PathName)] = doc;
             }

@@ -228,24 +228,39 @@ namespace Galrarix.Melretra.SW.Tests
         [Fact]
         public void DriveModel_Assembly_DrivesItsPartsAndConfigurationsIntoTheSaveFolder()
         {
-            var bolt = f.Doc("da/src/bolt.sldprt", new
+            var bolt = f.Doc("da/src/Bolt.SLDPRT", new
             {
                 configurations = new[] { new { name = "默认" }, new { name = "长" } },
                 dimensions = new[] { new { name = "D1@草图1", type = 0, value = 0.01 } },
             });
-            var asm = f.Doc("da/src/top.sldasm", new { components = new[] { new { name = "bolt-1", path = bolt, configuration = "默认" } } });
+            var asm = f.Doc("da/src/Top.SLDASM", new { components = new[] { new { name = "Bolt-1", path = bolt, configuration = "默认" } } });
             var save = Path.Combine(f.Dir, "da", "out", "x.sldasm");
             var entity = new
             {
                 ModelPath = asm, MainModelPath = asm, ModelName = "新装配", SavePath = save,
-                DimensionParams = new[] { new { N = "D1@草图1@bolt<1>", V = "0.02", T = "Dimension" }, new { N = "bolt<1>", V = "长", T = "ConfigSel" } },
+                DimensionParams = new[] { new { N = "D1@草图1@Bolt<1>", V = "0.02", T = "Dimension" }, new { N = "Bolt<1>", V = "长", T = "ConfigSel" } },
             };
             AddinFixture.Send(ToSw, "DriveModel:" + JsonConvert.SerializeObject(entity));
             AddinFixture.WaitFor(() => !File.Exists(asm));
             var outDir = Path.GetDirectoryName(save);
-            Assert.Equal("长", (string)Read(Path.Combine(outDir, "新装配.sldasm"))["components"][0]["configuration"]);
-            Assert.Equal(20.0, (double)Read(Path.Combine(outDir, "bolt.sldprt"))["dimensions"][0]["value"], 6);
+            var comp = Read(Path.Combine(outDir, "新装配.sldasm"))["components"][0];
+            Assert.Equal("长", (string)comp["configuration"]);
+            Assert.Equal(Path.Combine(outDir, "Bolt.sldprt"), ((string)comp["path"]).Replace('\\', '/'));
+            Assert.Equal(20.0, (double)Read(Path.Combine(outDir, "Bolt.sldprt"))["dimensions"][0]["value"], 6);
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(asm)));
+        }
+
+        [Fact]
+        public void PropWrite_NameLeavesASavedDocumentsTitle()
+        {
+            var doc = f.Open(Part("pw/Shaft.SLDPRT"));
+            using (var card = new PipeListener("PropWriteChannel"))
+            {
+                AddinFixture.Send(ToSw, "PropWriteChannel:" + JsonConvert.SerializeObject(new { MsgType = 0, Prop = new[] { new { Name = "名称", Value = "传动轴", IsWriteCustom = true } }, SavePath = "" }));
+                Assert.True((bool)JObject.Parse(card.Next("{"))["State"]);
+            }
+            Assert.Equal("传动轴", doc.Extension.CustomPropertyManager[""].Get("名称"));
+            Assert.Equal("Shaft.SLDPRT", doc.GetTitle());
         }
 
         [Fact]
