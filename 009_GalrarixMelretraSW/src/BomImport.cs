@@ -150,9 +150,10 @@ namespace Galrarix.Melretra.SW
             foreach (TreeModel item in modelList)
             {
                 // The drawing is expected beside the model with the same name; for example,
-                // C:\p\a.sldprt maps to C:\p\a.slddrw. Entries without both files are skipped.
+                // C:\p\a.sldprt maps to C:\p\a.slddrw, whatever the case of the names (as on Windows). Entries
+                // without both files are skipped.
                 string draw = item.FilePath.Replace(Path.GetExtension(item.FilePath), ".slddrw");
-                if (!File.Exists(item.FilePath) || !File.Exists(draw))
+                if (!File.Exists(item.FilePath) || (draw = Directory.GetFiles(Path.GetDirectoryName(draw)).FirstOrDefault(x => Path.GetFileName(x).Equals(Path.GetFileName(draw), StringComparison.OrdinalIgnoreCase))) == null)
                 {
                     continue;
                 }

@@ -169,8 +169,8 @@ namespace Galrarix.Melretra.SW.Tests
         [Fact]
         public void WriteDrawSize_WritesThePaperSizeOfTheSameNamedDrawing_OrTheNodesOwnValue()
         {
-            var part = Part("wd/w.sldprt");
-            f.Doc("wd/w.slddrw", new { sheets = new[] { new { name = "图纸1", paperSize = 8 } } });
+            var part = Part("wd/Top.SLDASM");
+            f.Doc("wd/Top.SLDDRW", new { sheets = new[] { new { name = "图纸1", paperSize = 8 } } });
             var doc = f.Open(part);
             var result = Bom(new { CommandType = 5, PropertyName = "图幅", PropType = 1, Nodes = new[] { Node(part) } });
             Assert.Equal("成功写入1个零部件！", (string)result["SucccessMessage"]);
