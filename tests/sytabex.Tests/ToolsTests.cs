@@ -89,9 +89,9 @@ namespace sytabex.Tests
         {
             var chat = App.Chat;
             var models = Path.Combine(App.Dir, "models");
-            Zip(Path.Combine(models, "m1", "m1.zip"), "PART_ARCHIVE_PASSWORD", "轴.sldprt");
+            Zip(Path.Combine(models, "m1", "m1.zip"), "PART_ARCHIVE_PASSWORD", "轴.SLDPRT");
             chat.Js("tools", "driveModel", "{\"ModelPath\":\"/models/m1/m1.zip\",\"SavePath\":\"/models/out/轴.SLDPRT\"}", "onDrive");
-            Assert.EndsWith("轴.sldprt", (string)JObject.Parse(Received("DriveModel:").Substring(11))["MainModelPath"]);
+            Assert.EndsWith("轴.SLDPRT", (string)JObject.Parse(Received("DriveModel:").Substring(11))["MainModelPath"]);
             chat.Executed("onDrive('success')");
 
             Zip(Path.Combine(models, "s1.zip"), "STEP_ARCHIVE_PASSWORD", "s1.step");

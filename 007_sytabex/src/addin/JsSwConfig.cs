@@ -270,7 +270,7 @@ namespace sytabex.addin
         private string GetMainModelPath(string modelDir)
         {
             var dir = new DirectoryInfo(modelDir);
-            var asmFiles = dir.GetFiles("*.sldasm").Where(x => !x.Name.StartsWith("~"));
+            var asmFiles = dir.GetFiles().Where(x => x.Extension.Equals(".sldasm", StringComparison.OrdinalIgnoreCase) && !x.Name.StartsWith("~"));
            
             if (asmFiles.Count() > 0)
             {
@@ -278,7 +278,7 @@ namespace sytabex.addin
             }
             else
             {
-                var partFiles = dir.GetFiles("*.sldprt").Where(x => !x.Name.StartsWith("~"));
+                var partFiles = dir.GetFiles().Where(x => x.Extension.Equals(".sldprt", StringComparison.OrdinalIgnoreCase) && !x.Name.StartsWith("~"));
                 return partFiles.FirstOrDefault()?.FullName ?? "";
             }
         }
