@@ -498,7 +498,8 @@ namespace Galrarix.WinForm
                    }
                    if (!files.Any()) return;
                    var dataObj = new DataObject();
-                   var dropList = new StringCollection(); dropList.AddRange(files.ToArray());
+                   var dropList = new StringCollection();
+                   dropList.AddRange(files.ToArray());
                    dataObj.SetFileDropList(dropList);//Mono读取FileDrop时只接受StringCollection
                    Clipboard.SetDataObject(dataObj, true);
                } catch {

@@ -48,7 +48,7 @@ namespace Galrarix.WinForm
                     if (MyFrameObject.BrowserContents.ContainsKey(item.TabID))//页面重新加载: 只重建Tab按钮
                         GlobalObject.Browser.ExecuteJavascript($"tab_create('{item.Title}','{item.Icon}','{item.TabID}',{(item.AllowClose ? 1 : 0)},{item.Width})");
                     else
-                    TriggerOpenUrl(item.Url, item.Title, item.Icon, item.TabID, item.AllowClose, item.Width, true, item.Addins, false);
+                        TriggerOpenUrl(item.Url, item.Title, item.Icon, item.TabID, item.AllowClose, item.Width, true, item.Addins, false);
                 }
                 if (defaultUrls.Count > 0)
                 {

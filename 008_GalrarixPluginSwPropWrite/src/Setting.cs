@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Galrarix.Plugin.SwPropWrite
@@ -127,10 +126,7 @@ namespace Galrarix.Plugin.SwPropWrite
         private void SaveNameRule()
         {
             NameRule.SaveNameRule(new NameRuleModel { NameRule = txtNameRule.Text });
-            // Names in the rule that no property list of the current file type holds stay as text.
-            List<string> unknown = Regex.Matches(txtNameRule.Text, @"\{([^{}$][^{}]*)\}").Cast<Match>().Select(m => m.Groups[1].Value)
-                .Where(name => PropInfo.GetConfigPropInfoByName(name, Common.GetPropType()) == null).ToList();
-            MessageBox.Show(this, unknown.Count == 0 ? "命名规则已保存" : "命名规则已保存, 属性列表中没有: " + string.Join("，", unknown), "命名规则", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(this, "命名规则已保存", "命名规则", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
         #endregion
 

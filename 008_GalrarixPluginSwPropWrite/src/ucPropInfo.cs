@@ -17,18 +17,15 @@ namespace Galrarix.Plugin.SwPropWrite
         public PropInfoModel propInfoModel;
         private Label lblName;
         private ComboBox cmbValue;
-        private Label lblKind;
 
         public ucPropInfo(PropInfoModel propInfo)
         {
             propInfoModel = propInfo;
             lblName = new Label { Location = new System.Drawing.Point(3, 7), Size = new System.Drawing.Size(90, 16), Text = propInfo.Name, AutoEllipsis = true };
             cmbValue = new ComboBox { Location = new System.Drawing.Point(99, 3), Size = new System.Drawing.Size(235, 20), DropDownStyle = ComboBoxStyle.DropDown, Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
-            lblKind = new Label { Location = new System.Drawing.Point(344, 7), Size = new System.Drawing.Size(60, 16), Text = propInfo.IsWriteCustom ? "自定义" : "配置特定", Anchor = AnchorStyles.Top | AnchorStyles.Right };
             Size = new System.Drawing.Size(410, 28);
             Controls.Add(lblName);
             Controls.Add(cmbValue);
-            Controls.Add(lblKind);
             LoadChoices();
             cmbValue.Text = string.IsNullOrEmpty(propInfo.Value) ? GetDefaultValue() : propInfo.Value;
 

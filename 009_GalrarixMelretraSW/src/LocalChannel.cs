@@ -20,39 +20,42 @@ namespace Galrarix.Melretra.SW
             // The listener loop runs on a background task, so Listen returns at once.
             Task.Factory.StartNew(() =>
             {
+                // Off Windows (Mono) there is no pipe ACL and no Windows identity.
+                var onWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
                 PipeSecurity pipeSecurity = null;
-                // Mono has no Windows identity or pipe ACLs; off Windows the pipe is made without them.
-                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                if (onWindows)
                 {
                     pipeSecurity = new PipeSecurity();
-                using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
+                    using (WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent())
+                    {
+                        // Only the current Windows user gets read/write access to the pipe.
+                        pipeSecurity.SetAccessRule(new PipeAccessRule(currentIdentity.User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
+                    }
+                }
+                var maxInstances = onWindows ? 1 : NamedPipeServerStream.MaxAllowedServerInstances;
+                NamedPipeServerStream next = null;
+                // Each pass serves one client, then builds a fresh pipe for the next.
+                while (true)
                 {
-                    // Only the current Windows user gets read/write access to the pipe.
-                    pipeSecurity.SetAccessRule(new PipeAccessRule(currentIdentity.User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
-                }
-                }
-                Func<NamedPipeServerStream> newPipe = () => new NamedPipeServerStream(
+                    try
+                    {
+                        using (NamedPipeServerStream pipeStream = next ?? new NamedPipeServerStream(
                         pipeName: channelName,
                         direction: PipeDirection.InOut,
-                        maxNumberOfServerInstances: NamedPipeServerStream.MaxAllowedServerInstances,
+                        maxNumberOfServerInstances: maxInstances,
                         transmissionMode: PipeTransmissionMode.Byte,
                         options: PipeOptions.None,
                         inBufferSize: 0,
                         outBufferSize: 0,
                         pipeSecurity: pipeSecurity,
-                        inheritability: HandleInheritability.None);
-                NamedPipeServerStream nextPipe = null;
-                // Each pass serves one client; the next instance is made as soon as a client
-                // connects, so messages sent back to back are not lost.
-                while (true)
-                {
-                    try
-                    {
-                        using (NamedPipeServerStream pipeStream = nextPipe ?? newPipe())
+                        inheritability: HandleInheritability.None))
                         {
-                            nextPipe = null;
+                            next = null;
                             pipeStream.WaitForConnection();
-                            nextPipe = newPipe();
+                            // On Mono a message sent while no instance waits is lost, so the next
+                            // instance is created before this one is read and disposed.
+                            if (!onWindows)
+                                next = new NamedPipeServerStream(channelName, PipeDirection.InOut, maxInstances, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, pipeSecurity, HandleInheritability.None);
                             using (StreamReader streamReader = new StreamReader(pipeStream))
                             {
                                 // ReadToEnd returns only once the sender closes its end, so that

@@ -440,16 +440,6 @@ namespace SolidWorks.Interop.sldworks
             get { lock (Gate) { return new List<CommandManagerClass>(managers.Values); } }
         }
 
-        /// <summary>The object given to SetAddinCallbackInfo2 for that cookie, or null.</summary>
-        public object GetAddinCallbacks(int cookie)
-        {
-            lock (Gate)
-            {
-                object o;
-                return callbacks.TryGetValue(cookie, out o) ? o : null;
-            }
-        }
-
         /// <summary>Invokes the public parameterless method of that name on the registered callbacks objects; false when none has it.</summary>
         public bool RunCallback(string callback)
         {
