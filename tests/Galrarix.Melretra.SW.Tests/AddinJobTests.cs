@@ -100,7 +100,7 @@ namespace Galrarix.Melretra.SW.Tests
             try
             {
                 f.Click("外购件");
-                AddinFixture.WaitFor(() => File.Exists(marker));
+                Helpers.WaitFor(() => File.Exists(marker));
                 using (var tray = new PipeListener(ToTray))
                 {
                     Assert.Equal("OpenModuleprodlib:", tray.Next("OpenModule"));
@@ -129,7 +129,7 @@ namespace Galrarix.Melretra.SW.Tests
             File.WriteAllText(Path.Combine(f.AddinDir, "Plugin", "Addin_Config.json"),
                 "[{\"Name\":\"演示插件\",\"FilePath\":\"\\\\Plugin\\\\demo\\\\v2\\\\demo.exe\",\"SoftKey\":\"demo\",\"SoftID\":\"v2\",\"MenuType\":1,\"SubItems\":[],\"IsFixed\":false,\"VisibleToolBar\":true}]");
             AddinFixture.Send(ToSw, "RefreshMenu:");
-            AddinFixture.WaitFor(() => f.App.Menus.Any(m => m.Name == "演示插件"));
+            Helpers.WaitFor(() => f.App.Menus.Any(m => m.Name == "演示插件"));
             return marker;
         }
 
@@ -151,7 +151,7 @@ namespace Galrarix.Melretra.SW.Tests
         {
             var marker = InstallPlugin();
             f.Click("演示插件");
-            AddinFixture.WaitFor(() => File.Exists(marker));
+            Helpers.WaitFor(() => File.Exists(marker));
             var plugin = Path.Combine(f.AddinDir, "Plugin", "demo");
             Assert.True(File.Exists(Path.Combine(plugin, "v2", "demo.exe")));
             Assert.False(File.Exists(Path.Combine(plugin, "v2.md")));
@@ -184,7 +184,7 @@ namespace Galrarix.Melretra.SW.Tests
             AddinFixture.Send(ToSw, "MountMDFileTemplate:");
             AddinFixture.Send(ToSw, "MountHJLKLib:");
             AddinFixture.Send(ToSw, "MountMDMaterialLib:");
-            AddinFixture.WaitFor(() => f.App.GetUserPreferenceStringValue(28) != "");
+            Helpers.WaitFor(() => f.App.GetUserPreferenceStringValue(28) != "");
             Assert.Equal(dir + "迈迪模板;D:\\模板", f.App.GetUserPreferenceStringValue(6));
             Assert.Equal(dir + "WeldProfiles", f.App.GetUserPreferenceStringValue(29));
             Assert.Equal(dir + "迈迪材质", f.App.GetUserPreferenceStringValue(28));
@@ -215,7 +215,7 @@ namespace Galrarix.Melretra.SW.Tests
                 },
             };
             AddinFixture.Send(ToSw, "DriveModel:" + JsonConvert.SerializeObject(entity));
-            AddinFixture.WaitFor(() => !File.Exists(src));
+            Helpers.WaitFor(() => !File.Exists(src));
             var saved = Read(save);
             Assert.Equal(2.5, (double)saved["dimensions"][0]["value"]);
             Assert.Equal(Math.PI / 2, (double)saved["dimensions"][1]["value"], 6);
@@ -241,7 +241,7 @@ namespace Galrarix.Melretra.SW.Tests
                 DimensionParams = new[] { new { N = "D1@草图1@bolt<1>", V = "0.02", T = "Dimension" }, new { N = "bolt<1>", V = "长", T = "ConfigSel" } },
             };
             AddinFixture.Send(ToSw, "DriveModel:" + JsonConvert.SerializeObject(entity));
-            AddinFixture.WaitFor(() => !File.Exists(asm));
+            Helpers.WaitFor(() => !File.Exists(asm));
             var outDir = Path.GetDirectoryName(save);
             Assert.Equal("长", (string)Read(Path.Combine(outDir, "新装配.sldasm"))["components"][0]["configuration"]);
             Assert.Equal(20.0, (double)Read(Path.Combine(outDir, "bolt.sldprt"))["dimensions"][0]["value"], 6);
@@ -254,7 +254,7 @@ namespace Galrarix.Melretra.SW.Tests
             var step = Path.Combine(f.Dir, "axle.step");
             File.WriteAllText(step, "ISO-10303-21;");
             AddinFixture.Send(ToSw, "DriveStep:" + step);
-            AddinFixture.WaitFor(() => f.App.ActiveDoc != null && f.App.ActiveDoc.GetTitle() == "axle.step");
+            Helpers.WaitFor(() => f.App.ActiveDoc != null && f.App.ActiveDoc.GetTitle() == "axle.step");
         }
 
         [Fact]
@@ -265,10 +265,10 @@ namespace Galrarix.Melretra.SW.Tests
             var asm = f.Doc("ss/top.sldasm", new { components = new object[] { new { name = "bolt-1", path = bolt, suppression = 3 }, new { name = "nut-1", path = nut } } });
             var comps = ((AssemblyDoc)f.Open(asm)).GetComponents(false).Cast<Component2>().ToArray();
             AddinFixture.Send(ToSw, "SetModelSuppressState:" + JsonConvert.SerializeObject(new { AssemblyPath = asm, State = 0, SubPaths = new[] { bolt } }));
-            AddinFixture.WaitFor(() => comps[0].GetSuppression() == 0);
+            Helpers.WaitFor(() => comps[0].GetSuppression() == 0);
             Assert.Equal(2, comps[1].GetSuppression());
             AddinFixture.Send(ToSw, "SetModelSuppressState:" + JsonConvert.SerializeObject(new { AssemblyPath = asm, State = 1, SubPaths = new[] { bolt } }));
-            AddinFixture.WaitFor(() => comps[0].GetSuppression() == 3);
+            Helpers.WaitFor(() => comps[0].GetSuppression() == 3);
         }
 
         [Fact]
@@ -280,7 +280,7 @@ namespace Galrarix.Melretra.SW.Tests
             var docs = new[] { f.Open(a), f.Open(b), f.Open(drw) };
             AddinFixture.Send(ToSw, "CloseModel:" + JsonConvert.SerializeObject(new[] { a, b }));
             AddinFixture.Send(ToSw, "CloseDrawing:" + drw);
-            AddinFixture.WaitFor(() => !f.App.OpenDocuments.Intersect(docs.Cast<ModelDoc2>()).Any());
+            Helpers.WaitFor(() => !f.App.OpenDocuments.Intersect(docs.Cast<ModelDoc2>()).Any());
         }
 
         [Fact]
@@ -289,9 +289,9 @@ namespace Galrarix.Melretra.SW.Tests
             var doc = f.Open(Part("ro/p.sldprt"));
             var path = doc.GetPathName();
             AddinFixture.Send(ToSw, "SetReadOnlyState:" + JsonConvert.SerializeObject(new { Path = path, ReadOnly = true }));
-            AddinFixture.WaitFor(() => doc.IsOpenedReadOnly());
+            Helpers.WaitFor(() => doc.IsOpenedReadOnly());
             AddinFixture.Send(ToSw, "SetReadOnlyState:" + JsonConvert.SerializeObject(new { Path = path, ReadOnly = false }));
-            AddinFixture.WaitFor(() => !doc.IsOpenedReadOnly());
+            Helpers.WaitFor(() => !doc.IsOpenedReadOnly());
         }
 
         [Fact]

@@ -87,16 +87,6 @@ namespace Galrarix.Melretra.SW.Tests
             }
         }
 
-        public static void WaitFor(Func<bool> condition, int seconds = 15)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Thread.Sleep(50);
-            }
-        }
-
         public void Dispose()
         {
             try

@@ -29,7 +29,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             Assert.Equal("A10", RowValue(card, "代号"));
 
             Reply(ModelReply(false, false, Prop("代号", "A01", true)));
-            Assert.True(Until(() => RowValue(card, "名称") == "轴"));
+            Helpers.WaitFor(() => RowValue(card, "名称") == "轴");
             Assert.Equal("A01", RowValue(card, "代号"));
             Assert.Equal("张三", RowValue(card, "绘制者"));
             Assert.Equal("轴.SLDPRT 的属性", Ui(() => card.Text));
@@ -47,7 +47,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             var req = Request();
             Assert.True((bool)req["IsLoadNow"]);
             Reply(ModelReply(true, true, Prop("材料", "45", false), Prop("代号", "A01", true)));
-            Assert.True(Until(() => RowNames(card).Length == 2));
+            Helpers.WaitFor(() => RowNames(card).Length == 2);
             Assert.Equal(new[] { "材料", "代号" }, RowNames(card));
             Assert.Equal("45", RowValue(card, "材料"));
             Assert.True(Ui(() => Field<ToolStripItem>(card, "menuAsmSelect").Visible));
@@ -67,7 +67,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             var prop = req["Prop"].First(p => (string)p["Name"] == "代号");
             Assert.Equal("A02", (string)prop["Value"]);
             Assert.False((bool)prop["IsWriteCustom"]);
-            Assert.True(Until(() => File.Exists(LastValue.LastValuePath)));
+            Helpers.WaitFor(() => File.Exists(LastValue.LastValuePath));
             Assert.Contains(LastValue.GetLastValues(), v => v.Name == "代号" && v.Value == "A02");
 
             Reply(new { MsgType = 0, State = true, Data = "写入属性成功" });
@@ -86,13 +86,13 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             });
             Request();
             Reply(ModelReply(false, false, Prop("代号", "A01", false)));
-            Assert.True(Until(() => RowValue(card, "代号") == "A01"));
+            Helpers.WaitFor(() => RowValue(card, "代号") == "A01");
             Ui(() => Field<ToolStripItem>(card, "menuWriteProp").GetCurrentParent().BeginInvoke(new Action(() => Field<ToolStripItem>(card, "menuWriteProp").PerformClick())));
             // Saved into a folder of its own, so no file there asks to be overwritten.
             string folder = Path.Combine(Path.GetTempPath(), "swpropwrite-saveas-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             Form dialog = null;
-            Assert.True(Until(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "属性卡-模型文件另存" && f.Visible))) != null));
+            Helpers.WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "属性卡-模型文件另存" && f.Visible))) != null);
             Ui(() =>
             {
                 var owner = dialog.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
@@ -187,7 +187,7 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             try
             {
                 var card = Open();
-                Assert.True(Until(() => (Material.GetMaterials()?.Count ?? 0) == 3));
+                Helpers.WaitFor(() => (Material.GetMaterials()?.Count ?? 0) == 3);
                 // The import saves its flag again when it ends; a card opened during that rewrite reads no flag.
                 System.Threading.Thread.Sleep(300);
                 Close(card);
@@ -214,10 +214,10 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             var card = Open();
             Request();
             Reply(ModelReply(false, false, Prop("代号", "A01", true)));
-            Assert.True(Until(() => RowValue(card, "代号") == "A01"));
+            Helpers.WaitFor(() => RowValue(card, "代号") == "A01");
             // A failed answer to a background read resets the model and the rows.
             Reply(new { MsgType = 1, State = false, IsLoadNow = false, Data = "操作失败:请打开一个模型文件后再操作" });
-            Assert.True(Until(() => RowValue(card, "代号") == ""));
+            Helpers.WaitFor(() => RowValue(card, "代号") == "");
             Assert.Equal("属性卡", Ui(() => card.Text));
             // A failed answer to a read-now request is shown.
             Reply(new { MsgType = 1, State = false, IsLoadNow = true, Data = "操作失败:请打开一个模型文件后再操作" });

@@ -169,12 +169,6 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             throw new Exception("no dialog " + caption);
         }
 
-        public static bool Until(Func<bool> condition)
-        {
-            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
-            return condition();
-        }
-
         public static string[] RowNames(Main card)
         {
             return Ui(() => Field<Panel>(card, "panelProp").Controls.Cast<ucPropInfo>().Select(r => r.propInfoModel.Name).ToArray());

@@ -12,22 +12,8 @@ using Xunit;
 
 namespace Galrarix.Tests
 {
-    /// <summary>Runs each task on a new background thread.</summary>
-    sealed class OwnThreadScheduler : TaskScheduler
-    {
-        protected override void QueueTask(Task task) => new Thread(() => TryExecuteTask(task)) { IsBackground = true }.Start();
-        protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
-        protected override IEnumerable<Task> GetScheduledTasks() => new Task[0];
-    }
-
     public class GalrarixTests
     {
-        static void WaitSaved()
-        {
-            for (var i = 0; i < 200 && !Storge.IsSaved; i++) Thread.Sleep(50);
-            Assert.True(Storge.IsSaved);
-        }
-
         [Fact]
         public void Storge_keeps_plain_typed_and_grouped_values()
         {
@@ -39,7 +25,7 @@ namespace Galrarix.Tests
             Assert.Null(Storge.GetValue("missing" + id));
 
             for (var i = 0; i < 3; i++) Storge.SetValue("k" + i, "value" + i, "group" + id);
-            WaitSaved();
+            Helpers.WaitFor(() => Storge.IsSaved);
             // Newest first, paged.
             Assert.Equal(new[] { "value2", "value1" }, Storge.GetValues("group" + id, 1, 2).Select(x => x.Value));
             var last = Storge.GetValues("group" + id, 2, 2).Single();
@@ -47,7 +33,7 @@ namespace Galrarix.Tests
 
             Storge.Remove(last.ID);
             Storge.SetValue("k1", "", "group" + id);
-            WaitSaved();
+            Helpers.WaitFor(() => Storge.IsSaved);
             Assert.Equal(new[] { "k2" }, Storge.GetValues("group" + id).Select(x => x.Key));
         }
 

@@ -24,7 +24,7 @@ namespace Galrarix.Tests
                 LanMessage.Online(Me);
                 Peer = new PeerProcess("lan", Other);
                 PeerPort = int.Parse(Peer.ReadLine().Substring("ready ".Length));
-                Assert.True(WaitUntil(() => LanMessage.IsOnline(Other)));
+                Helpers.WaitFor(() => LanMessage.IsOnline(Other));
                 Assert.Equal("host " + Me, PeerLine("host " + Me));
             }
 
@@ -37,12 +37,6 @@ namespace Galrarix.Tests
             }
 
             public void Dispose() => Peer.Dispose();
-        }
-
-        static bool WaitUntil(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++) Thread.Sleep(50);
-            return condition();
         }
 
         static string Received(int peerPort, string name) => Path.Combine(Path.GetTempPath(), "IPMessager", peerPort.ToString(), name);
@@ -60,7 +54,7 @@ namespace Galrarix.Tests
                 IPEndPoint sender = null;
                 LanMessage.Manager.TextMessageReceived += (s, e) => { sender = e.Message.HostAddr; text = e.Message.NormalMsg; };
                 lan.Peer.Process.StandardInput.WriteLine("text " + lan.Me + " hello back");
-                Assert.True(WaitUntil(() => text != null));
+                Helpers.WaitFor(() => text != null);
                 Assert.Equal("hello back", text);
                 Assert.Equal(lan.PeerPort, sender.Port);
             }
@@ -72,7 +66,7 @@ namespace Galrarix.Tests
             using (var lan = new LanPair())
             {
                 lan.Peer.Process.StandardInput.WriteLine("offline");
-                Assert.True(WaitUntil(() => !LanMessage.IsOnline(lan.Other)));
+                Helpers.WaitFor(() => !LanMessage.IsOnline(lan.Other));
                 Assert.Throws<LibException>(() => LanMessage.SendText("x", lan.Other));
             }
         }
@@ -96,9 +90,9 @@ namespace Galrarix.Tests
                     LanMessage.CancelSendFile(LanMessage.FileTaskManager.SendTask.Keys.Single(), lan.Other);
 
                     LanMessage.SendFile(new[] { small }, lan.Other);
-                    Assert.True(WaitUntil(() => File.Exists(Received(lan.PeerPort, "small.bin"))));
+                    Helpers.WaitFor(() => File.Exists(Received(lan.PeerPort, "small.bin")));
                     Assert.Equal(bytes, File.ReadAllBytes(Received(lan.PeerPort, "small.bin")));
-                    Assert.True(WaitUntil(() => LanMessage.FileTaskManager.SendTask.Count == 0));
+                    Helpers.WaitFor(() => LanMessage.FileTaskManager.SendTask.Count == 0);
                     Thread.Sleep(500);
                     Assert.False(File.Exists(Received(lan.PeerPort, "big.bin")));
                     Assert.False(File.Exists(Received(lan.PeerPort, "big.bin.ipmpart")));

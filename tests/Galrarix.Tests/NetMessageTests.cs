@@ -19,10 +19,7 @@ namespace Galrarix.Tests
         {
             // The relay of these tests (started by the first login here) gets a port of its own;
             // the peer processes inherit it.
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
-            free.Stop();
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", Helpers.FreePort().ToString());
         }
 
         static ECConnectStateCode? Login(string user)

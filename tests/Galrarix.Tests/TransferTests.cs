@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Galrarix.WinForm;
@@ -21,16 +20,7 @@ namespace Galrarix.Tests
     {
         public static readonly byte[] Content = Enumerable.Range(0, 400 * 1024).Select(i => (byte)(i * 7)).ToArray();
         readonly HttpListener listener = new HttpListener();
-        public int Port { get; } = FreePort();
-
-        public static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
+        public int Port { get; } = Helpers.FreePort();
 
         public LocalSite()
         {
@@ -219,7 +209,7 @@ namespace Galrarix.Tests
         [Fact]
         public void Uploads_of_files_and_data_uris_land_in_the_object_store_in_both_modes()
         {
-            var port = LocalSite.FreePort();
+            var port = Helpers.FreePort();
             var folder = Path.Combine(dir, "store");
             var file = Path.Combine(dir, "up.bin");
             File.WriteAllBytes(file, LocalSite.Content);
@@ -248,7 +238,7 @@ namespace Galrarix.Tests
         [Fact]
         public void Cancelled_upload_stops_and_a_bad_signature_reports_an_error()
         {
-            var port = LocalSite.FreePort();
+            var port = Helpers.FreePort();
             var folder = Path.Combine(dir, "store");
             var file = Path.Combine(dir, "big.bin");
             File.WriteAllBytes(file, new byte[4 * 1024 * 1024]);

@@ -17,15 +17,6 @@ namespace Galrarix.Tests
 {
     public class WindowsPiecesTests
     {
-        static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         static string Exchange(Stream stream, string request)
         {
             var bytes = Encoding.ASCII.GetBytes(request);
@@ -39,7 +30,7 @@ namespace Galrarix.Tests
         [Fact]
         public void ProxyServer_forwards_requests_and_tunnels_until_stopped()
         {
-            var sitePort = FreePort();
+            var sitePort = Helpers.FreePort();
             var site = new HttpListener();
             site.Prefixes.Add($"http://127.0.0.1:{sitePort}/");
             site.Start();
@@ -48,7 +39,7 @@ namespace Galrarix.Tests
             busy.Start();
             Assert.False(string.IsNullOrEmpty(ProxyServer.Start("test-busy", ((IPEndPoint)busy.LocalEndpoint).Port)));
             busy.Stop();
-            var proxyPort = FreePort();
+            var proxyPort = Helpers.FreePort();
             Assert.True(string.IsNullOrEmpty(ProxyServer.Start("test-proxy", proxyPort)));
 
             using (var client = new TcpClient("127.0.0.1", proxyPort))

@@ -135,7 +135,7 @@ namespace Galrarix.WinForm.Tests
             Assert.Equal("{\"UserID\":\"7\"}", page.Js("storge", "getValue", "login"));
             Assert.Equal("{\"acc\":\"a1\"}", page.Js("storge", "getValue", "acc1", group));
 
-            Ui.WaitFor(() => Storge.IsSaved);
+            Helpers.WaitFor(() => Storge.IsSaved);
             var listed = JArray.Parse((string)page.Js("storge", "getValues", group)).Single();
             Assert.Equal("acc1", (string)listed["Key"]);
             page.Js("storge", "remove", (int)listed["ID"]);

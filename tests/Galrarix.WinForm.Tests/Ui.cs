@@ -1,11 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Galrarix.WinForm;
 using Newtonsoft.Json;
-using Xunit;
 
 namespace Galrarix.WinForm.Tests
 {
@@ -46,18 +44,8 @@ namespace Galrarix.WinForm.Tests
         public static T Find<T>(string url) where T : BaseBrowser
         {
             T found = null;
-            WaitFor(() => (found = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Url?.ToString() == url))) != null);
+            Helpers.WaitFor(() => (found = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Url?.ToString() == url))) != null);
             return found;
-        }
-
-        public static void WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.ElapsedMilliseconds < milliseconds, "timed out");
-                Thread.Sleep(20);
-            }
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Galrarix.WinForm.Tests
             BrowserSetting.SetDefaultBrowser(() => frame = new FrameBrowser("http://t.example/header", 70));
             var page = Ui.Show(() => new WindowBrowser(url: "http://t.example/page"));
             page.Js("md", "openTab", "http://t.example/tools", "工具箱", "icon-sheji", "sheji");
-            Ui.WaitFor(() => frame != null && frame.Scripts().Contains("tab_active('sheji')"));
+            Helpers.WaitFor(() => frame != null && frame.Scripts().Contains("tab_active('sheji')"));
             Assert.Contains("tab_create('工具箱','icon-sheji','sheji',1,0)", frame.Scripts());
 
             // the header page shows the tab through the frame object
@@ -86,7 +86,7 @@ namespace Galrarix.WinForm.Tests
         {
             var frame = Ui.Show(() => new FrameBrowser("http://t.example/chat", 70,
                 new InitUrl("http://t.example/a", "A", "a.png", "a"), new InitUrl("http://t.example/b", "B", "b.png", "b")));
-            Ui.WaitFor(() => frame.Scripts().Contains("tab_create('B','b.png','b',0,0)"));
+            Helpers.WaitFor(() => frame.Scripts().Contains("tab_create('B','b.png','b',0,0)"));
             var before = frame.Scripts().Length;
 
             frame.LoadUrl("http://t.example/chat");
@@ -127,13 +127,13 @@ namespace Galrarix.WinForm.Tests
             Ui.Post(() => result = WebForm.OpenWindow("http://t.example/testnet.html", "检测网络环境", 220, 80, false));
             var window = Ui.Find<WindowBrowser>("http://t.example/testnet.html");
             window.Js("win", "close", "ok");
-            Ui.WaitFor(() => result == "ok");
+            Helpers.WaitFor(() => result == "ok");
 
             // closed without a result
             Ui.Post(() => result = WebForm.OpenWindow("http://t.example/login.html", "login", 380, 550, false));
             window = Ui.Find<WindowBrowser>("http://t.example/login.html");
             Ui.Run(() => { window.Close(); return 0; });
-            Ui.WaitFor(() => result == null);
+            Helpers.WaitFor(() => result == null);
         }
     }
 }

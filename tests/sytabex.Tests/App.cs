@@ -1,33 +1,16 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Galrarix.WinForm;
 using Newtonsoft.Json;
-using Xunit;
 
 namespace sytabex.Tests
 {
     /// <summary>The program, started once here as "sytabex.exe tester"; the test thread answers its pages.</summary>
-    /// <summary>Runs each task on a new background STA thread.</summary>
-    sealed class OwnThreadScheduler : TaskScheduler
-    {
-        protected override void QueueTask(Task task)
-        {
-            var thread = new Thread(() => TryExecuteTask(task)) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-        }
-        protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
-        protected override IEnumerable<Task> GetScheduledTasks() => new Task[0];
-    }
-
     static class App
     {
         public static readonly FrameBrowser Chat;
@@ -36,13 +19,13 @@ namespace sytabex.Tests
         static App()
         {
             // the cloud IM relay's port for this run
-            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", FreePort().ToString());
+            Environment.SetEnvironmentVariable("CCP_RELAY_PORT", Helpers.FreePort().ToString());
             // the debug switch: Galrarix.Melretra.RunDb.dll beside the program
             var runDb = Path.Combine(Dir, "Galrarix.Melretra.RunDb.dll");
             File.WriteAllText(runDb, "");
             // an account saved by an earlier login, for the header menu
             Storge.SetValue("earlier", "{\"acc\":\"earlier\"}", "logins");
-            WaitFor(() => Storge.IsSaved);
+            Helpers.WaitFor(() => Storge.IsSaved);
             // Main runs as a task on a thread of its own, and so do the tasks it starts (TaskScheduler.Current):
             // the channel listener's endless loop on a pool thread would hang the test domain's unload.
             Task.Factory.StartNew(() => typeof(MelretraTray).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "tester" } }),
@@ -54,18 +37,9 @@ namespace sytabex.Tests
             login.Js("win", "close", "ok");
             // the UI thread must not use App's statics before this ends
             var chat = Find<FrameBrowser>("/header.html?type=chat");
-            WaitFor(() => (bool)chat.Invoke(new Func<bool>(() => chat.Visible)) && chat.Scripts().Any(s => s.StartsWith("tab_active")));
+            Helpers.WaitFor(() => (bool)chat.Invoke(new Func<bool>(() => chat.Visible)) && chat.Scripts().Any(s => s.StartsWith("tab_active")));
             Chat = chat;
             File.Delete(runDb);
-        }
-
-        public static int FreePort()
-        {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
         }
 
         public static T Run<T>(Func<T> func) => (T)Chat.Invoke(func);
@@ -73,7 +47,7 @@ namespace sytabex.Tests
         public static T Find<T>(string url) where T : BaseBrowser
         {
             T found = null;
-            WaitFor(() =>
+            Helpers.WaitFor(() =>
             {
                 try { found = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Url != null && f.Url.ToString().EndsWith(url)); }
                 catch (InvalidOperationException) { }
@@ -82,17 +56,7 @@ namespace sytabex.Tests
             return found;
         }
 
-        public static void WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.ElapsedMilliseconds < milliseconds, "timed out");
-                Thread.Sleep(20);
-            }
-        }
-
-        public static void Executed(this BaseBrowser browser, string script) => WaitFor(() => browser.Scripts().Contains(script));
+        public static void Executed(this BaseBrowser browser, string script) => Helpers.WaitFor(() => browser.Scripts().Contains(script));
 
         /// <summary>mono exe args in the test folder; env "K=V".</summary>
         public static Process Spawn(string exe, string args, params string[] env)

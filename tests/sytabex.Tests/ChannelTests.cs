@@ -21,14 +21,14 @@ namespace sytabex.Tests
             var peer = App.Spawn("Galrarix.Peer.exe", "send md_sw_to_melretra " + string.Join(" ", messages.Select(m => "\"" + m.Replace("\"", "\\\"") + "\"")));
             Assert.True(peer.WaitForExit(20000));
 
-            App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("tab_create('分组维护','menu_config','")));
+            Helpers.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("tab_create('分组维护','menu_config','")));
             chat.Executed("tab_create('工具箱','icon-sheji','sheji',1,0)");
             chat.Executed("tab_create('外购件','icon-moxing','moxing',1,0)");
             chat.Executed("tab_create('标准件','icon-biaozhunjian','biaozhunjian',1,0)");
             chat.Executed("RewardTool(\"12\")");
             Assert.True(App.Run(() => chat.Visible));
             chat.Executed("swCheckUpdate(\"OpenDrawingStart:a.SLDPRT\")");
-            App.WaitFor(() => chat.Scripts().Count(s => s.StartsWith("swCheckUpdate(\"OpenDrawingEnd:{") || s.StartsWith("swCheckUpdate(\"CheckOut:{")) == 2);
+            Helpers.WaitFor(() => chat.Scripts().Count(s => s.StartsWith("swCheckUpdate(\"OpenDrawingEnd:{") || s.StartsWith("swCheckUpdate(\"CheckOut:{")) == 2);
             Assert.Contains("\\\"FileSize\\\":4,", chat.Scripts().Single(s => s.StartsWith("swCheckIn(")));
             File.Delete(part);
         }

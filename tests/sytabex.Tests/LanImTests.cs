@@ -18,7 +18,7 @@ namespace sytabex.Tests
                 b.StandardInput.WriteLine("js lan startProxy [\"userBbbbbbbbbbbbbbbbb2\"]");
                 // lan calls back in the latest window
                 var page = App.Run(() => { var w = new WindowBrowser(url: "http://local.app.example/web/lan"); w.Show(); return w; });
-                App.WaitFor(() =>
+                Helpers.WaitFor(() =>
                 {
                     page.Js("lan", "online", "userAaaaaaaaaaaaaaaaa1");
                     System.Threading.Thread.Sleep(1000);
@@ -51,7 +51,7 @@ namespace sytabex.Tests
                 chat.Executed("onLogin(1)");
                 chat.Executed("onLogin(0)");
                 // b sends once logged in
-                App.WaitFor(() =>
+                Helpers.WaitFor(() =>
                 {
                     b.StandardInput.WriteLine("js im sendText [\"hi\",\"ima\"]");
                     System.Threading.Thread.Sleep(300);
@@ -61,7 +61,7 @@ namespace sytabex.Tests
                 chat.Executed("onSent(" + key + ",1,\"\")");
 
                 chat.Js("im", "createGroup", "测试组", 2, "onCreate");
-                App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onCreate(1,\"")));
+                Helpers.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onCreate(1,\"")));
                 var g = chat.Scripts().First(s => s.StartsWith("onCreate(1,\"")).Split('"')[1];
                 chat.Js("im", "inviteJoinGroup", g, "[\"imb\"]", "onInvite");
                 chat.Executed("onInvite(1,\"" + g + "\", \"\")");
@@ -70,11 +70,11 @@ namespace sytabex.Tests
                 chat.Js("im", "deleteGroupMember", g, "imb", "onKick");
                 chat.Executed("onKick(1,\"" + g + "\", \"imb\")");
                 b.StandardInput.WriteLine("js im applyJoinGroup [\"" + g + "\",\"让我进\"]");
-                App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onNotice(") && s.Contains("\"Proposer\":\"imb\",\"Declared\":\"让我进\"")));
+                Helpers.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onNotice(") && s.Contains("\"Proposer\":\"imb\",\"Declared\":\"让我进\"")));
                 chat.Js("im", "replyRequestJoinGroup", g, "imb", 1, "onReply");
                 chat.Executed("onReply(1,\"" + g + "\", \"\")");
                 b.StandardInput.WriteLine("js im quitGroup [\"" + g + "\"]");
-                App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onNotice(") && s.Contains("\"Member\":\"imb\"") && s.Contains("\"GroupID\":\"" + g)));
+                Helpers.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("onNotice(") && s.Contains("\"Member\":\"imb\"") && s.Contains("\"GroupID\":\"" + g)));
                 chat.Js("im", "dismissGroup", g, "onDismiss");
                 chat.Executed("onDismiss(1,\"" + g + "\", \"\")");
             }

@@ -60,8 +60,8 @@ namespace sytabex.Tests
         {
             var icon = (Icon)Field(typeof(MelretraTray), "icon");
             App.Chat.Js("melretra", "notify", true);
-            App.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == Field(typeof(MelretraTray), "icon2"), 3000);
-            App.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == icon, 3000);
+            Helpers.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == Field(typeof(MelretraTray), "icon2"), 3000);
+            Helpers.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == icon, 3000);
             App.Chat.Js("melretra", "notify", false);
             System.Threading.Thread.Sleep(700);
             Assert.Same(icon, App.Run(() => MelretraTray.tray.Icon));
@@ -71,7 +71,7 @@ namespace sytabex.Tests
         static void DragOverCapture()
         {
             _SCREEN_CAPTURE.FrmCapture capture = null;
-            App.WaitFor(() => (capture = App.Run(() => Application.OpenForms.OfType<_SCREEN_CAPTURE.FrmCapture>().FirstOrDefault())) != null);
+            Helpers.WaitFor(() => (capture = App.Run(() => Application.OpenForms.OfType<_SCREEN_CAPTURE.FrmCapture>().FirstOrDefault())) != null);
             Call(capture, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
             Call(capture, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
         }
@@ -83,7 +83,7 @@ namespace sytabex.Tests
             Func<int> shots = () => chat.Scripts().Count(s => s.StartsWith("onShot(\"data:image/png;base64,"));
             chat.Js("melretra", "screenshot", "onShot");
             DragOverCapture();
-            App.WaitFor(() => shots() == 1);
+            Helpers.WaitFor(() => shots() == 1);
 
             // ctrl+alt+1: its action runs when the window gets WM_HOTKEY with its id
             var id = HotKeyManage.keyid;
@@ -91,7 +91,7 @@ namespace sytabex.Tests
             Assert.True(HotKeyManage.keyActions.ContainsKey(id));
             App.Run(() => typeof(Control).GetMethod("WndProc", Hidden).Invoke(chat, new object[] { Message.Create(chat.Handle, 0x0312, (IntPtr)id, IntPtr.Zero) }));
             DragOverCapture();
-            App.WaitFor(() => shots() == 2);
+            Helpers.WaitFor(() => shots() == 2);
         }
 
         [Fact]
@@ -116,7 +116,7 @@ namespace sytabex.Tests
             var file = Path.Combine(App.Dir, "saved.jpg");
             File.Delete(file);
             App.Chat.Js("melretra", "downloadBase64", "data:image/png;base64,iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAAEUlEQVR4nGMQUDD4D8MMyBwAYnUIO+N1X2oAAAAASUVORK5CYII=", "/saved.jpg");
-            App.WaitFor(() => File.Exists(file) && new FileInfo(file).Length > 0);
+            Helpers.WaitFor(() => File.Exists(file) && new FileInfo(file).Length > 0);
             System.Threading.Thread.Sleep(200);
             using (var img = Image.FromFile(file))
             {

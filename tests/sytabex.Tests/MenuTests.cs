@@ -27,7 +27,7 @@ namespace sytabex.Tests
             Assert.True(App.Run(() => chat.Visible));
 
             App.Run(() => { Item(MelretraTray.tray.ContextMenuStrip.Items, "设置").PerformClick(); return 0; });
-            App.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("tab_create('设置','setting','")));
+            Helpers.WaitFor(() => chat.Scripts().Any(s => s.StartsWith("tab_create('设置','setting','")));
         }
 
         [Fact]
@@ -47,7 +47,7 @@ namespace sytabex.Tests
             var worker = App.Find<FrameContentBrowser>("/#/account-message/details");
 
             App.Run(() => { Item(menu.Items, "修改密码").PerformClick(); return 0; });
-            App.WaitFor(() => worker.Url.ToString() == "https://worker.caldalio.example/#/account-message/pwd");
+            Helpers.WaitFor(() => worker.Url.ToString() == "https://worker.caldalio.example/#/account-message/pwd");
 
             var accounts = App.Run(() => Item(menu.Items, "切换账号").DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray());
             Assert.Contains("earlier", accounts);
@@ -60,7 +60,7 @@ namespace sytabex.Tests
             var bench = App.Run(() => BrowserSetting.DefaultBrowser);
             Assert.Equal("工作台-今日制造", App.Run(() => bench.Text));
             App.Run(() => { bench.Size = new Size(1010, 720); bench.Close(); return 0; });
-            App.WaitFor(() => Storge.IsSaved);
+            Helpers.WaitFor(() => Storge.IsSaved);
 
             bench = App.Run(() => BrowserSetting.DefaultBrowser);
             Assert.Equal(new Size(1010, 720), App.Run(() => bench.Size));

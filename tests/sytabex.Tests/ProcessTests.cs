@@ -35,7 +35,7 @@ namespace sytabex.Tests
             p.StandardInput.WriteLine(command);
             Ends(p);
             string[] lines = null;
-            App.WaitFor(() => (lines = File.ReadAllLines(log)).Length == 2, 30000);
+            Helpers.WaitFor(() => (lines = File.ReadAllLines(log)).Length == 2, 30000);
             var second = lines[1].Split(' ');
             try { Process.GetProcessById(int.Parse(second[0])).Kill(); } catch (ArgumentException) { }
             File.Delete(log);
@@ -73,7 +73,7 @@ namespace sytabex.Tests
             try
             {
                 start();
-                App.WaitFor(() => File.Exists(ran));
+                Helpers.WaitFor(() => File.Exists(ran));
             }
             finally
             {

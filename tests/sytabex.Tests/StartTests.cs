@@ -31,7 +31,7 @@ namespace sytabex.Tests
             Assert.True(BrowserSetting.IsDebug);
             // F5: the header reloads, its tab buttons come back
             App.Run(() => typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(chat.WebBrowser, new object[] { new KeyEventArgs(Keys.F5) }));
-            App.WaitFor(() => chat.Scripts().Count(s => s.StartsWith("tab_create('团队'")) == 2);
+            Helpers.WaitFor(() => chat.Scripts().Count(s => s.StartsWith("tab_create('团队'")) == 2);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace sytabex.Tests
                 else if (e.Data != null) lock (received) received.Add(JsonConvert.DeserializeObject<string>(e.Data));
             };
             sw.BeginOutputReadLine();
-            App.WaitFor(() => ready);
+            Helpers.WaitFor(() => ready);
         }
 
         public void Dispose()
@@ -40,7 +40,7 @@ namespace sytabex.Tests
         string Received(string prefix)
         {
             string found = null;
-            App.WaitFor(() => { lock (received) found = received.FirstOrDefault(m => m.StartsWith(prefix)); return found != null; });
+            Helpers.WaitFor(() => { lock (received) found = received.FirstOrDefault(m => m.StartsWith(prefix)); return found != null; });
             lock (received) received.Remove(found);
             return found;
         }
@@ -70,7 +70,7 @@ namespace sytabex.Tests
             Process.Start("chmod", "+x \"" + Path.Combine(dir, "101", "tool.sh") + "\"").WaitForExit();
             // "/": the program's folder
             Assert.Equal("success", chat.Js("tools", "open", "mytool", "/Plugin/mytool/101/tool.sh"));
-            App.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));
+            Helpers.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));
 
             chat.Js("tools", "upgrade", tool.Replace("我的工具", "我的工具2"));
             Received("RefreshMenu:");

@@ -13,13 +13,13 @@ namespace sytabex.Tests
     {
         static readonly byte[] Content = Enumerable.Range(0, 300 * 1024).Select(i => (byte)(i * 7)).ToArray();
 
-        static void Completed(string callback, string id) => App.WaitFor(() => App.Chat.Scripts().Any(s => s.StartsWith(callback + "('" + id + "',100,") && s.Contains("'MD_COMPLETE'")), 20000);
+        static void Completed(string callback, string id) => Helpers.WaitFor(() => App.Chat.Scripts().Any(s => s.StartsWith(callback + "('" + id + "',100,") && s.Contains("'MD_COMPLETE'")), 20000);
 
         [Fact]
         public void DownloadProgressReachesThePage()
         {
             var site = new HttpListener();
-            var url = "http://127.0.0.1:" + App.FreePort() + "/";
+            var url = "http://127.0.0.1:" + Helpers.FreePort() + "/";
             site.Prefixes.Add(url);
             site.Start();
             new Thread(() =>
@@ -49,7 +49,7 @@ namespace sytabex.Tests
         [Fact]
         public void UploadProgressReachesThePage()
         {
-            var port = App.FreePort();
+            var port = Helpers.FreePort();
             var folder = Path.Combine(App.Dir, "store");
             var file = Path.Combine(App.Dir, "up.bin");
             File.WriteAllBytes(file, Content);
