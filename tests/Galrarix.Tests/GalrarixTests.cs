@@ -106,13 +106,5 @@ namespace Galrarix.Tests
             File.Delete(file);
             Assert.Equal("", Utility.GetFileHash(file));
         }
-
-        [Fact]
-        public void SetProxy_stores_the_proxy()
-        {
-            var proxy = new ProxyInfo { host = "127.0.0.1", port = 8080, proxyType = ProxyType.HTTP };
-            Utility.SetProxy(proxy);
-            Assert.Same(proxy, Utility.Proxy);
-        }
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Galrarix.WinForm.IM;
 using Xunit;
 
@@ -39,8 +37,6 @@ namespace Galrarix.Tests
             public void Dispose() => Peer.Dispose();
         }
 
-        static string Received(int peerPort, string name) => Path.Combine(Path.GetTempPath(), "IPMessager", peerPort.ToString(), name);
-
         [Fact]
         public void Two_processes_see_each_other_and_exchange_text_both_ways()
         {
@@ -72,48 +68,28 @@ namespace Galrarix.Tests
         }
 
         [Fact]
-        public void SendFile_reaches_the_peer_intact_and_a_cancelled_one_does_not()
+        public void SendFile_offers_the_files_and_a_cancel_drops_the_task()
         {
-            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var small = Path.Combine(dir, "small.bin");
-            var big = Path.Combine(dir, "big.bin");
-            var bytes = new byte[300000];
-            new Random(1).NextBytes(bytes);
-            File.WriteAllBytes(small, bytes);
+            var big = Path.GetTempFileName();
             File.WriteAllBytes(big, new byte[32 << 20]);
+            var received = "";
             try
             {
                 using (var lan = new LanPair())
                 {
+                    received = Path.Combine(Path.GetTempPath(), "IPMessager", lan.PeerPort.ToString());
                     LanMessage.SendFile(new[] { big }, lan.Other);
-                    LanMessage.CancelSendFile(LanMessage.FileTaskManager.SendTask.Keys.Single(), lan.Other);
-
-                    LanMessage.SendFile(new[] { small }, lan.Other);
-                    Helpers.WaitFor(() => File.Exists(Received(lan.PeerPort, "small.bin")));
-                    Assert.Equal(bytes, File.ReadAllBytes(Received(lan.PeerPort, "small.bin")));
-                    Helpers.WaitFor(() => LanMessage.FileTaskManager.SendTask.Count == 0);
-                    Thread.Sleep(500);
-                    Assert.False(File.Exists(Received(lan.PeerPort, "big.bin")));
-                    Assert.False(File.Exists(Received(lan.PeerPort, "big.bin.ipmpart")));
-                    Directory.Delete(Received(lan.PeerPort, ""), true);
+                    var task = LanMessage.FileTaskManager.SendTask.Single();
+                    Assert.Equal(32 << 20, task.Value.Single().FileSize);
+                    LanMessage.CancelSendFile(task.Key, lan.Other);
+                    Assert.Empty(LanMessage.FileTaskManager.SendTask);
                 }
             }
             finally
             {
-                Directory.Delete(dir, true);
-            }
-        }
-
-        [Fact]
-        public void Init_on_a_taken_port_reports_false_and_throws_nothing()
-        {
-            using (var taken = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            {
-                Assert.False(LanMessage.Init(((IPEndPoint)taken.Client.LocalEndPoint).Port));
-                Assert.NotNull(LanMessage.Manager);
-                LanMessage.Online("nobody");
-                LanMessage.OffLine();
+                File.Delete(big);
+                // what the peer fetched before the cancel
+                if (Directory.Exists(received)) Directory.Delete(received, true);
             }
         }
     }

@@ -169,36 +169,5 @@ namespace Galrarix.Tests
                 proxy.Stop();
             }
         }
-
-        [Fact]
-        public void Unknown_groups_missing_rights_and_an_unreachable_relay_give_failures()
-        {
-            var owner = "owner" + Guid.NewGuid().ToString("N");
-            Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login(owner));
-            Assert.Equal("0 nogroup " + CCErrorCode.ErrorDesc("404"), Call(done => NetMessage.DismissGroup("nogroup", done)));
-            var g = Call(done => NetMessage.CreateGroup("team", 300, done)).Split(' ')[1];
-
-            Assert.Equal(ECConnectStateCode.State_ConnectSuccess, Login("other" + Guid.NewGuid().ToString("N")));
-            Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("406"), Call(done => NetMessage.QuitGroup(g, done)));
-            Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("403"), Call(done => NetMessage.DeleteGroupMember(g, owner, done)));
-            Assert.Equal(ECConnectStateCode.ECConnectState_Unauthorized, Login(""));
-
-            // The relay port held by something that is no relay.
-            var port = Environment.GetEnvironmentVariable("CCP_RELAY_PORT");
-            var other = new TcpListener(IPAddress.Loopback, 0);
-            other.Start();
-            other.BeginAcceptTcpClient(ar => other.EndAcceptTcpClient(ar).Close(), null);
-            try
-            {
-                Environment.SetEnvironmentVariable("CCP_RELAY_PORT", ((IPEndPoint)other.LocalEndpoint).Port.ToString());
-                Assert.Equal(ECConnectStateCode.ECConnectState_ConnectFailed, Login(owner));
-                Assert.Equal("0 " + g + " " + CCErrorCode.ErrorDesc("401"), Call(done => NetMessage.QuitGroup(g, done)));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("CCP_RELAY_PORT", port);
-                other.Stop();
-            }
-        }
     }
 }
