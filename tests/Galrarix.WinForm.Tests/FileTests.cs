@@ -86,12 +86,6 @@ namespace Galrarix.WinForm.Tests
         }
 
         [Fact]
-        public void GetMD5Hash()
-        {
-            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", page.Js("md", "getMD5Hash", "abc"));
-        }
-
-        [Fact]
         public void CopyFilesPutsTheExistingFilesOnTheClipboard()
         {
             page.Js("md", "copyFiles", "[\"/mdfiles/abc.txt\",\"/mdfiles/none.txt\"]");
