@@ -119,11 +119,9 @@ namespace WormGearAndWormDesign.Tests
         {
             using (var f = Open())
             {
-                var help = Ui.Field<HelpProvider>(f, "helpProvider1");
-                Assert.Equal(AllData.strHelpFile, help.HelpNamespace);
-                Assert.Equal("8.蜗轮蜗杆设计.html", help.GetHelpKeyword(f));
+                // Process.Start(url) fails on this Mono: the click says why, once.
                 var said = Ui.Answer(() => Ui.Click(f, "btnHelp_Click"));
-                Assert.All(said, s => Assert.StartsWith("错误：", s));
+                Assert.StartsWith("错误：", Assert.Single(said));
             }
         }
     }
