@@ -47,7 +47,7 @@ namespace WormGearAndWormDesign.Tests
         }
 
         [Fact]
-        public void WormIsBuiltFromItsTemplate()
+        public void WormIsBuiltFromItsTemplateWithTheParameterTable()
         {
             ModelDoc2 doc;
             string title;
@@ -64,6 +64,24 @@ namespace WormGearAndWormDesign.Tests
             var props = doc.Extension.get_CustomPropertyManager("");
             Assert.Equal("2", props.Get("齿数"));
             Assert.Equal("12.58", props.Get("导程角"));
+            var config = j["configurations"].First(c => (string)c["name"] == (string)j["activeConfiguration"]);
+            Assert.Equal("27", Prop(config["properties"], "配对齿轮齿数"));
+            Assert.Equal("2.5", Prop(config["properties"], "轴向模数"));
+            Assert.Equal(" 5-5-5", Prop(config["properties"], "精度等级"));
+            var files = j["oleObjects"].Select(o => (string)o["file"]).ToArray();
+            Assert.Equal(2, files.Length);
+            Assert.EndsWith("report.txt", files[1]);
+            using (var s = File.OpenRead(files[0]))
+                Assert.Equal("轴向模数", new HSSFWorkbook(s).GetSheetAt(0).GetRow(1).GetCell(0).StringCellValue);
+
+            using (var f = new frmExpert_Worm())
+            {
+                f.Show();
+                var m = Ui.Field<ComboBox>(f, "cmbM");
+                m.DropDownStyle = ComboBoxStyle.DropDown;
+                said = Ui.Answer(() => { m.Text = "31.5"; Ui.Call(f, "InputExcel", true); });
+                Assert.Contains("找不到", said.Last());
+            }
         }
 
         [Fact]
@@ -85,33 +103,6 @@ namespace WormGearAndWormDesign.Tests
             Assert.Subset(sketch["segments"].Select(s => (string)s["name"]).ToHashSet(), new[] { "Line1", "Spline1", "Arc1" }.ToHashSet());
             Assert.Subset(Features(j).ToHashSet(), new[] { "螺旋线/涡状线1", "切除-扫描1", "阵列(圆周)1" }.ToHashSet());
             Assert.Equal("27", doc.Extension.get_CustomPropertyManager("").Get("齿数"));
-        }
-
-        [Fact]
-        public void ParameterTableGoesIntoTheActiveConfigurationAndTheSheet()
-        {
-            ModelDoc2 doc;
-            string title;
-            System.Collections.Generic.List<string> said;
-            JObject j = Build("btnOK1_Click", "1", out doc, out title, out said);
-            var config = j["configurations"].First(c => (string)c["name"] == (string)j["activeConfiguration"]);
-            Assert.Equal("27", Prop(config["properties"], "配对齿轮齿数"));
-            Assert.Equal("2.5", Prop(config["properties"], "轴向模数"));
-            Assert.Equal(" 5-5-5", Prop(config["properties"], "精度等级"));
-            var files = j["oleObjects"].Select(o => (string)o["file"]).ToArray();
-            Assert.Equal(2, files.Length);
-            Assert.EndsWith("report.txt", files[1]);
-            using (var s = File.OpenRead(files[0]))
-                Assert.Equal("轴向模数", new HSSFWorkbook(s).GetSheetAt(0).GetRow(1).GetCell(0).StringCellValue);
-
-            using (var f = new frmExpert_Worm())
-            {
-                f.Show();
-                var m = Ui.Field<ComboBox>(f, "cmbM");
-                m.DropDownStyle = ComboBoxStyle.DropDown;
-                said = Ui.Answer(() => { m.Text = "31.5"; Ui.Call(f, "InputExcel", true); });
-                Assert.Contains("找不到", said.Last());
-            }
         }
     }
 }
