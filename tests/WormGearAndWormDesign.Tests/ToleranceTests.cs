@@ -21,9 +21,15 @@ namespace WormGearAndWormDesign.Tests
             using (var con = new SQLiteConnection("Data Source=" + Path.Combine(dir, "gear.db")))
             {
                 con.Open();
-                new SQLiteCommand("insert into W2_fpt (ID, d2, Mmax, [5], [6]) values (1, 1000, 40, 18, 11)", con).ExecuteNonQuery();
-                new SQLiteCommand("insert into W3_ff2 (ID, d2, Mmax, [5]) values (1, 1000, 40, 14)", con).ExecuteNonQuery();
-                new SQLiteCommand("update W2_fpt set [6] = '-'", con).ExecuteNonQuery();
+                void Run(string sql, params object[] values)
+                {
+                    var command = new SQLiteCommand(sql, con);
+                    foreach (object value in values) command.Parameters.Add(new SQLiteParameter { Value = value });
+                    command.ExecuteNonQuery();
+                }
+                Run("insert into W2_fpt (ID, d2, Mmax, [5], [6]) values (?, ?, ?, ?, ?)", 1, 1000, 40, 18, 11);
+                Run("insert into W3_ff2 (ID, d2, Mmax, [5]) values (?, ?, ?, ?)", 1, 1000, 40, 14);
+                Run("update W2_fpt set [6] = ?", "-");
             }
             string home = AllData.StartUpPath;
             AllData.StartUpPath = dir;
