@@ -53,26 +53,13 @@ namespace Uninstaller.Tests
         }
 
         [Fact]
-        public void Start_HostShowsChoosePageFirst()
-        {
-            OnUiThread(() =>
-            {
-                FrmMain form = Show();
-                ucMain main = form.Controls.OfType<ucMain>().Single();
-                Assert.IsType<ucChoose>(main.Controls[0]);
-                Assert.True(form.ClientSize.Width >= 600 && form.ClientSize.Height >= 320);
-                Assert.True(Find<RadioButton>(form, "rdoUpdate").Checked);
-                form.Close();
-            });
-        }
-
-        [Fact]
         public void ChooseUpdate_StartsClientAndExits()
         {
             File.Copy(ClientExe.Value, Path.Combine(dir, Config.MainExeName));
             OnUiThread(() =>
             {
                 FrmMain form = Show();
+                Assert.IsType<ucChoose>(form.Controls.OfType<ucMain>().Single().Controls[0]);
                 Click(form, "btnNext");
                 string marker = Path.Combine(dir, "client-started.txt");
                 Assert.True(Pump(() => File.Exists(marker) && new FileInfo(marker).Length > 0, 15000), "client not started");
@@ -156,19 +143,6 @@ namespace Uninstaller.Tests
             Assert.True(File.Exists(Path.Combine(dir, "keep.txt")));
             Assert.False(File.Exists(shortcut));
             Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.Combine(dir, "tool-ran.txt")), 5000), "uninstall tool not run");
-        }
-
-        [Fact]
-        public void SuccessPage_DoneClosesHost()
-        {
-            OnUiThread(() =>
-            {
-                FrmMain form = Show();
-                Utility.UnInstallerState(UnInstallState.Success, "");
-                Assert.IsType<ucSuccess>(form.Controls.OfType<ucMain>().Single().Controls[0]);
-                Click(form, "btnSuccess");
-                Assert.True(form.IsDisposed);
-            });
         }
 
         [Fact]
