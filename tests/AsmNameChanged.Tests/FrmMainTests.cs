@@ -308,9 +308,9 @@ namespace AsmNameChanged.Tests
         {
             _form = new FrmMain();
             Assert.NotEqual(IntPtr.Zero, _form.Handle);
-            string title = null;
-            WithDialog<abTorbeLor>(d => { title = d.Text; d.Close(); }, () => Click("btnHelp"));
-            Assert.Equal("帮助", title);
+            bool modal = false;
+            WithDialog<abTorbeLor>(d => { modal = d.Modal; d.Close(); }, () => Click("btnHelp"));
+            Assert.True(modal);
         }
     }
 }
