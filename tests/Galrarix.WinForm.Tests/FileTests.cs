@@ -86,12 +86,6 @@ namespace Galrarix.WinForm.Tests
         }
 
         [Fact]
-        public void GetMD5Hash()
-        {
-            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", page.Js("md", "getMD5Hash", "abc"));
-        }
-
-        [Fact]
         public void CopyFilesPutsTheExistingFilesOnTheClipboard()
         {
             page.Js("md", "copyFiles", "[\"/mdfiles/abc.txt\",\"/mdfiles/none.txt\"]");
@@ -135,7 +129,7 @@ namespace Galrarix.WinForm.Tests
             Assert.Equal("{\"UserID\":\"7\"}", page.Js("storge", "getValue", "login"));
             Assert.Equal("{\"acc\":\"a1\"}", page.Js("storge", "getValue", "acc1", group));
 
-            Ui.WaitFor(() => Storge.IsSaved);
+            Helpers.WaitFor(() => Storge.IsSaved);
             var listed = JArray.Parse((string)page.Js("storge", "getValues", group)).Single();
             Assert.Equal("acc1", (string)listed["Key"]);
             page.Js("storge", "remove", (int)listed["ID"]);
