@@ -58,7 +58,7 @@ namespace sytabex.Tests
         public void HeaderMenuFromATabPageOpensTheWorkbenchOnTheUiThread()
         {
             App.Run(() => { var open = BrowserSetting.DefaultBrowser; open.Size = new Size(1020, 730); open.Close(); return 0; });
-            App.WaitFor(() => Storge.IsSaved);
+            Helpers.WaitFor(() => Storge.IsSaved);
             App.Chat.Js("frame", "show", "sessionChat");
             App.Find<FrameContentBrowser>("/views/message.html").Js("melretra", "openHeaderMenu");
             var bench = App.Run(() => BrowserSetting.DefaultBrowser);
