@@ -60,6 +60,7 @@ namespace sytabex.Tests
         public void InstallOpenUpgradeSaveAndUninstallATool()
         {
             var chat = App.Chat;
+            Assert.NotEqual("failed", chat.Js("tools", "getConfig"));
             var dir = Path.Combine(App.Dir, "Plugin", "mytool");
             Zip(Path.Combine(dir, "101.md"), null, "tool.sh");
             var tool = "{\"Name\":\"我的工具\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}";
