@@ -115,8 +115,9 @@ namespace Galrarix.Melretra.Library
         private static void ToolProcessOpen(string softKey, string softFilePath)
         {
             // A leading slash means a path relative to the startup folder, e.g. "\\a\\b.exe"
-            // becomes StartupPath minus its trailing slash plus "\\a\\b.exe".
-            if (softFilePath.StartsWith("\\") || softFilePath.StartsWith("/"))
+            // becomes StartupPath minus its trailing slash plus "\\a\\b.exe"; where "/" is the root of
+            // absolute paths (Linux), only "\\" leads a relative one.
+            if (softFilePath.StartsWith("\\") || softFilePath.StartsWith("/") && Path.DirectorySeparatorChar == '\\')
                 softFilePath = Common.StartupPath.TrimEnd('\\') + softFilePath;
             if (!File.Exists(softFilePath))
             {

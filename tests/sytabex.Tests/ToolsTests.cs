@@ -69,9 +69,10 @@ namespace sytabex.Tests
             Assert.Contains(JsonConvert.SerializeObject(installed["FilePath"]), (string)chat.Js("tools", "getInstalledTools"));
 
             Process.Start("chmod", "+x \"" + Path.Combine(dir, "101", "tool.sh") + "\"").WaitForExit();
-            // "/": the program's folder
-            Assert.Equal("success", chat.Js("tools", "open", "mytool", "/Plugin/mytool/101/tool.sh"));
+            // on a thread of its own: a not-found box would block it
+            var open = System.Threading.Tasks.Task.Run(() => chat.Js("tools", "open", "mytool", (string)installed["FilePath"]));
             App.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));
+            Assert.Equal("success", open.Result);
 
             chat.Js("tools", "upgrade", tool.Replace("我的工具", "我的工具2"));
             Received("RefreshMenu:");
