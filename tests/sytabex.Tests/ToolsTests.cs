@@ -123,8 +123,12 @@ namespace sytabex.Tests
             var busy = Path.Combine(App.Dir, "busy.SLDPRT");
             var free = Path.Combine(App.Dir, "free.SLDPRT");
             File.WriteAllText(free, "free");
-            using (new FileStream(busy, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
-                Assert.Equal(busy, (string)JArray.Parse((string)App.Chat.Js("tools", "checkFileState", JsonConvert.SerializeObject(new[] { busy, free }))).Single()["FilePath"]);
+            File.WriteAllText(busy, "");
+            string state = null;
+            var holder = Process.Start("tail", "-f \"" + busy + "\"");
+            try { App.WaitFor(() => (state = (string)App.Chat.Js("tools", "checkFileState", JsonConvert.SerializeObject(new[] { busy, free }))) != "[]"); }
+            finally { holder.Kill(); }
+            Assert.Equal(busy, (string)JArray.Parse(state).Single()["FilePath"]);
             App.Chat.Js("tools", "setFileModifyDate", JsonConvert.SerializeObject(new[] { new { FilePath = free, FileModifyDate = new DateTime(2020, 5, 6, 7, 8, 9) } }));
             Assert.Equal(new DateTime(2020, 5, 6, 7, 8, 9), File.GetLastWriteTime(free));
         }

@@ -395,13 +395,27 @@ namespace sytabex.addin
             {
                 using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
                 {
-                    return false;
+                    // Off Windows sharing modes hold only inside one process: look among the other processes' open files.
+                    return Path.DirectorySeparatorChar != '\\' && IsOpenInOtherProcess(Path.GetFullPath(path));
                 }
             }
             catch
             {
                 return true;
             }
+        }
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern IntPtr readlink(string path, byte[] buf, IntPtr size);
+
+        /// <summary>Whether another process has the file open: a link in its /proc/&lt;pid&gt;/fd names it.</summary>
+        static bool IsOpenInOtherProcess(string fullPath)
+        {
+            var buf = new byte[4096];
+            var self = Process.GetCurrentProcess().Id;
+            return Directory.GetDirectories("/proc").Where(d => int.TryParse(Path.GetFileName(d), out int pid) && pid != self)
+                .SelectMany(d => { try { return Directory.GetFiles(d + "/fd"); } catch { return new string[0]; } })
+                .Any(fd => { var n = (int)readlink(fd, buf, (IntPtr)buf.Length); return n > 0 && System.Text.Encoding.UTF8.GetString(buf, 0, n) == fullPath; });
         }
 
         [JSFunction(JSName = "closeModel")]
