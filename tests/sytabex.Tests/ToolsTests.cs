@@ -13,13 +13,13 @@ namespace sytabex.Tests
     public class ToolsTests : IDisposable
     {
         readonly Process sw, sldworks;
-        readonly string sldworksExe = Path.Combine(Path.GetTempPath(), "SLDWORKS");
         readonly List<string> received = new List<string>();
 
         public ToolsTests()
         {
-            File.Copy("/bin/sleep", sldworksExe, true);
-            sldworks = Process.Start(sldworksExe, "120");
+            // SolidWorks: examples/SwHost, its add-in's channel in a temp folder of its own so that the messages reach the listener below
+            sldworks = App.Spawn(Path.GetFullPath(Path.Combine(App.Dir, "../../../../examples/SwHost/bin/Debug/SLDWORKS.exe")), "",
+                "TMPDIR=" + Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "swhost")).FullName);
             sw = App.Spawn("Galrarix.Peer.exe", "listen md_melretra_to_sw");
             var ready = false;
             sw.OutputDataReceived += (s, e) =>
@@ -34,7 +34,6 @@ namespace sytabex.Tests
         public void Dispose()
         {
             foreach (var p in new[] { sw, sldworks }) if (!p.HasExited) p.Kill();
-            File.Delete(sldworksExe);
         }
 
         string Received(string prefix)

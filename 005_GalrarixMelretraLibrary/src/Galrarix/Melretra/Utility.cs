@@ -46,6 +46,19 @@ namespace Galrarix.Melretra
         }
 
         /// <summary>
+        /// Whether a process of that name runs. Mono names every program it runs mono-sgen, so a process whose
+        /// command line (/proc/&lt;pid&gt;/cmdline) runs name.exe counts too.
+        /// </summary>
+        public static bool IsProcessRunning(string name)
+        {
+            return Process.GetProcessesByName(name).Length > 0 || Directory.Exists("/proc") && Directory.GetDirectories("/proc").Any(d =>
+            {
+                try { return File.ReadAllText(d + "/cmdline").Split('\0').Any(a => Path.GetFileName(a).Equals(name + ".exe", StringComparison.OrdinalIgnoreCase)); }
+                catch { return false; }
+            });
+        }
+
+        /// <summary>
         /// 打开客户端
         /// </summary>
         public static void OpenMdYunClient(string key)
