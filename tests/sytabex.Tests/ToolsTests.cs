@@ -13,13 +13,13 @@ namespace sytabex.Tests
     public class ToolsTests : IDisposable
     {
         readonly Process sw, sldworks;
-        readonly string sldworksExe = Path.Combine(Path.GetTempPath(), "SLDWORKS");
         readonly List<string> received = new List<string>();
 
         public ToolsTests()
         {
-            File.Copy("/bin/sleep", sldworksExe, true);
-            sldworks = Process.Start(sldworksExe, "120");
+            // SolidWorks: examples/SwHost, its add-in's channel in a temp folder of its own so that the messages reach the listener below
+            sldworks = App.Spawn(Path.GetFullPath(Path.Combine(App.Dir, "../../../../examples/SwHost/bin/Debug/SLDWORKS.exe")), "",
+                "TMPDIR=" + Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "swhost")).FullName);
             sw = App.Spawn("Galrarix.Peer.exe", "listen md_melretra_to_sw");
             var ready = false;
             sw.OutputDataReceived += (s, e) =>
@@ -34,7 +34,6 @@ namespace sytabex.Tests
         public void Dispose()
         {
             foreach (var p in new[] { sw, sldworks }) if (!p.HasExited) p.Kill();
-            File.Delete(sldworksExe);
         }
 
         string Received(string prefix)
@@ -60,6 +59,7 @@ namespace sytabex.Tests
         public void InstallOpenUpgradeSaveAndUninstallATool()
         {
             var chat = App.Chat;
+            Assert.NotEqual("failed", chat.Js("tools", "getConfig"));
             var dir = Path.Combine(App.Dir, "Plugin", "mytool");
             Zip(Path.Combine(dir, "101.md"), null, "tool.sh");
             var tool = "{\"Name\":\"我的工具\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}";
@@ -68,9 +68,10 @@ namespace sytabex.Tests
             Assert.Contains(JsonConvert.SerializeObject(installed["FilePath"]), (string)chat.Js("tools", "getInstalledTools"));
 
             Process.Start("chmod", "+x \"" + Path.Combine(dir, "101", "tool.sh") + "\"").WaitForExit();
-            // "/": the program's folder
-            Assert.Equal("success", chat.Js("tools", "open", "mytool", "/Plugin/mytool/101/tool.sh"));
+            // on a thread of its own: a not-found box would block it
+            var open = System.Threading.Tasks.Task.Run(() => chat.Js("tools", "open", "mytool", (string)installed["FilePath"]));
             Helpers.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));
+            Assert.Equal("success", open.Result);
 
             chat.Js("tools", "upgrade", tool.Replace("我的工具", "我的工具2"));
             Received("RefreshMenu:");
@@ -121,8 +122,12 @@ namespace sytabex.Tests
             var busy = Path.Combine(App.Dir, "busy.SLDPRT");
             var free = Path.Combine(App.Dir, "free.SLDPRT");
             File.WriteAllText(free, "free");
-            using (new FileStream(busy, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
-                Assert.Equal(busy, (string)JArray.Parse((string)App.Chat.Js("tools", "checkFileState", JsonConvert.SerializeObject(new[] { busy, free }))).Single()["FilePath"]);
+            File.WriteAllText(busy, "");
+            string state = null;
+            var holder = Process.Start("tail", "-f \"" + busy + "\"");
+            try { Helpers.WaitFor(() => (state = (string)App.Chat.Js("tools", "checkFileState", JsonConvert.SerializeObject(new[] { busy, free }))) != "[]"); }
+            finally { holder.Kill(); }
+            Assert.Equal(busy, (string)JArray.Parse(state).Single()["FilePath"]);
             App.Chat.Js("tools", "setFileModifyDate", JsonConvert.SerializeObject(new[] { new { FilePath = free, FileModifyDate = new DateTime(2020, 5, 6, 7, 8, 9) } }));
             Assert.Equal(new DateTime(2020, 5, 6, 7, 8, 9), File.GetLastWriteTime(free));
         }

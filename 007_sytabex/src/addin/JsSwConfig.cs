@@ -204,7 +204,7 @@ namespace sytabex.addin
                     catch { }
 
                     System.Threading.Thread.Sleep(1000);
-                    if (Process.GetProcessesByName("SLDWORKS").Length == 0)
+                    if (!Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
                     {
                         Owner.ExecuteJavascript(callback + "('failed')");
                         return;
@@ -317,7 +317,7 @@ namespace sytabex.addin
         [JSFunction(JSName = "setModelSuppressState")]
         public void SetModelSuppressState(string model, string callback)
         {
-            if (Process.GetProcessesByName("SLDWORKS").Length > 0)
+            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "SetModelSuppressState:" + model, 1000,
                     () =>
@@ -372,7 +372,7 @@ namespace sytabex.addin
         [JSFunction(JSName = "setModelReadOnly")]
         public void SetModelReadOnly(string model, string callback)
         {
-            if (Process.GetProcessesByName("SLDWORKS").Length > 0)
+            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "SetReadOnlyState:" + model, 1000,
                     () =>
@@ -395,7 +395,8 @@ namespace sytabex.addin
             {
                 using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
                 {
-                    return false;
+                    // Off Windows sharing modes hold only inside one process: look among the other processes' open files.
+                    return Path.DirectorySeparatorChar != '\\' && IsOpenInOtherProcess(Path.GetFullPath(path));
                 }
             }
             catch
@@ -404,10 +405,23 @@ namespace sytabex.addin
             }
         }
 
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern IntPtr readlink(string path, byte[] buf, IntPtr size);
+
+        /// <summary>Whether another process has the file open: a link in its /proc/&lt;pid&gt;/fd names it.</summary>
+        static bool IsOpenInOtherProcess(string fullPath)
+        {
+            var buf = new byte[4096];
+            var self = Process.GetCurrentProcess().Id;
+            return Directory.GetDirectories("/proc").Where(d => int.TryParse(Path.GetFileName(d), out int pid) && pid != self)
+                .SelectMany(d => { try { return Directory.GetFiles(d + "/fd"); } catch { return new string[0]; } })
+                .Any(fd => { var n = (int)readlink(fd, buf, (IntPtr)buf.Length); return n > 0 && System.Text.Encoding.UTF8.GetString(buf, 0, n) == fullPath; });
+        }
+
         [JSFunction(JSName = "closeModel")]
         public void CloseModel(string model, string callback)
         {
-            if (Process.GetProcessesByName("SLDWORKS").Length > 0)
+            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "CloseModel:" + model, 1000,
                     () =>
