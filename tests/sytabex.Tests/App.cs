@@ -40,6 +40,8 @@ namespace sytabex.Tests
             Helpers.WaitFor(() => (bool)chat.Invoke(new Func<bool>(() => chat.Visible)) && chat.Scripts().Any(s => s.StartsWith("tab_active")));
             Chat = chat;
             File.Delete(runDb);
+            // the domain's unload cannot abort the UI thread while it waits in the message loop's native poll
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Chat.Invoke(new Action(Application.Exit));
         }
 
         public static T Run<T>(Func<T> func) => (T)Chat.Invoke(func);
