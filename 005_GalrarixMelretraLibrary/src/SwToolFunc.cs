@@ -125,7 +125,7 @@ namespace Galrarix.Melretra.Library
                 return;
             }
 
-            Process p = Process.Start(softFilePath);
+            Process p = Process.Start(softFilePath.Replace('\\', Path.DirectorySeparatorChar));
             // Needed so Exited fires and the entry is removed from ToolProcessQue.
             p.EnableRaisingEvents = true;
             p.Exited += ToolProcessExit;

@@ -105,9 +105,10 @@ namespace Galrarix.Melretra.SW
         /// <param name="softFilePath">文件路径</param>
         private static void ToolProcessOpen(string softKey, string softFilePath)
         {
-            // A leading slash or backslash marks a path relative to the add-in's startup folder,
-            // e.g. "\Plugin\a.exe" becomes StartupPath + "\Plugin\a.exe".
-            if (softFilePath.StartsWith("\\") || softFilePath.StartsWith("/")) softFilePath = SwAddinConst.StartupPath.TrimEnd('\\') + softFilePath;
+            // A leading backslash marks a path relative to the add-in's startup folder, e.g.
+            // "\Plugin\a.exe" becomes StartupPath + "\Plugin\a.exe"; so does a leading slash where
+            // "\" is the separator (on Linux "/" is the root of absolute paths).
+            if (softFilePath.StartsWith("\\") || softFilePath.StartsWith("/") && Path.DirectorySeparatorChar == '\\') softFilePath = SwAddinConst.StartupPath.TrimEnd('\\') + softFilePath;
             if (!File.Exists(softFilePath))
             {
                 MessageBox.Show("未找到该插件，请确认是否已删除");
@@ -115,7 +116,7 @@ namespace Galrarix.Melretra.SW
             }
             // Process.Start can return null when no new process is started, which would throw on
             // the next line.
-            var process = Process.Start(softFilePath);
+            var process = Process.Start(softFilePath.Replace('\\', Path.DirectorySeparatorChar));
             process.EnableRaisingEvents = true;
             process.Exited += ToolProcessExit;
             // The process is only queued after a successful start, so a missing file lets the next

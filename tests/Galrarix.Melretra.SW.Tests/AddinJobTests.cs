@@ -127,7 +127,7 @@ namespace Galrarix.Melretra.SW.Tests
                 logo.Save(Path.Combine(f.AddinDir, "Plugin", "Logo", "demo.jpg"), ImageFormat.Jpeg);
             }
             File.WriteAllText(Path.Combine(f.AddinDir, "Plugin", "Addin_Config.json"),
-                "[{\"Name\":\"演示插件\",\"FilePath\":\"\\\\Plugin\\\\demo\\\\v2\\\\demo.exe\",\"SoftKey\":\"demo\",\"SoftID\":\"v2\",\"MenuType\":1,\"SubItems\":[],\"IsFixed\":false,\"VisibleToolBar\":true}]");
+                "[{\"Name\":\"演示插件\",\"FilePath\":" + JsonConvert.SerializeObject(f.AddinDir + "/Plugin\\demo\\v2\\demo.exe") + ",\"SoftKey\":\"demo\",\"SoftID\":\"v2\",\"MenuType\":1,\"SubItems\":[],\"IsFixed\":false,\"VisibleToolBar\":true}]");
             AddinFixture.Send(ToSw, "RefreshMenu:");
             Helpers.WaitFor(() => f.App.Menus.Any(m => m.Name == "演示插件"));
             return marker;

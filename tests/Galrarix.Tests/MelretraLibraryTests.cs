@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -111,6 +112,21 @@ namespace Galrarix.Tests
                 Assert.Equal(Color.Red.ToArgb(), back.GetPixel(1, 1).ToArgb());
             }
             Assert.Null(MelretraUtility.Base64ToBmp("not an image"));
+        }
+
+        [Fact]
+        public void IsMdYunOpened_finds_the_client_run_as_mono_sytabex_exe()
+        {
+            var exe = Path.Combine(Path.GetDirectoryName(typeof(Peer.Program).Assembly.Location), Common.ExeName);
+            File.Copy(typeof(Peer.Program).Assembly.Location, exe, true);
+            using (var client = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" listen md_opened") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true }))
+            {
+                Assert.Equal("ready", client.StandardOutput.ReadLine());
+                Assert.Equal(client.Id.ToString(), MelretraUtility.IsMdYunOpened());
+                client.Kill();
+                client.WaitForExit();
+            }
+            Assert.Equal("", MelretraUtility.IsMdYunOpened());
         }
 
         [Fact]

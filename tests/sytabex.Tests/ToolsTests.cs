@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -44,14 +45,18 @@ namespace sytabex.Tests
             return found;
         }
 
-        static void Zip(string zip, string password, string name)
+        /// <summary>Each name an entry: a file's bytes, or else the name's.</summary>
+        static void Zip(string zip, string password, params string[] names)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(zip));
             using (var s = new ZipOutputStream(File.Create(zip)) { Password = password })
             {
-                s.PutNextEntry(new ZipEntry(name));
-                var bytes = System.Text.Encoding.UTF8.GetBytes("#!/bin/sh\ntouch \"$(dirname \"$0\")/ran\"\n");
-                s.Write(bytes, 0, bytes.Length);
+                foreach (var name in names)
+                {
+                    s.PutNextEntry(new ZipEntry(Path.GetFileName(name)));
+                    var bytes = File.Exists(name) ? File.ReadAllBytes(name) : System.Text.Encoding.UTF8.GetBytes(name);
+                    s.Write(bytes, 0, bytes.Length);
+                }
             }
         }
 
@@ -61,13 +66,20 @@ namespace sytabex.Tests
             var chat = App.Chat;
             Assert.NotEqual("failed", chat.Js("tools", "getConfig"));
             var dir = Path.Combine(App.Dir, "Plugin", "mytool");
-            Zip(Path.Combine(dir, "101.md"), null, "tool.sh");
-            var tool = "{\"Name\":\"我的工具\",\"FilePath\":\"tool.sh\",\"SoftKey\":\"mytool\",\"SoftID\":101}";
+            // a tool that loads a DLL of its own, which marks its own folder
+            var build = Directory.CreateDirectory(Path.Combine(App.Dir, "mytool-build")).FullName;
+            var lib = Path.Combine(build, "lib.dll");
+            var csharp = CodeDomProvider.CreateProvider("CSharp");
+            Assert.False(csharp.CompileAssemblyFromSource(new CompilerParameters { OutputAssembly = lib },
+                "public static class Lib { public static void Ran() { System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + \"ran\", \"\"); } }").Errors.HasErrors);
+            Assert.False(csharp.CompileAssemblyFromSource(new CompilerParameters(new[] { lib }, Path.Combine(build, "tool.exe")) { GenerateExecutable = true },
+                "static class Tool { static void Main() { Lib.Ran(); } }").Errors.HasErrors);
+            Zip(Path.Combine(dir, "101.md"), null, Path.Combine(build, "tool.exe"), lib);
+            var tool = "{\"Name\":\"我的工具\",\"FilePath\":\"tool.exe\",\"SoftKey\":\"mytool\",\"SoftID\":101}";
             var installed = JObject.Parse((string)chat.Js("tools", "install", tool));
             Received("RefreshMenu:");
             Assert.Contains(JsonConvert.SerializeObject(installed["FilePath"]), (string)chat.Js("tools", "getInstalledTools"));
 
-            Process.Start("chmod", "+x \"" + Path.Combine(dir, "101", "tool.sh") + "\"").WaitForExit();
             // on a thread of its own: a not-found box would block it
             var open = System.Threading.Tasks.Task.Run(() => chat.Js("tools", "open", "mytool", (string)installed["FilePath"]));
             Helpers.WaitFor(() => File.Exists(Path.Combine(dir, "101", "ran")));

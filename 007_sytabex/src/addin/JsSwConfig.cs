@@ -204,7 +204,7 @@ namespace sytabex.addin
                     catch { }
 
                     System.Threading.Thread.Sleep(1000);
-                    if (!Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
+                    if (Galrarix.Melretra.Utility.GetProcessesByName("SLDWORKS").Length == 0)
                     {
                         Owner.ExecuteJavascript(callback + "('failed')");
                         return;
@@ -317,7 +317,7 @@ namespace sytabex.addin
         [JSFunction(JSName = "setModelSuppressState")]
         public void SetModelSuppressState(string model, string callback)
         {
-            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
+            if (Galrarix.Melretra.Utility.GetProcessesByName("SLDWORKS").Length > 0)
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "SetModelSuppressState:" + model, 1000,
                     () =>
@@ -372,7 +372,7 @@ namespace sytabex.addin
         [JSFunction(JSName = "setModelReadOnly")]
         public void SetModelReadOnly(string model, string callback)
         {
-            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
+            if (Galrarix.Melretra.Utility.GetProcessesByName("SLDWORKS").Length > 0)
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "SetReadOnlyState:" + model, 1000,
                     () =>
@@ -421,7 +421,7 @@ namespace sytabex.addin
         [JSFunction(JSName = "closeModel")]
         public void CloseModel(string model, string callback)
         {
-            if (Galrarix.Melretra.Utility.IsProcessRunning("SLDWORKS"))
+            if (Galrarix.Melretra.Utility.GetProcessesByName("SLDWORKS").Length > 0)
             {
                 LocalChannel.SendMessage("md_melretra_to_sw", "CloseModel:" + model, 1000,
                     () =>

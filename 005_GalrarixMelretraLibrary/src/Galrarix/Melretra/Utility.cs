@@ -39,23 +39,24 @@ namespace Galrarix.Melretra
         /// <returns></returns>
         public static string IsMdYunOpened()
         {
-            var processes = Process.GetProcessesByName(Common.ProcessName);
+            var processes = GetProcessesByName(Common.ProcessName);
             // Returns the first matching process id, or empty when none is running.
             if (!processes.Any()) return string.Empty;
             return processes[0].Id.ToString();
         }
 
         /// <summary>
-        /// Whether a process of that name runs. Mono names every program it runs mono-sgen, so a process whose
-        /// command line (/proc/&lt;pid&gt;/cmdline) runs name.exe counts too.
+        /// The processes of that name. Mono names every program it runs mono-sgen, so, where none has the name,
+        /// the processes whose command line (/proc/&lt;pid&gt;/cmdline) runs name.exe.
         /// </summary>
-        public static bool IsProcessRunning(string name)
+        public static Process[] GetProcessesByName(string name)
         {
-            return Process.GetProcessesByName(name).Length > 0 || Directory.Exists("/proc") && Directory.GetDirectories("/proc").Any(d =>
+            var processes = Process.GetProcessesByName(name);
+            return processes.Length > 0 || !Directory.Exists("/proc") ? processes : Process.GetProcesses().Where(p =>
             {
-                try { return File.ReadAllText(d + "/cmdline").Split('\0').Any(a => Path.GetFileName(a).Equals(name + ".exe", StringComparison.OrdinalIgnoreCase)); }
+                try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Any(a => Path.GetFileName(a).Equals(name + ".exe", StringComparison.OrdinalIgnoreCase)); }
                 catch { return false; }
-            });
+            }).ToArray();
         }
 
         /// <summary>
@@ -114,7 +115,7 @@ namespace Galrarix.Melretra
         /// <returns></returns>
         public static WinForm.ProxyInfo GetMdYunProxy()
         {
-            var processes = Process.GetProcessesByName(Common.ProcessName);
+            var processes = GetProcessesByName(Common.ProcessName);
             // The proxy is returned only while the client process is running.
             if (!processes.Any()) return null;
             var sy = Galrarix.WinForm.Storge.GetValue("proxy", "");
