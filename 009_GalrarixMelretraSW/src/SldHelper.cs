@@ -203,15 +203,11 @@ namespace Galrarix.Melretra.SW
             }
             int m_IntOdPunit = ((SolidWorks.Interop.sldworks.IDimension)m_IDimension).GetType();
             double m_DoubleOutputValue = Convert.ToDouble(m_DimVlue);
-            // Linear values are rescaled by size: 0.05 becomes 50, 2500 becomes 2.5, and 250 is
-            // passed unchanged. A value below 1 that becomes 1000 or more after multiplying is
-            // divided again, so 1 is the smallest value that stays at 1000 times.
+            // Linear values come in millimetres and SetSystemValue2 takes metres, so 250 becomes
+            // 0.25.
             if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleLinear)
             {
-                if (m_DoubleOutputValue < 1)
-                    m_DoubleOutputValue *= 1000;
-                if (m_DoubleOutputValue >= 1000)
-                    m_DoubleOutputValue /= 1000;
+                m_DoubleOutputValue /= 1000;
             }
             else if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleAngular)
             {
@@ -294,11 +290,14 @@ namespace Galrarix.Melretra.SW
 
             //根据配置驱动零件
             string m_AsmBaseDir = new FileInfo(modelPath).DirectoryName + "\\";
+            // The assembly's component files, at every level, so a part kept in another folder is
+            // found where the assembly references it.
+            string[] m_CompPaths = ((object[])((SolidWorks.Interop.sldworks.AssemblyDoc)p_IModelDoc2).GetComponents(false) ?? new object[0]).Select(x => ((SolidWorks.Interop.sldworks.Component2)x).GetPathName()).ToArray();
             foreach (PartGroup item in newListGroup)
             {
-                // Part files are looked for next to the source assembly and are saved into the
-                // target folder under the same name.
-                string prtsrcPath = m_AsmBaseDir + item.PartName + ".sldprt";
+                // A part file is taken from the component with that file name, else looked for next
+                // to the source assembly; it is saved into the target folder under the same name.
+                string prtsrcPath = m_CompPaths.FirstOrDefault(x => string.Equals(Path.GetFileName(x.Replace('\\', '/')), item.PartName + ".sldprt", StringComparison.OrdinalIgnoreCase)) ?? m_AsmBaseDir + item.PartName + ".sldprt";
                 p_IModelDoc2 = OpenDoc6(prtsrcPath);
                 DrivePartModel(p_IModelDoc2.GetPathName(), item.PartParams, m_savepath + "\\" + item.PartName + ".sldprt");
             }

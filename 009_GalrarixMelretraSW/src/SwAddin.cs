@@ -238,11 +238,11 @@ namespace Galrarix.Melretra.SW
                 if (config.MenuType == MenuTypeEnum.button)
                 {
                     // Index is the count before insert, so buttons are numbered 0, 1, 2 in
-                    // depth-first order. A repeated SoftKey overwrites its entry with a new index
-                    // equal to the current count, which can skip numbers and leave a gap.
+                    // depth-first order. A repeated SoftKey overwrites its entry but keeps its
+                    // index, so Index stays the entry's position in the dictionary.
                     SoftConfigs[config.SoftKey] = new ConfigIndex
                     {
-                        Index = SoftConfigs.Count,
+                        Index = SoftConfigs.TryGetValue(config.SoftKey, out var known) ? known.Index : SoftConfigs.Count,
                         FilePath = config.FilePath,
                         SoftKey = config.SoftKey
                     };
@@ -297,14 +297,17 @@ namespace Galrarix.Melretra.SW
                     }
                     else
                     {
-                        // With neither the jpg nor the bmp present, FromFile throws and the rest
-                        // of the strip is not drawn.
+                        // With neither the jpg nor the bmp present, FromFile throws and the
+                        // button's slot in the strip stays blank.
                         logo16 = Image.FromFile(SwToolConfig.LogoPath(cfg.SoftKey));
                         logo24 = Image.FromFile(SwToolConfig.LogoPath_Big(cfg.SoftKey));
                     }
                     //复制图片至笔刷上
                     gToolBar16.DrawImage(logo16, cfg.Index * 16, 0, 16, 16);
                     gToolBar24.DrawImage(logo24, cfg.Index * 24, 0, 24, 24);
+                }
+                catch (FileNotFoundException)
+                {
                 }
                 finally
                 {
@@ -396,7 +399,9 @@ namespace Galrarix.Melretra.SW
         private void LoadCommandGroup(List<SwConfigModel> configList, CommandGroup cmdGroup, List<int> cmdIndexArray)
         {
             var childrenGroups = new List<SwConfigModel>();
-            int cmdIndex = 0;
+            // Starts at the last item of the previous level, so a level without visible buttons
+            // records the previous boundary again.
+            int cmdIndex = cmdIndexArray.LastOrDefault() - 1;
             foreach (var config in configList)
             {
                 if (config.MenuType == MenuTypeEnum.button)
@@ -416,8 +421,7 @@ namespace Galrarix.Melretra.SW
                 }
             }
             // Each level records one past its last toolbar item index, which marks the end of that
-            // level's tab box. If a level has no visible button, cmdIndex stays 0 and 1 is
-            // recorded, so a box can repeat item 0 or come out empty.
+            // level's tab box. A level with no visible button gets an empty box.
             cmdIndexArray.Add(cmdIndex + 1);
             foreach (var group in childrenGroups)
             {
@@ -643,8 +647,8 @@ namespace Galrarix.Melretra.SW
         {
             try
             {
-                // funcNum is a position in the dictionary's enumeration order, which is assumed to
-                // match Index. That holds only if no key was overwritten or removed.
+                // funcNum is a position in the dictionary's enumeration order, which matches Index
+                // because an overwritten key keeps its index and no key is removed.
                 var softConfig = SoftConfigs.ElementAt(funcNum).Value;
                 // Fixed keys are routed to built-in actions, and any other key runs as a plugin
                 // from its file path.

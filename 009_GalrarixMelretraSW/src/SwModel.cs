@@ -20,20 +20,23 @@ namespace Galrarix.Melretra.SW
             try
             {
                 // On failure the main model is closed by file name so it is not left open in the
-                // CAD session.
+                // CAD session, and the error goes on to the caller.
                 SldHelper.DriveModelFile(entity.MainModelPath, entity);
             }
             catch
             {
                 SwAddinGlobal.SldWorksApp.CloseDoc(Path.GetFileName(entity.MainModelPath));
-            }   
-
-            // Every file in the model's folder except .mdprt files is deleted after driving; a
-            // file that cannot be deleted is skipped silently.
-            var files = new DirectoryInfo(Path.GetDirectoryName(entity.MainModelPath)).GetFiles().Where(x => !x.Extension.ToLower().Equals(".mdprt"));
-            foreach (var file in files)
+                throw;
+            }
+            finally
             {
-                try { file.Delete(); }catch { }
+                // Every file in the model's folder except .mdprt files is deleted after driving,
+                // whether it succeeded or not; a file that cannot be deleted is skipped silently.
+                var files = new DirectoryInfo(Path.GetDirectoryName(entity.MainModelPath)).GetFiles().Where(x => !x.Extension.ToLower().Equals(".mdprt"));
+                foreach (var file in files)
+                {
+                    try { file.Delete(); }catch { }
+                }
             }
         }
 

@@ -147,6 +147,25 @@ namespace Galrarix.Melretra.SW.Tests
         }
 
         [Fact]
+        public void RefreshMenu_GroupOfHiddenButtonsWithoutLogo_StillBuildsMenusAndTabs()
+        {
+            File.WriteAllText(Path.Combine(f.AddinDir, "Plugin", "Addin_Config.json"), "[{\"Name\":\"工具组\",\"MenuType\":2,\"SubItems\":[{\"Name\":\"隐藏项\",\"SoftKey\":\"nologo\",\"VisibleToolBar\":false}]}]");
+            AddinFixture.Send(ToSw, "RefreshMenu:");
+            Helpers.WaitFor(() => f.App.Menus.Any(m => m.Name == "隐藏项"));
+            Helpers.WaitFor(() => f.App.CommandManagers.Single().Tabs.Count == 3 && f.App.CommandManagers.Single().Tabs.All(t => t.Boxes.Count == 2));
+            Assert.Empty(f.App.CommandManagers.Single().Tabs[0].Boxes[1].CommandIDs);
+        }
+
+        [Fact]
+        public void DriveModel_ReportsAFailedDriveAndStillClearsTheFolder()
+        {
+            var left = Part("df/left.sldprt");
+            var entity = new DriveModelEntity { ModelPath = left + "x", MainModelPath = left + "x", SavePath = left + "y" };
+            Assert.ThrowsAny<Exception>(() => new SwModel().DriveModel(entity));
+            Assert.False(File.Exists(left));
+        }
+
+        [Fact]
         public void PluginButton_UnpacksTheNewestPackageAndStartsThePlugin()
         {
             var marker = InstallPlugin();
@@ -228,7 +247,7 @@ namespace Galrarix.Melretra.SW.Tests
         [Fact]
         public void DriveModel_Assembly_DrivesItsPartsAndConfigurationsIntoTheSaveFolder()
         {
-            var bolt = f.Doc("da/src/Bolt.SLDPRT", new
+            var bolt = f.Doc("da/src/零件/Bolt.SLDPRT", new
             {
                 configurations = new[] { new { name = "默认" }, new { name = "长" } },
                 dimensions = new[] { new { name = "D1@草图1", type = 0, value = 0.01 } },
@@ -238,7 +257,7 @@ namespace Galrarix.Melretra.SW.Tests
             var entity = new
             {
                 ModelPath = asm, MainModelPath = asm, ModelName = "新装配", SavePath = save,
-                DimensionParams = new[] { new { N = "D1@草图1@Bolt<1>", V = "0.02", T = "Dimension" }, new { N = "Bolt<1>", V = "长", T = "ConfigSel" } },
+                DimensionParams = new[] { new { N = "D1@草图1@Bolt<1>", V = "20", T = "Dimension" }, new { N = "Bolt<1>", V = "长", T = "ConfigSel" } },
             };
             AddinFixture.Send(ToSw, "DriveModel:" + JsonConvert.SerializeObject(entity));
             Helpers.WaitFor(() => !File.Exists(asm));
@@ -246,18 +265,22 @@ namespace Galrarix.Melretra.SW.Tests
             var comp = Read(Path.Combine(outDir, "新装配.sldasm"))["components"][0];
             Assert.Equal("长", (string)comp["configuration"]);
             Assert.Equal(Path.Combine(outDir, "Bolt.sldprt"), ((string)comp["path"]).Replace('\\', '/'));
-            Assert.Equal(20.0, (double)Read(Path.Combine(outDir, "Bolt.sldprt"))["dimensions"][0]["value"], 6);
+            Assert.Equal(0.02, (double)Read(Path.Combine(outDir, "Bolt.sldprt"))["dimensions"][0]["value"], 6);
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(asm)));
         }
 
         [Fact]
         public void PropWrite_NameLeavesASavedDocumentsTitle()
         {
-            var doc = f.Open(Part("pw/Shaft.SLDPRT"));
+            var doc = f.Open(f.Doc("pw/Shaft.SLDPRT", new { box = new[] { 0, 0, 0, 0.1, 0.02, 0.005 } }));
             using (var card = new PipeListener("PropWriteChannel"))
             {
                 AddinFixture.Send(ToSw, "PropWriteChannel:" + JsonConvert.SerializeObject(new { MsgType = 0, Prop = new[] { new { Name = "名称", Value = "传动轴", IsWriteCustom = true } }, SavePath = "" }));
                 Assert.True((bool)JObject.Parse(card.Next("{"))["State"]);
+                AddinFixture.Send(ToSw, "PropWriteChannel:" + JsonConvert.SerializeObject(new { MsgType = 0, Prop = new[] { new { Name = "规格", Value = "M8", IsWriteCustom = true } } }));
+                Assert.True((bool)JObject.Parse(card.Next("{"))["State"]);
+                AddinFixture.Send(ToSw, "PropWriteChannel:" + JsonConvert.SerializeObject(new { MsgType = 1, IsLoadNow = false, IsAsmsSelect = false }));
+                Assert.Equal(new[] { 100.0, 20.0, 5.0 }, JObject.Parse(card.Next("{"))["Data"]["BLCC"].Select(x => (double)x));
             }
             Assert.Equal("传动轴", doc.Extension.CustomPropertyManager[""].Get("名称"));
             Assert.Equal("Shaft.SLDPRT", doc.GetTitle());

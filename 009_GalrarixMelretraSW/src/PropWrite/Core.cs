@@ -110,10 +110,11 @@ namespace Galrarix.Melretra.SW.PropWrite
                         }
                     }
                     // Writing a property with one of these names also sets the model material,
-                    // whether it went to the custom or the configuration set.
+                    // whether it went to the custom or the configuration set. A drawing has no
+                    // active configuration, and SetModelMaterial skips it.
                     if (itemName == "材料" || itemName == "材质")
                     {
-                        SwHelper.SetModelMaterial(doc2, propValue, doc2.IGetActiveConfiguration().Name);
+                        SwHelper.SetModelMaterial(doc2, propValue, doc2.IGetActiveConfiguration()?.Name);
                     }
                     if (itemName == "名称")
                     {
@@ -127,7 +128,7 @@ namespace Galrarix.Melretra.SW.PropWrite
                 res.Data = "写入属性成功";
                 // A missing or empty SavePath means no copy is saved. The SaveAs error is caught
                 // here so its message is told apart from a property-write error.
-                String savePath = !String.IsNullOrEmpty(msgInfo.SavePath.Value) ? (string)msgInfo.SavePath.Value : "";
+                String savePath = !String.IsNullOrEmpty(msgInfo.SavePath?.Value) ? (string)msgInfo.SavePath.Value : "";
                 if (!String.IsNullOrEmpty(savePath))
                 {
                     try
