@@ -601,7 +601,7 @@ namespace Galrarix.WinForm
         {
             if (!string.IsNullOrEmpty(progress)) {
                 return Galrarix.WinForm.Net.NetFile.StartDownload(url, filepath, (ProgressArgs args) => {
-                    this.Owner.ExecuteJavascript(string.Format("{0}('{1}',{2},{3},'{4}','{5}',{6})", progress, args.DownloadID, args.Percent, args.Speed, args.Status, args.StatusDesc?.Replace(@"\",@"\\"), args.TotalSize));
+                    this.Owner.ExecuteJavascript(string.Format("{0}('{1}',{2},{3},'{4}',{5},{6})", progress, args.DownloadID, args.Percent, args.Speed, args.Status, JsonConvert.ToString(args.StatusDesc ?? "", '\''), args.TotalSize));
                 }, downloadId:downloadId);
             } else {
                 return Galrarix.WinForm.Net.NetFile.StartDownload(url, filepath, downloadId:downloadId);
@@ -647,7 +647,7 @@ namespace Galrarix.WinForm
         {
             if (!string.IsNullOrEmpty(progress)) {
                 return Galrarix.WinForm.Net.NetFile.StartUpload(filepath, signatureStr, contentType, (UploadProgressArgs args) => {
-                    this.Owner.ExecuteJavascript(string.Format("{0}('{1}',{2},{3},'{4}','{5}',{6})", progress, args.UploadID, args.Percent, args.Speed, args.Status, args.StatusDesc?.Replace(@"\",@"\\"), args.TotalSize));
+                    this.Owner.ExecuteJavascript(string.Format("{0}('{1}',{2},{3},'{4}',{5},{6})", progress, args.UploadID, args.Percent, args.Speed, args.Status, JsonConvert.ToString(args.StatusDesc ?? "", '\''), args.TotalSize));
                 }, uploadId: uploadId);
             } else {
                 return Galrarix.WinForm.Net.NetFile.StartUpload(filepath, signatureStr, contentType, uploadId: uploadId);

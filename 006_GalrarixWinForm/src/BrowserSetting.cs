@@ -52,11 +52,9 @@ namespace Galrarix.WinForm
                     settings.UserAgent = $"Mozilla/5.0 (Windows NT 6.2; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/47.0.2526.80 Safari/537.36 Caldalio";
                 }, 
                 commandline => {
-                    commandline.AppendSwitch("disable-web-security");
                     commandline.AppendSwitchWithValue("--force-device-scale-factor", "1");
                     commandline.AppendSwitchWithValue("enable-webgl", "1");
                     commandline.AppendSwitchWithValue("ignore-gpu-blacklist", "1");
-                    commandline.AppendSwitchWithValue("allow-file-access-from-files", "1");
                 }) == false)
             {
                 return false;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using NetDimension.Windows.Imports;
 using Chromium.Event;
+using Newtonsoft.Json;
 
 namespace Galrarix.WinForm
 {
@@ -46,19 +47,20 @@ namespace Galrarix.WinForm
                 {
                     if(string.IsNullOrEmpty(item.TabID)) item.TabID = Guid.NewGuid().ToString("N");
                     if (MyFrameObject.BrowserContents.ContainsKey(item.TabID))//页面重新加载: 只重建Tab按钮
-                        GlobalObject.Browser.ExecuteJavascript($"tab_create('{item.Title}','{item.Icon}','{item.TabID}',{(item.AllowClose ? 1 : 0)},{item.Width})");
+                        GlobalObject.Browser.ExecuteJavascript($"tab_create({JsString(item.Title)},{JsString(item.Icon)},{JsString(item.TabID)},{(item.AllowClose ? 1 : 0)},{item.Width})");
                     else
                         TriggerOpenUrl(item.Url, item.Title, item.Icon, item.TabID, item.AllowClose, item.Width, true, item.Addins, false);
                 }
                 if (defaultUrls.Count > 0)
                 {
                     var activeUrl = defaultUrls.LastOrDefault(x => !x.LazyLoad) ?? defaultUrls[0];
-                    GlobalObject.Browser.ExecuteJavascript($"tab_active('{activeUrl.TabID}')");
+                    GlobalObject.Browser.ExecuteJavascript($"tab_active({JsString(activeUrl.TabID)})");
                 }
             });         
         }
         public Lazy<FrameContentBrowser> TriggerOpenUrl(string url, string title = null, string icon = null, string key = null, bool allowClose = true, int width = 0,bool lazyLoad=false, IAddin[] addins = null, bool? active = null)
         {
+            if (string.IsNullOrEmpty(key)) key = Guid.NewGuid().ToString("N");
             Lazy<FrameContentBrowser> content;
             if (!MyFrameObject.BrowserContents.TryGetValue(key, out content))
             {
@@ -70,7 +72,7 @@ namespace Galrarix.WinForm
                     return content;
                 }
                 //触发浏览器显示新页面
-                GlobalObject.Browser.ExecuteJavascript($"tab_create('{title}','{icon}','{key}',{(allowClose ? 1 : 0)},{width})");
+                GlobalObject.Browser.ExecuteJavascript($"tab_create({JsString(title)},{JsString(icon)},{JsString(key)},{(allowClose ? 1 : 0)},{width})");
 
                 //创建一个容器
                 content = new Lazy<FrameContentBrowser>(() => {
@@ -93,7 +95,7 @@ namespace Galrarix.WinForm
                 MyFrameObject.BrowserContents[key] = content;
                 if (active == true || (active == null && BrowserSetting.ActiveNewTab) || (MyFrameObject.BrowserContents.Count == 1 && active != false))
                 {
-                    GlobalObject.Browser.ExecuteJavascript($"tab_active('{key}')");
+                    GlobalObject.Browser.ExecuteJavascript($"tab_active({JsString(key)})");
                 }
                 else if (!lazyLoad)
                 {
@@ -102,7 +104,7 @@ namespace Galrarix.WinForm
             }
             else
             {
-                GlobalObject.Browser.ExecuteJavascript($"tab_active('{key}')");
+                GlobalObject.Browser.ExecuteJavascript($"tab_active({JsString(key)})");
                 if (!string.IsNullOrEmpty(url) && content.Value.Url.ToString() != url)
                 {
                     content.Value.LoadUrl(url);
@@ -112,6 +114,9 @@ namespace Galrarix.WinForm
                 this.ShowActive();
             return content;
         }
+
+        /// <summary>A single-quoted JS string literal of value (null as empty), for the header page's calls.</summary>
+        static string JsString(string value) => JsonConvert.ToString(value ?? "", '\'');
 
         public event HotKeyCallbackHandler OnHotKeyPress;
         protected override void WndProc(ref Message m)

@@ -66,6 +66,11 @@ namespace Galrarix.WinForm.Tests
             page.Js("md", "openTab", "http://t.example/tools", "工具箱", "icon-sheji", "sheji");
             Helpers.WaitFor(() => frame != null && frame.Scripts().Contains("tab_active('sheji')"));
             Assert.Contains("tab_create('工具箱','icon-sheji','sheji',1,0)", frame.Scripts());
+            // a title with a quote stays one string in the header page's call; a tab opened without a key gets one
+            page.Js("md", "openTab", "http://t.example/doc", "Tom's 图纸", "icon-doc", "doc", false, 0, true, 1);
+            Assert.Contains("tab_create('Tom\\'s 图纸','icon-doc','doc',1,0)", frame.Scripts());
+            Ui.Run(() => frame.TriggerOpenUrl("http://t.example/plain", "plain", lazyLoad: true, active: false));
+            Assert.Contains(frame.Scripts(), s => System.Text.RegularExpressions.Regex.IsMatch(s, @"^tab_create\('plain','','\w{32}',1,0\)$"));
 
             // the header page shows the tab through the frame object
             frame.Js("frame", "show", "sheji");
