@@ -50,8 +50,7 @@ namespace sytabex
         private static string GetText()
         {
             // The tooltip has three lines: the application name, the user name (or the nick name
-            // when it is empty), and the company. On .NET Framework, NotifyIcon.Text rejects text
-            // longer than 63 characters.
+            // when it is empty), and the company, cut to the 63 characters NotifyIcon.Text accepts.
             var user = Galrarix.Melretra.Utility.GetLoginInfo();
             var userName = user.UserName;
             if (string.IsNullOrEmpty(userName))
@@ -59,7 +58,7 @@ namespace sytabex
             // A CompID of zero or below counts as a personal account.
             var compName = Convert.ToInt64(user.CompID) > 0 ? user.CompName : "个人用户";
             var text = Config.ApplicationName + Environment.NewLine + userName + Environment.NewLine + compName;
-            return text;
+            return text.Length > 63 ? text.Substring(0, 63) : text;
         }
 
         /// <summary>

@@ -47,6 +47,9 @@ namespace sytabex.Tests
                 chat.Js("im", "registerReceiveEvent", "onRecv");
                 chat.Js("im", "registerSendMsgResultEvent", "onSent");
                 chat.Js("im", "registerGroupNoticeEvent", "onNotice");
+                // a second window registered for messages: each gets them once, under its own callback
+                var w = App.Run(() => { var f = new WindowBrowser(url: "http://local.app.example/web/im2"); f.Show(); return f; });
+                w.Js("im", "registerReceiveEvent", "onRecv2");
                 chat.Js("im", "login", "ima", "onLogin");
                 chat.Executed("onLogin(1)");
                 chat.Executed("onLogin(0)");
@@ -57,6 +60,13 @@ namespace sytabex.Tests
                     System.Threading.Thread.Sleep(300);
                     return chat.Scripts().Contains("onRecv(\"imb\",\"ima\",\"hi\")");
                 });
+                w.Executed("onRecv2(\"imb\",\"ima\",\"hi\")");
+                Assert.DoesNotContain(w.Scripts(), s => s.StartsWith("onRecv("));
+                Assert.DoesNotContain(chat.Scripts(), s => s.StartsWith("onRecv2("));
+                // closed, its handler leaves the event
+                App.Run(() => { w.Dispose(); return 0; });
+                var handlers = (System.Delegate)typeof(Galrarix.WinForm.IM.NetMessage).GetField("OnReceiveTextMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                Assert.DoesNotContain(handlers.GetInvocationList(), d => ((sytabex.addin.JsNetMessage)d.Target).Owner == w);
                 var key = (uint)chat.Js("im", "sendText", "你好", "imb");
                 chat.Executed("onSent(" + key + ",1,\"\")");
 

@@ -25,6 +25,23 @@ namespace sytabex.Tests
         }
 
         [Fact]
+        public void ALongCompanyNameIsCutToTheTrayTooltipLimit()
+        {
+            var login = Storge.GetValue("login", "");
+            Storge.SetValue("login", login.Replace("测试机械厂", "Jiangsu Precision Machinery Manufacturing Co., Ltd. Wuxi Branch"), "");
+            try
+            {
+                App.Run(() => { MelretraTray.InitializeNotify(); return 0; });
+                Assert.Equal("今日制造\n张工\nJiangsu Precision Machinery Manufacturing Co., Ltd. Wux", MelretraTray.tray.Text);
+            }
+            finally
+            {
+                Storge.SetValue("login", login, "");
+                App.Run(() => { MelretraTray.InitializeNotify(); return 0; });
+            }
+        }
+
+        [Fact]
         public void DebugSwitchTurnsOnTheReloadKey()
         {
             var chat = App.Chat;

@@ -106,6 +106,11 @@ namespace sytabex.Tests
             chat.Js("tools", "driveModel", "{\"ModelPath\":\"/models/m1/m1.zip\",\"SavePath\":\"/models/out/轴.SLDPRT\"}", "onDrive");
             Assert.EndsWith("轴.SLDPRT", (string)JObject.Parse(Received("DriveModel:").Substring(11))["MainModelPath"]);
             chat.Executed("onDrive('success')");
+            // an archive that does not open: the page is told, the archive stays
+            File.WriteAllText(Path.Combine(models, "m1", "m2.zip"), "not a zip");
+            chat.Js("tools", "driveModel", "{\"ModelPath\":\"/models/m1/m2.zip\",\"SavePath\":\"/models/out/m2.SLDPRT\"}", "onBad");
+            chat.Executed("onBad('failed')");
+            Assert.True(File.Exists(Path.Combine(models, "m1", "m2.zip")));
 
             Zip(Path.Combine(models, "s1.zip"), "STEP_ARCHIVE_PASSWORD", "s1.step");
             Directory.CreateDirectory(Path.Combine(models, "out"));

@@ -39,7 +39,16 @@ namespace sytabex.addin
 
         public IAddin GetInstance(BaseBrowser owner)
         {
-            return new JsNetMessage() { Owner = owner };
+            var im = new JsNetMessage() { Owner = owner };
+            // a closed window's handlers leave the static events
+            owner.Disposed += (s, e) =>
+            {
+                NetMessage.OnLoginStateChanged -= im.NetMessage_OnLoginStateChanged;
+                NetMessage.OnSendTextMessageResult -= im.NetMessage_OnSendTextMessageResult;
+                NetMessage.OnReceiveTextMessage -= im.NetMessage_OnReceiveTextMessage;
+                NetMessage.OnReceiveGroupNotice -= im.NetMessage_OnReceiveGroupNotice;
+            };
+            return im;
         }
 
         [JSFunction(JSName = "login")]
@@ -285,7 +294,8 @@ namespace sytabex.addin
                 {
                     var browser = forms[i];
                     if (browser.IsDisposed) forms.RemoveAt(i);
-                    else browser.ExecuteJavascript(command);
+                    // each window's own handler calls it, under that window's callback
+                    else if (browser == this.Owner) browser.ExecuteJavascript(command);
                 }
             }
         }

@@ -177,7 +177,12 @@ namespace sytabex.addin
             {
                 Utility.ExtractZip(modelPath, modelDir, "PART_ARCHIVE_PASSWORD", false);
             }
-            catch { }
+            catch
+            {
+                // the archive stays for another try
+                Owner.ExecuteJavascript(callback + "('failed')");
+                return;
+            }
 
             try
             {
@@ -217,7 +222,7 @@ namespace sytabex.addin
                         },
                         () =>
                         {
-                            var otherFiles = new DirectoryInfo(Path.GetDirectoryName(driveModelEntity.MainModelPath)).GetFiles().Where(x => !x.Extension.ToLower().Equals(".mdprt"));
+                            var otherFiles = new DirectoryInfo(modelDir).GetFiles().Where(x => !x.Extension.ToLower().Equals(".mdprt"));
 
                             foreach (var otherFile in otherFiles)
                             {
