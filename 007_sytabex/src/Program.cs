@@ -425,7 +425,8 @@ namespace sytabex
             Rectangle rectangle = GetItemRect(e.Item);
 
             // The highlight shows only when the item is both selected and enabled.
-            g.FillRectangle(e.Item.Selected && e.Item.Enabled ? new SolidBrush(SelectedItemBrush) : new SolidBrush(Color.White), rectangle);
+            using (var brush = new SolidBrush(e.Item.Selected && e.Item.Enabled ? SelectedItemBrush : Color.White))
+                g.FillRectangle(brush, rectangle);
         }
 
         protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
@@ -441,10 +442,11 @@ namespace sytabex
         {
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, e.Item.Width, e.Item.Height));
+            g.FillRectangle(Brushes.White, new Rectangle(0, 0, e.Item.Width, e.Item.Height));
             // The line runs across the item's vertical middle: a 5-pixel separator draws it at y
             // 2.
-            g.DrawLine(new Pen(SeparatorColor), new Point(e.Item.Bounds.Left, e.Item.Bounds.Height / 2), new Point(e.Item.Bounds.Right, e.Item.Bounds.Height / 2));
+            using (var pen = new Pen(SeparatorColor))
+                g.DrawLine(pen, new Point(e.Item.Bounds.Left, e.Item.Bounds.Height / 2), new Point(e.Item.Bounds.Right, e.Item.Bounds.Height / 2));
         }
 
         protected override void OnRenderToolStripBorder(ToolStripRenderEventArgs e)
@@ -457,11 +459,13 @@ namespace sytabex
 
             if (toolStrip is MenuStrip)
             {
-                g.DrawRectangle(new Pen(Color.FromArgb(255, 255, 255)), new Rectangle(e.AffectedBounds.X, e.AffectedBounds.Y, e.AffectedBounds.Width - 1, e.AffectedBounds.Height - 1));
+                using (var pen = new Pen(Color.FromArgb(255, 255, 255)))
+                    g.DrawRectangle(pen, new Rectangle(e.AffectedBounds.X, e.AffectedBounds.Y, e.AffectedBounds.Width - 1, e.AffectedBounds.Height - 1));
             }
             else
             {
-                g.DrawRectangle(new Pen(Color.FromArgb(197, 196, 193)), new Rectangle(e.AffectedBounds.X, e.AffectedBounds.Y, e.AffectedBounds.Width - 1, e.AffectedBounds.Height - 1));
+                using (var pen = new Pen(Color.FromArgb(197, 196, 193)))
+                    g.DrawRectangle(pen, new Rectangle(e.AffectedBounds.X, e.AffectedBounds.Y, e.AffectedBounds.Width - 1, e.AffectedBounds.Height - 1));
             }
         }
 
@@ -499,6 +503,7 @@ namespace sytabex
                 gp.CloseFigure();
                 g.FillPath(sb1, gp);
             }
+            sb1.Dispose();
         }
 
         private Rectangle GetItemRect(ToolStripItem item)

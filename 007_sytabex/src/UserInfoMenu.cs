@@ -73,23 +73,19 @@ namespace sytabex
             Graphics g = pe.Graphics;
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
             // The white fill covers the default item background, including hover highlighting.
-            g.FillRectangle(new SolidBrush(Color.White), pe.ClipRectangle);
+            g.FillRectangle(Brushes.White, pe.ClipRectangle);
 
             if (!string.IsNullOrWhiteSpace(UserName))
             {
-                g.DrawString(UserName, UserNameFont, new SolidBrush(Color.FromArgb(0x25, 0x25, 0x25)), UserNameRect, new StringFormat
-                {
-                    LineAlignment = StringAlignment.Center,
-                    Trimming = StringTrimming.EllipsisCharacter,
-                });
+                using (var brush = new SolidBrush(Color.FromArgb(0x25, 0x25, 0x25)))
+                using (var format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
+                    g.DrawString(UserName, UserNameFont, brush, UserNameRect, format);
             }
             if (!string.IsNullOrWhiteSpace(Resume))
             {
-                g.DrawString(Resume, ResumeFont, new SolidBrush(Color.FromArgb(0xFF, 0x77, 0x77, 0x77)), ResumeRect, new StringFormat
-                {
-                    LineAlignment = StringAlignment.Center,
-                    Trimming = StringTrimming.EllipsisCharacter,
-                });
+                using (var brush = new SolidBrush(Color.FromArgb(0xFF, 0x77, 0x77, 0x77)))
+                using (var format = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
+                    g.DrawString(Resume, ResumeFont, brush, ResumeRect, format);
             }
         }
 
