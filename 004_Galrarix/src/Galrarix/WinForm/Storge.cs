@@ -46,7 +46,7 @@ namespace Galrarix.WinForm
 
         /// <summary>
         /// Write-through cache: GetValue reads it before the database, and entries are never
-        /// removed.
+        /// removed. Locking it also guards the connection, which the background save shares.
         /// </summary>
         private static readonly List<GroupKeyObj> CacheList = new List<GroupKeyObj>();
         /// <summary>
@@ -56,22 +56,25 @@ namespace Galrarix.WinForm
 
         public static void SetValue(string key,string value,string groupid="")
         {
-            var exist = CacheList.FirstOrDefault(x => x.groupId == groupid && x.key == key);
-            if (exist != null)
+            lock (CacheList)
             {
-                exist.value = value;
-                exist.isChanged = true;
-            }
-            else
-            {
-               
-                CacheList.Add(new GroupKeyObj { groupId = groupid, key=key,value = value, isChanged = true });
-            }
-            // A save already running still picks this entry up, because it rescans for changed
-            // entries after every write.
-            if (IsSaved)
-            {
-                SaveTask();
+                var exist = CacheList.FirstOrDefault(x => x.groupId == groupid && x.key == key);
+                if (exist != null)
+                {
+                    exist.value = value;
+                    exist.isChanged = true;
+                }
+                else
+                {
+                   
+                    CacheList.Add(new GroupKeyObj { groupId = groupid, key=key,value = value, isChanged = true });
+                }
+                // A save already running still picks this entry up, because it rescans for changed
+                // entries after every write.
+                if (IsSaved)
+                {
+                    SaveTask();
+                }
             }
         }
 
@@ -80,17 +83,32 @@ namespace Galrarix.WinForm
             IsSaved = false;
             Task.Factory.StartNew(() =>
             {
-                var obj = CacheList.FirstOrDefault(x => x.isChanged);
+                // Each scan and the IsSaved it gives happen under one lock, so a SetValue after a
+                // scan that finds nothing sees IsSaved true and starts a new save.
+                GroupKeyObj obj;
+                lock (CacheList)
+                {
+                    obj = CacheList.FirstOrDefault(x => x.isChanged);
+                    if (obj == null)
+                        IsSaved = true;
+                }
                 while (obj != null)
                 {
-                    // Cleared before writing, so a SetValue during the write marks the entry again
+                    // Cleared before writing, so a SetValue after the write marks the entry again
                     // and it is written once more.
-                    obj.isChanged = false;
-                    SetValueInternal(obj.key, obj.value, obj.groupId);
+                    lock (CacheList)
+                    {
+                        obj.isChanged = false;
+                        SetValueInternal(obj.key, obj.value, obj.groupId);
+                    }
                     System.Threading.Thread.Sleep(100);
-                    obj = CacheList.FirstOrDefault(x => x.isChanged);
+                    lock (CacheList)
+                    {
+                        obj = CacheList.FirstOrDefault(x => x.isChanged);
+                        if (obj == null)
+                            IsSaved = true;
+                    }
                 }
-                IsSaved = true;
             });
         }
 
@@ -138,17 +156,20 @@ namespace Galrarix.WinForm
 
         public static string GetValue(string key, string groupid="")
         {
-            var exist = CacheList.FirstOrDefault(x => x.groupId == groupid && x.key == key);
-            // A deleted key still returns "" from the cache rather than null.
-            if (exist != null)
-                return exist.value;
-            if (string.IsNullOrEmpty(groupid))
+            lock (CacheList)
             {
-                return connection.ExecuteScalar<string>("select [value] from [m_dics] where [key]=@key limit 1", new {key=key});
-            }
-            else
-            {
-                return connection.ExecuteScalar<string>("select [value] from [m_dics_c] where [groupid]=@groupid and [key]=@key limit 1", new {key=key, groupid = groupid });
+                var exist = CacheList.FirstOrDefault(x => x.groupId == groupid && x.key == key);
+                // A deleted key still returns "" from the cache rather than null.
+                if (exist != null)
+                    return exist.value;
+                if (string.IsNullOrEmpty(groupid))
+                {
+                    return connection.ExecuteScalar<string>("select [value] from [m_dics] where [key]=@key limit 1", new {key=key});
+                }
+                else
+                {
+                    return connection.ExecuteScalar<string>("select [value] from [m_dics_c] where [groupid]=@groupid and [key]=@key limit 1", new {key=key, groupid = groupid });
+                }
             }
         }
         
@@ -165,15 +186,19 @@ namespace Galrarix.WinForm
         {
             // Page is 1-based: page 3 with count 20 skips 40 rows. Newest first; reads only the
             // database, so unsaved cache entries are not listed.
-            var result = connection.Query<KeyValueObj>(string.Format("select [id],[key],[value] from [m_dics_c] where [groupid]=@groupid order by modifydate desc limit {0},{1}",(page-1)*count,count), new { groupid=groupid },buffered:true);
-            return result;
+            lock (CacheList)
+            {
+                var result = connection.Query<KeyValueObj>(string.Format("select [id],[key],[value] from [m_dics_c] where [groupid]=@groupid order by modifydate desc limit {0},{1}",(page-1)*count,count), new { groupid=groupid },buffered:true);
+                return result;
+            }
         }
         
 
         public static void Remove(int id)
         {
             // Deletes by row id only; the cache entry for that key keeps its value.
-            connection.Execute("delete from [m_dics_c] where [id]=@id", new { id=id});
+            lock (CacheList)
+                connection.Execute("delete from [m_dics_c] where [id]=@id", new { id=id});
         }
     }
 
