@@ -51,7 +51,7 @@ namespace Galrarix.Tests
                     var body = new StreamReader(context.Request.InputStream).ReadToEnd();
                     var token = context.Request.Headers["Token"];
                     response.StatusCode = token == "bad" ? 401 : 200;
-                    var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { method = context.Request.HttpMethod, token, body }));
+                    var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { method = context.Request.HttpMethod, token, body, query = context.Request.Url.Query }));
                     response.OutputStream.Write(bytes, 0, bytes.Length);
                 }
                 else
@@ -164,12 +164,38 @@ namespace Galrarix.Tests
         }
 
         [Fact]
+        public void Download_whose_progress_handler_throws_ends_as_an_error()
+        {
+            var seen = new List<ProgressArgs>();
+            NetFile.StartDownload($"http://127.0.0.1:{site.Port}/file/d", Path.Combine(dir, "d.bin"), a => { Record(seen, a); throw new InvalidOperationException(); });
+            WaitFor(seen, DOWN_STATUS.MD_ERROR);
+        }
+
+        [Fact]
+        public void Upload_that_throws_lets_go_of_its_id()
+        {
+            var errors = 0;
+            var signature = Signature("STSToken:Aws", Helpers.FreePort(), "secret", "k");
+            for (var i = 1; i <= 2; i++)
+            {
+                NetFile.StartUpload(Path.Combine(dir, "missing.bin"), signature, "application/octet-stream", a =>
+                {
+                    if (a.Status == UPLOAD_STATUS.MD_ERROR) Interlocked.Increment(ref errors);
+                    throw new InvalidOperationException();
+                });
+                Helpers.WaitFor(() => errors == i);
+                Thread.Sleep(200);
+            }
+        }
+
+        [Fact]
         public void HttpRequest_gets_and_posts_json()
         {
             var url = $"http://127.0.0.1:{site.Port}/json";
             var got = new HttpRequest().Get<Dictionary<string, string>>(url, null, "t1");
             Assert.Equal("GET", got["method"]);
             Assert.Equal("t1", got["token"]);
+            Assert.Equal("?a=1", new HttpRequest().Get<Dictionary<string, string>>(url, "a=1")["query"]);
             var posted = new HttpRequest().Post<Dictionary<string, string>>(url, "{\"a\":1}");
             Assert.Equal("POST", posted["method"]);
             Assert.Equal("{\"a\":1}", posted["body"]);

@@ -23,6 +23,9 @@ namespace Galrarix.WinForm.Net
         /// </summary>
         private static T HttpRequestInternal<T>(string url, MethodType method = MethodType.GET, string data = null, string token = null)
         {
+            // A GET carries its data in the query string: a GET request takes no body.
+            if (method == MethodType.GET && !string.IsNullOrEmpty(data))
+                url += (url.Contains("?") ? "&" : "?") + data;
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method =(method==MethodType.GET)?"get":"post";
             request.Accept = "application/json";
@@ -33,8 +36,7 @@ namespace Galrarix.WinForm.Net
             {
                 request.Headers.Add("Token", token);
             }
-            // A body is sent even for GET when data is given.
-            if (!string.IsNullOrEmpty(data))
+            if (method == MethodType.POST && !string.IsNullOrEmpty(data))
             {
                 var buffer = System.Text.Encoding.UTF8.GetBytes(data);
                 request.ContentLength = buffer.Length;

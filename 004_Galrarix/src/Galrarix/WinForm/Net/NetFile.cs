@@ -13,7 +13,8 @@ namespace Galrarix.WinForm.Net
     {
 
         /// <summary>
-        /// Running uploads keyed by upload ID; an entry is removed once its Upload call returns.
+        /// Running uploads keyed by upload ID; an entry is removed once its Upload call returns or
+        /// throws. Locked, since the upload's own task removes it.
         /// </summary>
         static readonly Dictionary<string, HttpUploadHelper> uploads = new Dictionary<string, HttpUploadHelper>();
         
@@ -70,15 +71,24 @@ namespace Galrarix.WinForm.Net
             }
             // For an ID already running, the new progress handler is not attached and the ID is
             // returned at once.
-            if(!uploads.TryGetValue(uploadId,out HttpUploadHelper helper))
+            lock (uploads)
             {
-                helper = new HttpUploadHelper(uploadId,signatureStr, progress);
-                uploads[uploadId] = helper;
-                System.Threading.Tasks.Task.Factory.StartNew(() => {
-                    helper.Upload(filepath, contentType);
-                    uploads.Remove(uploadId);
-                });
+                if(!uploads.TryGetValue(uploadId,out HttpUploadHelper helper))
+                {
+                    helper = new HttpUploadHelper(uploadId,signatureStr, progress);
+                    uploads[uploadId] = helper;
+                    System.Threading.Tasks.Task.Factory.StartNew(() => {
+                        try
+                        {
+                            helper.Upload(filepath, contentType);
+                        }
+                        finally
+                        {
+                            lock (uploads) uploads.Remove(uploadId);
+                        }
+                    });
                       
+                }
             }
             return uploadId;
         }
@@ -89,9 +99,12 @@ namespace Galrarix.WinForm.Net
         /// <param name="uploadId"></param>
         public static void CancelUpload(string uploadId)
         {
-            if(uploads.TryGetValue(uploadId,out HttpUploadHelper helper))
+            lock (uploads)
             {
-                helper.Cancel();
+                if(uploads.TryGetValue(uploadId,out HttpUploadHelper helper))
+                {
+                    helper.Cancel();
+                }
             }
         }
 
@@ -166,22 +179,26 @@ namespace Galrarix.WinForm.Net
                 // same ID.
                 downloadId = Utility.GetMD5Hash(string.Format("[{0}][{1}]", downUrl, saveTo));
             }
-            // An ID already tracked is returned without creating a second task.
-            if (!downloads.TryGetValue(downloadId,out DownloadTask task))
+            // An ID already tracked is returned without creating a second task. The lock is the one
+            // the stops (and so the poller's removal) take.
+            lock (downloads)
             {
-                //创建下载任务
-                task = downloads[downloadId] = new DownloadTask()
+                if (!downloads.TryGetValue(downloadId,out DownloadTask task))
                 {
-                    Handle = XLSdk.XL_CreateTask(taskParam),
-                    TaskParam = taskParam,
-                    Progress = progress,
-                    SaveTo = saveTo                 
-                };
+                    //创建下载任务
+                    task = downloads[downloadId] = new DownloadTask()
+                    {
+                        Handle = XLSdk.XL_CreateTask(taskParam),
+                        TaskParam = taskParam,
+                        Progress = progress,
+                        SaveTo = saveTo                 
+                    };
 
-                // The poller's first query comes 500 ms after it starts.
-                StartDownloadProgress(downloadId, task);
+                    // The poller's first query comes 500 ms after it starts.
+                    StartDownloadProgress(downloadId, task);
 
-                XLSdk.XL_StartTask(task.Handle);
+                    XLSdk.XL_StartTask(task.Handle);
+                }
             }
 
             //返回下载任务
@@ -208,13 +225,13 @@ namespace Galrarix.WinForm.Net
         }
 
         /// <summary>
-        /// Locking the interned ID serialises stops for the same ID while other IDs do not block;
-        /// removing the entry first makes a second stop do nothing.
+        /// Locking the downloads serialises stops with each other and with StartDownload; removing
+        /// the entry first makes a second stop do nothing.
         /// </summary>
         private static void StopDownloadTask(string downloadId, bool deleteTemFile = false)
         {
             //增加锁
-            lock (string.Intern(downloadId))
+            lock (downloads)
             {
                 if (downloads.TryGetValue(downloadId, out DownloadTask task))
                 {
@@ -236,15 +253,18 @@ namespace Galrarix.WinForm.Net
                 //返回结果以及下载进度
                 while (status == DOWN_STATUS.MD_DOWNLOAD)
                 {
-                    // Polls every 500 ms until the status leaves MD_DOWNLOAD; query exceptions are
-                    // swallowed and polling continues.
+                    // Polls every 500 ms until the status leaves MD_DOWNLOAD; a query that throws
+                    // ends polling as an error, which is reported.
                     System.Threading.Thread.Sleep(500);
                     try
                     {
                         status = QueryDownloadProgress(args, args.DownloadTask);
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        status = args.Status = DOWN_STATUS.MD_ERROR;
+                        args.StatusDesc = e.Message;
+                        try { args.DownloadTask.Progress?.Invoke(args); } catch (Exception) { }
                     }
                 }
 
