@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.IO.Pipes;
 using System.Security.AccessControl;
@@ -14,7 +15,11 @@ namespace Galrarix.Melretra.SW
     /// </summary>
     public static class LocalChannel
     {
-        private static readonly object lock_send_message = new object();
+        /// <summary>
+        /// One lock per channel name, so a send still waiting for its listener holds up no send to
+        /// another channel.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, object> lock_send_message = new ConcurrentDictionary<string, object>();
         public static void Listen(string channelName, ListenCallbackHander callback)
         {
             // The listener loop runs on a background task, so Listen returns at once.
@@ -64,7 +69,9 @@ namespace Galrarix.Melretra.SW
                             }
                         }
                     }
-                    catch (Exception) { }
+                    // A failing pass (e.g. the pipe name taken by another server) waits before the
+                    // next try instead of spinning.
+                    catch (Exception) { System.Threading.Thread.Sleep(50); }
                 }
             });
         }
@@ -78,8 +85,8 @@ namespace Galrarix.Melretra.SW
             Task t = Task.Factory.StartNew(() =>
             {
                 bool success1 = false;
-                // The lock allows one send at a time across all callers.
-                lock(lock_send_message)
+                // The lock allows one send at a time to this channel across all callers.
+                lock(lock_send_message.GetOrAdd(serverChannelName, _ => new object()))
                 {
                     var startTime = DateTime.Now;
                     while (timeOut == -1 || (DateTime.Now - startTime).TotalMilliseconds < timeOut)

@@ -41,6 +41,9 @@ namespace Galrarix.Tests
         public void LocalChannel_delivers_back_to_back_messages_to_another_process()
         {
             var channel = "test_" + Guid.NewGuid().ToString("N");
+            // A send still waiting for its listener holds up no send to another channel.
+            var late = new ManualResetEventSlim();
+            LocalChannel.SendMessage(channel + "late", "late", -1, late.Set);
             using (var peer = new PeerProcess("listen", channel))
             {
                 Assert.Equal("ready", peer.ReadLine());
@@ -51,6 +54,10 @@ namespace Galrarix.Tests
                 for (var i = 0; i < 6; i++) Assert.True(LocalChannel.SendMessage(channel, "m" + i));
                 var lines = Enumerable.Range(0, 7).Select(_ => peer.ReadLine()).ToList();
                 Assert.Equal(new[] { "{\"code\":7}", "\"m0\"", "\"m1\"", "\"m2\"", "\"m3\"", "\"m4\"", "\"m5\"" }, lines);
+            }
+            using (var peer = new PeerProcess("listen", channel + "late"))
+            {
+                Assert.True(late.Wait(10000));
             }
 
             var failed = new ManualResetEventSlim();

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.IO.Pipes;
 using System.Security.AccessControl;
@@ -11,10 +12,14 @@ namespace Galrarix.WinForm.Net
 {
     public static class LocalChannel
     {
-        static readonly object lock_send_message = new object();
+        /// <summary>
+        /// One lock per channel name, so a send still waiting for its listener holds up no send to
+        /// another channel.
+        /// </summary>
+        static readonly ConcurrentDictionary<string, object> lock_send_message = new ConcurrentDictionary<string, object>();
         /// <summary>
         /// Serves one client at a time on a background task; the loop never exits and swallows
-        /// every error, including callback exceptions.
+        /// every error, including callback exceptions, waiting 50 ms after each before the next try.
         /// </summary>
         public static void Listen(string channelName, ListenCallbackHander callback)
         {
@@ -53,20 +58,20 @@ namespace Galrarix.WinForm.Net
                             }
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception) { Thread.Sleep(50); }
                 }
             });
         }
         /// <summary>
-        /// Retries every 50 ms until delivered or timeOut ms pass; the lock serialises all senders
-        /// in this process.
+        /// Retries every 50 ms until delivered or timeOut ms pass; the lock serialises the senders
+        /// to one channel in this process.
         /// </summary>
         public static void SendMessage(string serverChannelName, object msgObj, int timeOut = Timeout.Infinite, Action success = null, Action failed = null)
         {
             var task = Task.Factory.StartNew(() =>
             {
                 bool succ = false;
-                lock (lock_send_message)
+                lock (lock_send_message.GetOrAdd(serverChannelName, _ => new object()))
                 {
                     DateTime dt = DateTime.Now;
                     // With a finite timeout, at least one attempt still takes place unless timeOut
