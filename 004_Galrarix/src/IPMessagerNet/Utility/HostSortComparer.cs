@@ -8,7 +8,12 @@ namespace IPMessagerNet.Utility
     {
         public int Compare(Host x, Host y)
         {
-            return String.Compare(x.HostSub.Ipv4Address.ToString(),y.HostSub.Ipv4Address.ToString());
+            // Byte by byte, then by port, so ...9 sorts before ...10.
+            var xb = x.HostSub.Ipv4Address.Address.GetAddressBytes();
+            var yb = y.HostSub.Ipv4Address.Address.GetAddressBytes();
+            for (var i = 0; i < xb.Length && i < yb.Length; i++)
+                if (xb[i] != yb[i]) return xb[i] - yb[i];
+            return x.HostSub.Ipv4Address.Port - y.HostSub.Ipv4Address.Port;
         }
     }
     class HostSortComarer_Name : IComparer<Host>
