@@ -65,14 +65,16 @@ namespace Galrarix.Melretra.Library
             // write to.
             if (!File.Exists(configPath))
             {
-                var stream = new System.IO.BufferedStream(typeof(SwToolConfig).Assembly.GetManifestResourceStream(typeof(SwToolConfig).Namespace + ".Addin_Config.json"));
-                // A single Read may return fewer bytes than requested; the whole copy relies on
-                // one read filling the buffer.
-                byte[] bufs = new byte[stream.Length];
-                stream.Read(bufs, 0, bufs.Length);  //读取 
-                using (FileStream fs = new FileStream(configPath, FileMode.Create))
+                using (var stream = new System.IO.BufferedStream(typeof(SwToolConfig).Assembly.GetManifestResourceStream(typeof(SwToolConfig).Namespace + ".Addin_Config.json")))
                 {
-                    fs.Write(bufs, 0, bufs.Length); //写入 
+                    // A single Read may return fewer bytes than requested; the whole copy relies on
+                    // one read filling the buffer.
+                    byte[] bufs = new byte[stream.Length];
+                    stream.Read(bufs, 0, bufs.Length);  //读取 
+                    using (FileStream fs = new FileStream(configPath, FileMode.Create))
+                    {
+                        fs.Write(bufs, 0, bufs.Length); //写入 
+                    }
                 }
             }
             var sourceJson = File.ReadAllText(configPath);
@@ -149,9 +151,8 @@ namespace Galrarix.Melretra.Library
             var menu = GetMenu(treeMenus, entity.SoftKey);
             if (menu != null)
             {
-                // Existing entry: only non-null properties overwrite it, but value-type defaults
-                // like MenuType, IsFixed and VisibleToolBar are never null and so are always
-                // copied.
+                // Existing entry: only the entity's own non-null properties overwrite it, so the
+                // stored MenuType, SubItems, IsFixed and VisibleToolBar stay.
                 EditMenu(treeMenus, entity.SoftKey, swConfig);
                 return treeMenus;
             }
@@ -174,8 +175,8 @@ namespace Galrarix.Melretra.Library
         }
 
         /// <summary>
-        /// Copies every non-null property by name onto the first node with this SoftKey; returns
-        /// whether one was found.
+        /// Copies every non-null property that SwToolEntity also has, by name, onto the first node
+        /// with this SoftKey; returns whether one was found.
         /// </summary>
         private bool EditMenu(List<SwConfigModel> treeMenus, string softKey, SwConfigModel entity)
         {
@@ -187,7 +188,7 @@ namespace Galrarix.Melretra.Library
                     {
                         foreach (var proEntity in entity.GetType().GetProperties())
                         {
-                            if (proThis.Name == proEntity.Name)
+                            if (proThis.Name == proEntity.Name && typeof(SwToolEntity).GetProperty(proEntity.Name) != null)
                             {
                                 var val = proEntity.GetValue(entity, null);
                                 if (val != null)

@@ -31,6 +31,8 @@ namespace Galrarix.Melretra.Library
         private static void ToolFileHandle(string softKey)
         {
             var pluginDir = new DirectoryInfo(SwToolConfig.PluginDirectory(softKey));
+            // No plugin folder means no package either; the tool is started as it is.
+            if (!pluginDir.Exists) return;
             // Newest package by creation time wins; its file name without ".md" becomes the
             // version folder name.
             var packages = pluginDir.GetFiles("*.md").OrderByDescending(p => p.CreationTime);

@@ -35,9 +35,9 @@ namespace Galrarix.Melretra.Library
             {
                 try
                 {
-                    // Throws if the key is missing; the exception is ignored so installation
-                    // always runs.
-                    localKey.DeleteSubKey(@"CLSID\{3235C0ED-CF78-4E7F-9F41-A996C4C7A8E4}");
+                    // Deletes the key with its subkeys; throws if the key is missing, and the
+                    // exception is ignored so installation always runs.
+                    localKey.DeleteSubKeyTree(@"CLSID\{3235C0ED-CF78-4E7F-9F41-A996C4C7A8E4}");
                 }
                 catch
                 {
@@ -67,17 +67,20 @@ namespace Galrarix.Melretra.Library
         public static void RunPlugin(string softKey, string softFilePath, string swProcessId = "")
         {
             // Only one process per softKey; a running one is brought to the front instead of
-            // starting another.
-            if (!ToolProcessQue.ContainsKey(softKey))
+            // starting another. The queue is locked, since Exited changes it on a pool thread.
+            lock (ToolProcessQue)
             {
-                // The package is applied before each start, so a new version takes effect on next
-                // launch.
-                SwToolFile.ToolUpdate(softKey);
-                ToolProcessOpen(softKey, softFilePath);
-            }
-            else
-            {
-                ToolProcessActive(ToolProcessQue[softKey]);
+                if (!ToolProcessQue.ContainsKey(softKey))
+                {
+                    // The package is applied before each start, so a new version takes effect on next
+                    // launch.
+                    SwToolFile.ToolUpdate(softKey);
+                    ToolProcessOpen(softKey, softFilePath);
+                }
+                else
+                {
+                    ToolProcessActive(ToolProcessQue[softKey]);
+                }
             }
         }
 
@@ -140,12 +143,15 @@ namespace Galrarix.Melretra.Library
         /// <param name="eventArgs"></param>
         private static void ToolProcessExit(object sender, EventArgs eventArgs)
         {
-            // Runs on a thread-pool thread; the dictionary is not locked here.
+            // Runs on a thread-pool thread, so under the lock RunPlugin takes.
             var process = sender as Process;
-            var items = ToolProcessQue.ToList().Where(x => x.Value.Id == process.Id);
-            if (items != null && items.Count() > 0)
+            lock (ToolProcessQue)
             {
-                ToolProcessQue.Remove(items.First().Key);
+                var items = ToolProcessQue.ToList().Where(x => x.Value.Id == process.Id);
+                if (items != null && items.Count() > 0)
+                {
+                    ToolProcessQue.Remove(items.First().Key);
+                }
             }
         }
     }

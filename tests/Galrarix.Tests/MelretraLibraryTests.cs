@@ -33,10 +33,14 @@ namespace Galrarix.Tests
             Assert.Equal(new[] { "checkin", "checkout", "", "prodlib", "standardlib", "", "", "more", "manage" }, menus.Select(m => m.SoftKey));
 
             config.WriteInConfig(new SwToolEntity { Name = "tool", SoftKey = "tool1", SoftID = 11, FilePath = "tool1.exe" });
+            menus = config.GetTreeMenus();
+            menus[6].VisibleToolBar = false;
+            config.SaveConfig(menus);
             config.WriteInConfig(new SwToolEntity { Name = "tool v2", SoftKey = "tool1", SoftID = 12 });
             menus = config.GetTreeMenus();
             Assert.Equal(10, menus.Count);
             Assert.Equal("tool v2", menus[6].Name);
+            Assert.False(menus[6].VisibleToolBar);
             var installed = config.GetInstalledTools().Single();
             Assert.Equal("12", installed.SoftID);
             Assert.Equal("tool1.exe", installed.FilePath);
@@ -63,6 +67,7 @@ namespace Galrarix.Tests
             Assert.True(File.Exists(SwToolConfig.PluginVerDirectory("pack", "6") + "v6.txt"));
             Assert.False(Directory.Exists(SwToolConfig.PluginVerDirectory("pack", "5")));
             Assert.Empty(Directory.GetFiles(dir, "*.md"));
+            SwToolFile.ToolUpdate("absent" + Guid.NewGuid().ToString("N"));
         }
 
         [Fact]
