@@ -25,9 +25,9 @@ namespace Galrarix.Melretra.SW
         /// <param name="softKey">工具key</param>
         private static void ToolFileHandle(string softKey)
         {
-            // PluginDirectory(softKey) must exist, otherwise GetFiles throws; no existence check
-            // is made here.
             DirectoryInfo rootD = new DirectoryInfo(SwToolConfig.PluginDirectory(softKey));
+            // No plugin folder means no package either; the tool is started as it is.
+            if (!rootD.Exists) return;
             //获取最新的：md包
             var mdFiles = rootD.GetFiles("*.md").OrderByDescending(p => p.CreationTime);
             // With no .md package present, nothing is unpacked and old version folders are kept.

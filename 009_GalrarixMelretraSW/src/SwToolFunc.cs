@@ -44,20 +44,24 @@ namespace Galrarix.Melretra.SW
         /// <param name="swProcessId">SW进程ID：区分不同窗口的插件</param>
         public static void RunPlugin(string softKey, string softFilePath, string swProcessId = "")
         {
-            //如果进程队列里不存在，则启动进程
-            if (!ToolProcessQue.ContainsKey(softKey))
+            // The queue is locked, since Exited changes it on a pool thread.
+            lock (ToolProcessQue)
             {
-                //文件检查
-                SwToolFile.ToolUpdate(softKey);
-                // Keyed by softKey only; swProcessId is not used, so one running copy per key is
-                // shared by all callers in this add-in.
-                ToolProcessOpen(softKey, softFilePath);
-            }
-            else
-            {
-                // The key is removed only when the Exited event fires, so until then a second
-                // start just tries to activate the existing window.
-                ToolProcessActive(ToolProcessQue[softKey]);
+                //如果进程队列里不存在，则启动进程
+                if (!ToolProcessQue.ContainsKey(softKey))
+                {
+                    //文件检查
+                    SwToolFile.ToolUpdate(softKey);
+                    // Keyed by softKey only; swProcessId is not used, so one running copy per key is
+                    // shared by all callers in this add-in.
+                    ToolProcessOpen(softKey, softFilePath);
+                }
+                else
+                {
+                    // The key is removed only when the Exited event fires, so until then a second
+                    // start just tries to activate the existing window.
+                    ToolProcessActive(ToolProcessQue[softKey]);
+                }
             }
         }
 
@@ -133,14 +137,17 @@ namespace Galrarix.Melretra.SW
         {
             //获取退出的进程
             var process = sender as Process;
-            //取队列中的当前进程
-            var findarr = ToolProcessQue.ToList().Where(x => x.Value.Id == process.Id);
-            //如果在队列中存在，则从队列中移除
-            if (findarr != null && findarr.Count() > 0)
+            // Runs on the thread that raises Exited, not necessarily the UI thread, so under the
+            // lock RunPlugin takes.
+            lock (ToolProcessQue)
             {
-                // Runs on the thread that raises Exited, not necessarily the UI thread; the
-                // dictionary has no lock.
-                ToolProcessQue.Remove(findarr.First().Key);
+                //取队列中的当前进程
+                var findarr = ToolProcessQue.ToList().Where(x => x.Value.Id == process.Id);
+                //如果在队列中存在，则从队列中移除
+                if (findarr != null && findarr.Count() > 0)
+                {
+                    ToolProcessQue.Remove(findarr.First().Key);
+                }
             }
         }
 

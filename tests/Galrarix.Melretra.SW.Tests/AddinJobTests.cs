@@ -318,5 +318,32 @@ namespace Galrarix.Melretra.SW.Tests
                 Assert.Equal("RewardTool:0501", tray.Next("RewardTool:"));
             }
         }
+
+        [Fact]
+        public void SendMessage_WaitingForOneChannelHoldsUpNoOther()
+        {
+            var name = "late_" + Guid.NewGuid().ToString("N");
+            var late = new System.Threading.ManualResetEventSlim();
+            LocalChannel.SendMessage(name, "late", -1, late.Set);
+            using (var other = new PipeListener(name + "_other"))
+            {
+                LocalChannel.SendMessage(name + "_other", "now", 5000);
+                Assert.Equal("now", other.Next("now"));
+            }
+            using (new PipeListener(name))
+            {
+                Assert.True(late.Wait(10000));
+            }
+        }
+
+        [Fact]
+        public void RunPlugin_StartsAToolThatHasNoPluginFolder()
+        {
+            var exe = Path.Combine(f.Dir, "loose.exe");
+            var marker = Path.Combine(f.Dir, "loose-started");
+            MakeExe(exe, marker);
+            SwToolFunc.RunPlugin("loose" + Guid.NewGuid().ToString("N"), exe);
+            Helpers.WaitFor(() => File.Exists(marker));
+        }
     }
 }
