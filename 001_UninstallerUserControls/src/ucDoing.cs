@@ -17,8 +17,8 @@ namespace Uninstaller.UserControls
         private ProgressBarEx progressBarEx1;
         private System.Windows.Forms.Label label1;
         /// <summary>
-        /// Only ShowTip raises this ceiling on the bar (to 20, 70, 90 and 100), and it is never
-        /// lowered.
+        /// ShowTip raises this ceiling on the bar (to 20, 70, 90 and 100); Start lowers it to 5
+        /// again for a retry.
         /// </summary>
         private int maxVal = 5;
         private System.ComponentModel.IContainer components = null;
@@ -34,6 +34,7 @@ namespace Uninstaller.UserControls
         public void Start()
         {
             progressBarEx1.Value = 5;
+            maxVal = 5;
             if (timer != null) timer.Dispose();
             timer = new System.Windows.Forms.Timer();
             timer.Interval = 80;
