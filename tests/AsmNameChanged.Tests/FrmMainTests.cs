@@ -219,6 +219,19 @@ namespace AsmNameChanged.Tests
         }
 
         [Fact]
+        public void FailedDrawingMove_IsReportedAndKeepsTheDrawing()
+        {
+            Open();
+            Write("dwg/A-900.SLDDRW", "{}");
+            Ctl<ComboBox>("cbOldRep").Text = "A-101";
+            Ctl<TextBox>("txtNewRep").Text = "A-900";
+            Assert.Contains("图纸名称修改失败", Apply("btnRepModify"));
+            Assert.True(File.Exists(P("A-900.SLDPRT")));
+            Assert.Contains(P("A-900.SLDPRT"), Text("dwg/A-101.SLDDRW"));
+            Assert.Equal("{}", Text("dwg/A-900.SLDDRW"));
+        }
+
+        [Fact]
         public void Affix_CancelledPreviewLeavesNamesThenModifyRenamesAll()
         {
             Open();

@@ -400,6 +400,9 @@ namespace AssemTreeData.Entity
 							for (int i = 0; i < liNameNew.Count; i++)
 							{
 								bresult = _swApp.ReplaceReferencedDocument(liNameNew[i], spathOld, spathNew);
+								// A drawing whose reference was not replaced keeps its name, and a
+								// failed move keeps its old path and fails the item.
+								if (bresult && comp.bModPic) bresult = ModifyFileName(liNameNew[i], SubLastString(liNameNew[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 								if (bresult && comp.bModPic)
 									{
 										// Drawings are renamed to the new component name in the
@@ -410,7 +413,6 @@ namespace AssemTreeData.Entity
 									{
 										liNameOld.Add(liNameNew[i]);
 									}
-								if (comp.bModPic) ModifyFileName(liNameNew[i], SubLastString(liNameNew[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 							}
 						}
 					}
