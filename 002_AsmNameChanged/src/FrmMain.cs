@@ -725,10 +725,10 @@ namespace AsmNameChanged
                         }
                         sStr = sStr.Insert(0, sChar);
                     }
-                    // Empty braces "{}" add no entry; iCléStart then does not count them.
+                    int iLbrace = (int)sBraceStack.Pop();
+                    // Empty braces "{}" add no entry; iCléStart still counts them.
                     if (sStr != string.Empty)
                     {
-                        int iLbrace = (int)sBraceStack.Pop();
                         // iCléStart is the number of template characters used up by earlier brace
                         // groups, so Pos is measured in sOriStr. In "AB{0}C{1}" the second '{' is
                         // at 6, less 3 for "{0}", giving 3.
@@ -738,8 +738,8 @@ namespace AsmNameChanged
                             Number = int.Parse(sStr),
                             Pos = iPos,
                         });
-                        iCléStart = i - iLbrace + 1 + iCléStart;
                     }
+                    iCléStart = i - iLbrace + 1 + iCléStart;
                     sStr = string.Empty;
                 }
                 else if (!sMyStack.IsEmpty())
