@@ -353,8 +353,8 @@ namespace Galrarix.Plugin.SwPropWrite
             if (checkModel.IsAddedMdbMaterial)
                 return;
             // The flag is saved before the background import starts, so later calls return early
-            // even while the import is running. Because exceptions are swallowed and the finally
-            // block keeps the flag set, a failed import is not attempted again.
+            // even while the import is running. A failed read of the material folder clears it
+            // again, so the import is tried again on a later start.
             checkModel.IsAddedMdbMaterial = true;
             GlobalCheck.SaveCheckModel(checkModel);
             Task.Factory.StartNew(() =>
@@ -376,10 +376,10 @@ namespace Galrarix.Plugin.SwPropWrite
                 }
                 catch (Exception)
                 {
+                    checkModel.IsAddedMdbMaterial = false;
                 }
                 finally
                 {
-                    checkModel.IsAddedMdbMaterial = true;
                     GlobalCheck.SaveCheckModel(checkModel);
                 }
             });

@@ -23,7 +23,7 @@ namespace Galrarix.Plugin.SwPropWrite
                 // A false state discards the whole model record, and propList stays empty, so
                 // LoadPropControl then builds no property controls.
                 Common.GlobalModelInfo = new ModelInfo();
-                menuAsmSelect.Visible = false;//隐藏装配体选型菜单
+                this.Invoke(new Action(() => { menuAsmSelect.Visible = false; }));//隐藏装配体选型菜单
             }
             else
             {
@@ -45,7 +45,7 @@ namespace Galrarix.Plugin.SwPropWrite
                 Common.GlobalModelInfo.SWVolume = msgInfo.Data.SWVolume.Value.ToString();
                 Common.GlobalModelInfo.SWSurfaceArea = msgInfo.Data.SWSurfaceArea.Value.ToString();
                 //添加装配体选型菜单
-                menuAsmSelect.Visible = Common.GlobalModelInfo.IsAsmsSelectProp;
+                this.Invoke(new Action(() => { menuAsmSelect.Visible = Common.GlobalModelInfo.IsAsmsSelectProp; }));
                 //重置BLCC
                 Common.GlobalModelInfo.BLCC = "";
                 if (msgInfo.Data.BLCC != null)

@@ -49,14 +49,16 @@ namespace Galrarix.Plugin.SwPropWrite.Core
         {
             try
             {
-                //如果文件存在,删除文件
+                // The content is written beside the file first and then takes its place, so a
+                // failed write leaves the old file as it was; the error is swallowed.
+                string tempPath = filePath + ".tmp";
+                File.WriteAllBytes(tempPath, Encoding.UTF8.GetBytes(content));
+                //如果文件存在,替换文件
                 if (File.Exists(filePath))
                 {
-                    // The old file is deleted before writing, so a failed write leaves no file at
-                    // all, and the error is swallowed.
-                    File.Delete(filePath);
+                    File.Replace(tempPath, filePath, null);
                 }
-                File.WriteAllBytes(filePath, Encoding.UTF8.GetBytes(content));
+                else File.Move(tempPath, filePath);
             }
             catch (Exception)
             {
