@@ -170,8 +170,9 @@ namespace Galrarix.WinForm.BomTool
             using (Bitmap image = new Bitmap(imageSize, imageSize))
             {
 
-                Graphics g = Graphics.FromImage(image);
-                SizeF sizeF = g.MeasureString(key, new Font("Verdana", 14, FontStyle.Bold));
+                using Graphics g = Graphics.FromImage(image);
+                using Font font = new Font("Verdana", 14, FontStyle.Bold);
+                SizeF sizeF = g.MeasureString(key, font);
                 if (sizeF.Width > imageSize)
                 {
                     imageSize = (int)sizeF.Width;
@@ -187,8 +188,9 @@ namespace Galrarix.WinForm.BomTool
             using (Bitmap image = new Bitmap(imageSize, imageSize))
             {
                 
-                Graphics g = Graphics.FromImage(image);
-                SizeF sizeF = g.MeasureString(key, new Font("Verdana", 14, FontStyle.Bold));
+                using Graphics g = Graphics.FromImage(image);
+                using Font font = new Font("Verdana", 14, FontStyle.Bold);
+                SizeF sizeF = g.MeasureString(key, font);
                 if(sizeF.Width>imageSize)
                 {
                     imageSize = (int)sizeF.Width;
@@ -199,11 +201,12 @@ namespace Galrarix.WinForm.BomTool
                 }
                 var x = (int)(imageSize / 2 - sizeF.Width / 2);
                 var y = (int)(imageSize / 2 - sizeF.Height / 2);
-                System.Drawing.Drawing2D.LinearGradientBrush lineGrBrush = new System.Drawing.Drawing2D.LinearGradientBrush
+                using System.Drawing.Drawing2D.LinearGradientBrush lineGrBrush = new System.Drawing.Drawing2D.LinearGradientBrush
                 (new Rectangle(0, 0, imageSize, imageSize), Color.White, Color.White, 1.2F);
                 g.FillRectangle(lineGrBrush, 0, 0, imageSize, imageSize);
 
-                g.DrawString(key, new Font("Verdana", 14, FontStyle.Bold), new SolidBrush(Color.Green), x, y);
+                using SolidBrush brush = new SolidBrush(Color.Green);
+                g.DrawString(key, font, brush, x, y);
             
                 image.Save(path, System.Drawing.Imaging.ImageFormat.Png);
                 return path;
