@@ -188,8 +188,6 @@ namespace Galrarix.Plugin.SwPropWrite.Tests
             {
                 var card = Open();
                 Helpers.WaitFor(() => (Material.GetMaterials()?.Count ?? 0) == 3);
-                // The import saves its flag again when it ends; a card opened during that rewrite reads no flag.
-                System.Threading.Thread.Sleep(300);
                 Close(card);
                 var again = Ui(() => { var m = new Main(); m.Show(); return m; });
                 System.Threading.Thread.Sleep(500);
