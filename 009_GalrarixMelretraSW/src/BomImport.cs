@@ -34,6 +34,12 @@ namespace Galrarix.Melretra.SW
                 OpenSwFile(openCommand.FilePath[i]);
                 //执行相应的
                 IModelDoc2 doc = app.IActiveDoc2;
+                // A file that is missing or did not open leaves another document active; it is
+                // skipped, so that document's tree is not read again.
+                if (doc == null || doc != app.IGetOpenDocumentByName2(openCommand.FilePath[i]))
+                {
+                    continue;
+                }
                 // The display mode is set before loading, so screenshots taken while reading
                 // properties use it. Unknown styles fall back to shaded with edges.
                 switch (openCommand.LoadConfig.DisplayStyle)
@@ -61,10 +67,11 @@ namespace Galrarix.Melretra.SW
                 }
                 
                 // The whole list from RefreshData is appended for each opened file, so result
-                // holds one tree per file in FilePath order.
+                // holds one tree per file in FilePath order; a file whose read failed (null) adds
+                // nothing.
                 treeModels.Clear();
                 treeModels = BomImport.RefreshData(openCommand.LoadConfig);
-                if (openCommand != null)
+                if (treeModels != null)
                 {
                     foreach (var item in treeModels)
                     {
@@ -414,8 +421,8 @@ namespace Galrarix.Melretra.SW
         /// <returns></returns>
         public static void OpenSwFile(string filePath)
         {
-            // A missing file is ignored silently. The caller then works on whichever document is
-            // still active.
+            // A missing file is ignored silently and nothing is activated; GetDataByMenu then skips
+            // the file.
             if (!File.Exists(filePath))
             {
                 return;
@@ -795,6 +802,7 @@ namespace Galrarix.Melretra.SW
                         component.SetSuppression((int)swComponentSuppressionState_e.swComponentFullyResolved);
                         TreeModel compTreeModel = GetTreeModel(component, parent.Key, index, level,
                             config, result);
+                        compTreeModel.IsZipPart = suppressed_state == swComponentSuppressionState_e.swComponentSuppressed;
                         result.Add(compTreeModel);
                         index++;
                         if (compTreeModel.IsAssembly)
@@ -860,7 +868,8 @@ namespace Galrarix.Melretra.SW
             model.IsNotInDetail = component.ExcludeFromBOM;
             // Standard parts are recognised only by "GB" appearing in the uppercased file name.
             model.IsStandardPart = Path.GetFileNameWithoutExtension(component.GetPathName()).ToUpper().Contains("GB");
-            // IsZipPart mirrors the component's suppressed state.
+            // IsZipPart mirrors the component's suppressed state; GetChildData sets it from the
+            // state before it resolved the component.
             model.IsZipPart = component.IsSuppressed();
             model.Key = Guid.NewGuid().ToString("D");
             model.ParentKey = parentKey;
@@ -911,8 +920,7 @@ namespace Galrarix.Melretra.SW
             {
                 lstChildTms = GetRoots(data);
                 // With more than one root, the roots are merged by name, configuration and parent
-                // key, and the method returns without recursing. Children of these roots are
-                // therefore not added.
+                // key, then the children of each kept root are added as below.
                 if (lstChildTms.Count > 1)
                 {
                     lstChildTms.ForEach(item =>
@@ -927,6 +935,7 @@ namespace Galrarix.Melretra.SW
                             result.Add(item);
                         }
                     });
+                    result.ToList().ForEach(p => LoopTree(result, p.Key, data));
                     return;
                 }
             }
@@ -1006,9 +1015,8 @@ namespace Galrarix.Melretra.SW
             if (config.ReadType == ReadPropType.Custom)
             {
                 Dictionary<string, string> customProps = SwHelper.GetCustomProp(doc2);
-                // Unlike the Both branch, this loop has no null check on the custom property
-                // dictionary.
-                foreach (var item in customProps)
+                // As in the Both branch, a model without custom properties (null) adds none.
+                foreach (var item in customProps ?? new Dictionary<string, string>())
                 {
                     if (!result.Keys.Contains(item.Key))
                     {
@@ -1148,8 +1156,8 @@ namespace Galrarix.Melretra.SW
                             result.Add(c, SwHelper.GetModelVolume(doc2).ToString());
                             break;
                         case "$包络尺寸":
-                            // Only the envelope case handles a null box. The length, width and
-                            // height cases index it directly.
+                            // A null box gives empty values here and in the length, width and
+                            // height cases.
                             if (box == null)
                             {
                                 result.Add(c, "");
@@ -1169,45 +1177,50 @@ namespace Galrarix.Melretra.SW
                         case "$长":
                             if (config.XIsLenth)
                             {
-                                result.Add(c, box[0].ToString());
+                                result.Add(c, box?[0].ToString() ?? "");
                             }
                             else
                             {
-                                result.Add(c, modelBox[0].ToString());
+                                result.Add(c, modelBox?[0].ToString() ?? "");
                             }
                             break;
                         case "$宽":
                             if (config.XIsLenth)
                             {
-                                result.Add(c, box[1].ToString());
+                                result.Add(c, box?[1].ToString() ?? "");
                             }
                             else
                             {
-                                result.Add(c, modelBox[1].ToString());
+                                result.Add(c, modelBox?[1].ToString() ?? "");
                             }
                             break;
                         case "$高":
                             if (config.XIsLenth)
                             {
-                                result.Add(c, box[2].ToString());
+                                result.Add(c, box?[2].ToString() ?? "");
                             }
                             else
                             {
-                                result.Add(c, modelBox[2].ToString());
+                                result.Add(c, modelBox?[2].ToString() ?? "");
                             }
                             break;
                         case "$纸张大小":
                             // The drawing path is the model's folder and name with .SLDDRW. The
-                            // drawing is opened to read its sheet size and then closed.
+                            // drawing is opened to read its sheet size and then closed, unless the
+                            // user already had it open.
                             string dwgFilePath = System.IO.Path.GetDirectoryName(doc2.GetPathName()) + "\\" + System.IO.Path.GetFileNameWithoutExtension(doc2.GetPathName()) + ".SLDDRW";
 
                             //获得图纸纸张大小
                             if (File.Exists(dwgFilePath))
                             {
                                 var sld = (SldWorks)SwAddinGlobal.SldWorksApp;
+                                var openedDoc = sld.IGetOpenDocumentByName2(dwgFilePath);
                                 var drawModelDoc = SwHelper.OpenDoc6(sld, dwgFilePath);
                                 result.Add(c, SwHelper.GetDwgSize(drawModelDoc));
-                                sld.CloseDoc(dwgFilePath);
+                                if (openedDoc == null)
+                                {
+                                    sld.CloseDoc(dwgFilePath);
+                                }
                             }
                             else
                             {

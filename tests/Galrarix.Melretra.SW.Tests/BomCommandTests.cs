@@ -37,6 +37,14 @@ namespace Galrarix.Melretra.SW.Tests
             });
         }
 
+        string Sheet(string name)
+        {
+            return f.Doc(name, new
+            {
+                features = new[] { new { name = "实体", type = "SolidBodyFolder", features = new[] { new { name = "切割清单项目1", type = "CutListFolder", bodies = new[] { "钣金1" }, properties = new[] { new { name = "钣金厚度", type = 30, value = "2" } } } } } },
+            });
+        }
+
         string Asm(string name, params object[] components)
         {
             return f.Doc(name, new { components });
@@ -61,13 +69,11 @@ namespace Galrarix.Melretra.SW.Tests
         public void Init_ReadsTheTreeWithPropertiesComputedFieldsScreenshotsAndCutLists()
         {
             var plate = Part("bi/plate.sldprt", box: new[] { 0, 0, 0, 0.1, 0.05, 0.02 });
-            var sheet = f.Doc("bi/sheet.sldprt", new
-            {
-                features = new[] { new { name = "实体", type = "SolidBodyFolder", features = new[] { new { name = "切割清单项目1", type = "CutListFolder", bodies = new[] { "钣金1" }, properties = new[] { new { name = "钣金厚度", type = 30, value = "2" } } } } } },
-            });
+            var sheet = Sheet("bi/sheet.sldprt");
+            var drawing = f.Open(f.Doc("bi/top.SLDDRW", new { sheets = new[] { new { name = "图纸1", paperSize = 8 } } }));
             f.Open(Asm("bi/top.sldasm", Comp("plate-1", plate), Comp("plate-2", plate), Comp("sheet-1", sheet)));
             var img = Directory.CreateDirectory(Path.Combine(f.Dir, "bi", "img")).FullName;
-            var result = Bom(new { CommandType = 1, LoadConfig = new { Properties = new[] { "材料", "$包络尺寸", "$三维截图", "$钣金厚度" }, IsReadWedPartProp = true, IsSaveSubPart = true, FilePath = img } });
+            var result = Bom(new { CommandType = 1, LoadConfig = new { Properties = new[] { "材料", "$包络尺寸", "$三维截图", "$钣金厚度", "$纸张大小" }, IsReadWedPartProp = true, IsSaveSubPart = true, FilePath = img } });
             Assert.Equal(1, (int)result["ResultType"]);
             Assert.Equal("top/1/1,plate/2/1,sheet/1/2,切割清单项目1/1/1", Names(result));
             var row = result["Data"][1]["PropList"];
@@ -76,6 +82,16 @@ namespace Galrarix.Melretra.SW.Tests
             Assert.True(File.Exists((string)row["$三维截图"]));
             Assert.Equal("2", (string)result["Data"][3]["PropList"]["$钣金厚度"]);
             Assert.True(File.Exists(Path.Combine(f.Dir, "bi", "sheet", "切割清单项目1.SLDPRT")));
+            Assert.Equal("A3", (string)result["Data"][0]["PropList"]["$纸张大小"]);
+            Assert.Contains(drawing, f.App.OpenDocuments);
+        }
+
+        [Fact]
+        public void Init_IgnoringAssembliesKeepsTheCutListsOfTheParts()
+        {
+            f.Open(Asm("ia/top.sldasm", Comp("plain-1", Part("ia/plain.sldprt")), Comp("sheet-1", Sheet("ia/sheet.sldprt"))));
+            var result = Bom(new { CommandType = 1, LoadConfig = new { IsIgnoreAssembly = true, IsReadWedPartProp = true } });
+            Assert.Equal("plain/1/1,sheet/1/2,切割清单项目1/1/1", Names(result));
         }
 
         [Fact]
@@ -85,11 +101,11 @@ namespace Galrarix.Melretra.SW.Tests
             f.Open(Asm("fl/top.sldasm", Comp("plain-1", Part("fl/plain.sldprt")), Comp("GB5782-1", Part("fl/GB5782.sldprt")),
                 Comp("hid-1", Part("fl/hid.sldprt"), new { hidden = true }), Comp("env-1", Part("fl/env.sldprt"), new { envelope = true }),
                 Comp("exc-1", Part("fl/exc.sldprt"), new { excludeFromBOM = true }), Comp("mir-1", Part("fl/mir.sldprt"), new { mirrored = true }),
-                Comp("spk-1", speedPak)));
+                Comp("spk-1", speedPak), Comp("sup-1", Part("fl/sup.sldprt"), new { suppression = 0 })));
             var result = Bom(new
             {
                 CommandType = 1,
-                LoadConfig = new { IsIgnoreMirrorPart = true, IsIgnoreNotInDetail = true, IsIgnoreSpeedPak = true, IsIgnoreHidden = true, IsIgnoreEnveloped = true, IsIgnoreStandardPart = true },
+                LoadConfig = new { IsIgnoreMirrorPart = true, IsIgnoreNotInDetail = true, IsIgnoreSpeedPak = true, IsIgnoreHidden = true, IsIgnoreEnveloped = true, IsIgnoreStandardPart = true, IsIgnoreZipPart = true },
             });
             Assert.Equal("top/1/1,plain/1/1", Names(result));
         }
@@ -112,8 +128,9 @@ namespace Galrarix.Melretra.SW.Tests
             var step = Path.Combine(f.Dir, "shaft.step");
             File.WriteAllText(step, "ISO-10303-21;");
             f.App.LoadFile(step);
-            var result = Bom(new { CommandType = 1, LoadConfig = new { Properties = new[] { "$包络尺寸" } } });
+            var result = Bom(new { CommandType = 1, LoadConfig = new { Properties = new[] { "$包络尺寸", "$长" }, ReadType = 2 } });
             Assert.Equal("", (string)result["Data"][0]["PropList"]["$包络尺寸"]);
+            Assert.Equal("", (string)result["Data"][0]["PropList"]["$长"]);
         }
 
         [Fact]
@@ -121,7 +138,8 @@ namespace Galrarix.Melretra.SW.Tests
         {
             var a = Part("op/a.sldprt");
             var b = Part("op/b.sldprt");
-            var result = Bom(new { CommandType = 2, FilePath = new[] { a, b }, LoadConfig = new { Properties = new[] { "材料" }, DisplayStyle = 2 } });
+            var noViews = f.Doc("op/noviews.slddrw", new { sheets = new[] { new { name = "图纸1" } } });
+            var result = Bom(new { CommandType = 2, FilePath = new[] { a, Path.Combine(f.Dir, "op", "missing.sldprt"), b, noViews }, LoadConfig = new { Properties = new[] { "材料" }, DisplayStyle = 2 } });
             Assert.Equal(2, (int)result["ResultType"]);
             Assert.Equal("a/1/1,b/1/1", Names(result));
             Assert.Equal("钢", (string)result["Data"][1]["PropList"]["材料"]);
@@ -145,12 +163,13 @@ namespace Galrarix.Melretra.SW.Tests
         public void LoadResource_GivesTheFlatTreeOfTheActiveModel()
         {
             var bolt = Part("lr/bolt.sldprt");
-            f.Open(Asm("lr/top.sldasm", Comp("bolt-1", bolt), Comp("bolt-2", bolt), Comp("nut-1", Part("lr/nut.sldprt"))));
+            var nut = Part("lr/nut.sldprt");
+            f.Open(Asm("lr/top.sldasm", Comp("bolt-1", bolt), Comp("bolt-2", bolt), Comp("nut-1", nut), Comp("sub-1", Asm("lr/sub.sldasm", Comp("nut-1", nut)), new { suppression = 0 })));
             var result = Bom(new { CommandType = 4 });
             Assert.Equal(4, (int)result["ResultType"]);
-            Assert.Equal("top/1/1,bolt/2/1,nut/1/2", Names(result));
+            Assert.Equal("top/1/1,bolt/2/1,nut/1/2,sub/1/3,nut/1/1", Names(result));
             var rows = result["Data"];
-            Assert.Equal(new[] { 0, 1, 1 }, rows.Select(r => (int)r["Level"]));
+            Assert.Equal(new[] { 0, 1, 1, 1, 2 }, rows.Select(r => (int)r["Level"]));
             Assert.Equal((string)rows[0]["Key"], (string)rows[2]["ParentKey"]);
             Assert.Equal(".sldprt", (string)rows[2]["Type"]);
             Assert.Equal(bolt, (string)rows[1]["PropList"]["$路径"]);
