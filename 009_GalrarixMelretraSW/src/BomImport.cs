@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 
 namespace Galrarix.Melretra.SW
 {
@@ -532,9 +531,8 @@ namespace Galrarix.Melretra.SW
                 if (loaded)
                 {
                     // The component was forced to fully resolved only so its data could be read.
-                    // This queues a restore of the state captured before that change, and runs it
-                    // on a separate task without waiting for it.
-                    Task.Factory.StartNew(() => { component.SetSuppression((int)suppressed_state); });
+                    // The state captured before that change is put back now that it has been read.
+                    component.SetSuppression((int)suppressed_state);
                 }
             }
         }
@@ -837,9 +835,9 @@ namespace Galrarix.Melretra.SW
                     if (loaded)
                     {
                         // This restore runs only for components that were lightweight or
-                        // suppressed on entry. Components already resolved keep the fully resolved
-                        // state set above.
-                        Task.Factory.StartNew(() => { component.SetSuppression((int)suppressed_state); });
+                        // suppressed on entry, once they have been read. Components already
+                        // resolved keep the fully resolved state set above.
+                        component.SetSuppression((int)suppressed_state);
                     }
                 }
             }

@@ -3,7 +3,6 @@ using SolidWorks.Interop.swconst;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 
 namespace Galrarix.Melretra.SW
 {
@@ -166,14 +165,11 @@ namespace Galrarix.Melretra.SW
                             GetExternalReference(child_doc, child_drawing);
                         }
 
-                        // The original suppression state is put back on a background task, so the
-                        // restore can finish after this method has returned.
+                        // The original suppression state is put back once the component and its
+                        // children have been read, before the next component is read.
                         if (isNeedRestoreState)
                         {
-                            Task.Factory.StartNew(() =>
-                            {
-                                component.SetSuppression((int)suppressedState);
-                            });
+                            component.SetSuppression((int)suppressedState);
                         }
                     }
                     else
