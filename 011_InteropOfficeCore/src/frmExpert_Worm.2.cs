@@ -191,6 +191,7 @@ namespace Interop.Office.Core
 			catch (System.Exception err)
 			{
 				StringOperate.Alert(err.Message);
+				this.Z2 = 28;
 				this.numZ2.TextChanged -= new System.EventHandler(this.numZ2_TextChanged);
 				this.numZ2.Text = "28";
 				this.numZ2.TextChanged += new System.EventHandler(this.numZ2_TextChanged);
@@ -492,7 +493,8 @@ namespace Interop.Office.Core
 				this.cmbd1.TextChanged -= new System.EventHandler(this.cmbd1_TextChanged);
 				// The fallback d1 scales 22.4 mm by m / 2.5. For example, m = 2.5 gives 22.4 and m
 				// = 5 gives 44.8.
-				this.cmbd1.Text = Math.Round(Convert.ToDouble(this.cmbM.Text) / 2.5 * 22.4, 1).ToString();
+				this.d1 = Math.Round(Convert.ToDouble(this.cmbM.Text) / 2.5 * 22.4, 1);
+				this.cmbd1.Text = this.d1.ToString();
 				this.cmbd1.TextChanged += new System.EventHandler(this.cmbd1_TextChanged);
 			}
 			// Same as in cmbM_TextChanged: the Z1 choices follow the final m and d1 pair.

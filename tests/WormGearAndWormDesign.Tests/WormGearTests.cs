@@ -98,6 +98,16 @@ namespace WormGearAndWormDesign.Tests
                 var key = new KeyPressEventArgs('x');
                 Ui.Call(f, "cmbM_KeyPress", null, key);
                 Assert.True(key.Handled);
+                // A refused typed value: the model takes the value the box is reset to.
+                d1.Text = "30";
+                Assert.Single(Ui.Answer(() => d1.Text = "30.."));
+                var z2 = Ui.Field<ComboBox>(f, "numZ2");
+                z2.DropDownStyle = ComboBoxStyle.DropDown;
+                z2.Text = "28";
+                Assert.Contains("4000", Assert.Single(Ui.Answer(() => z2.Text = "600")));
+                Assert.Empty(Ui.Answer(() => Ui.Click(f, "toolCalculate_Click")));
+                Assert.Equal("28", Ui.Text(f, "txti"));
+                Assert.Equal("46.2", Ui.Text(f, "txta"));
             }
         }
 
