@@ -67,7 +67,7 @@ namespace Interop.Office.Core
 			str.AppendLine("蜗杆轴向齿厚sch1:  " + Math.Round(this.ssx, 3));
 			str.AppendLine("蜗杆法向齿高hch1:  " + Math.Round(this.ssn, 3));
 			str.AppendLine("");
-			str.AppendLine("蜗轮公法线跨齿数K2:  " + Math.Round(this.sk2, 3));
+			str.AppendLine("蜗轮公法线跨齿数K2:  " + Math.Round(this.sk2, 0));
 			str.AppendLine("蜗轮公法线长度Wk2:   " + Math.Round(this.swm2, 3));
 			str.AppendLine("");
 			str.AppendLine("  三、蜗杆精度");

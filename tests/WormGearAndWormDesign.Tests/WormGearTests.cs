@@ -79,6 +79,7 @@ namespace WormGearAndWormDesign.Tests
             string text = File.ReadAllText(report);
             Assert.Contains("传动中心距a :         44.95", text);
             Assert.Contains("公差组Ⅲ：", text);
+            Assert.Contains("跨齿数K2:  4" + Environment.NewLine, text);
         }
 
         [Fact]
