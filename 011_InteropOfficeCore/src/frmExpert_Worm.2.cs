@@ -635,7 +635,8 @@ namespace Interop.Office.Core
 				if (!this.bOk1)
 				{
 					this.txtJ_Fi.Text = this.G1_Fi;
-					this.txtJ_Fp.Text = (this.txtJ_Fpk.Text = this.G1_Fp);
+					this.txtJ_Fp.Text = this.G1_Fp;
+					this.txtJ_Fpk.Text = this.G1_Fpk;
 					this.txtJ_Fr.Text = this.G1_Fr;
 					this.txtJ_F2i.Text = this.G1_F2i;
 					this.txtJ_F1ic.Text = this.G1_F1ic;
