@@ -925,10 +925,9 @@ namespace Interop.Office.Core
 			string tempPath = System.IO.Path.GetTempPath() + System.DateTime.Now.Ticks.ToString() + excelExtension;
 			//将表格内容转化为繁体中文
 			dt = StringOperate.Big5Convert(dt);
-			// The cutoff sits 30 seconds before the export starts. Only Excel processes started
-			// after it are killed below, so an Excel session the user had open earlier is left
-			// running.
-			DateTime sTime = System.DateTime.Now - new TimeSpan(0, 0, 30);
+			// The cutoff is the moment the export starts. Only Excel processes started after it
+			// are killed below, so an Excel session the user had open earlier is left running.
+			DateTime sTime = System.DateTime.Now;
 			try
 			{
 				// Export errors are swallowed, so insertion into the drawing is still tried even

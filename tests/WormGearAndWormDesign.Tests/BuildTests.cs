@@ -52,7 +52,15 @@ namespace WormGearAndWormDesign.Tests
             ModelDoc2 doc;
             string title;
             System.Collections.Generic.List<string> said;
+            // An Excel the user opened just before is not the one the export started: it keeps running.
+            string excel = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "EXCEL");
+            Directory.CreateDirectory(Path.GetDirectoryName(excel));
+            File.Copy("/bin/sleep", excel);
+            var users = System.Diagnostics.Process.Start(excel, "60");
             JObject j = Build("btnOK1_Click", "2", out doc, out title, out said);
+            Assert.False(users.HasExited);
+            users.Kill();
+            Directory.Delete(Path.GetDirectoryName(excel), true);
             Assert.Empty(said);
             Assert.Equal("蜗杆2×2.5", title);
             Assert.Equal(0.0137, Dim(j, "da1@草图1"), 6);
