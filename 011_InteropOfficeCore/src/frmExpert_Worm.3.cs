@@ -104,6 +104,10 @@ namespace Interop.Office.Core
             // each value below is divided by 1000. The tip diameter is divided by 2000 because
             // this dimension holds half of sda1: 50 mm gives 0.025.
             newDoc = (ModelDoc2) AllData.NewDoc(false, false, AllData.StartUpPath + @"\gear\Worm.prtdot");
+            if (newDoc == null)
+            {
+                return false;
+            }
             // The template document is activated by its title. A null result here aborts before
             // any dimensions are touched.
             newDoc = (ModelDoc2) AllData.iSwApp.ActivateDoc(newDoc.GetTitle());
@@ -147,12 +151,17 @@ namespace Interop.Office.Core
             }
             SelectionMgr selectionManager = (SelectionMgr) newDoc.SelectionManager;
             // The helix is expected to stay selected after InsertHelix. If it is not, the user is
-            // asked to pick it, and the selection is read again after the prompt.
+            // asked to pick it, and the selection is read again after the prompt; with none
+            // picked the build stops.
             Feature selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
             if (selectedObject5 == null)
             {
                 StringOperate.Alert("请手工选中当前创建的螺旋线/涡状线，然后单击【确定】按钮！");
                 selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
+                if (selectedObject5 == null)
+                {
+                    return false;
+                }
             }
             newDoc.ClearSelection();
             newDoc.Extension.SelectByID2("前视基准面", "PLANE", 0.0, 0.0, 0.0, false, 0, null, 0);
@@ -171,9 +180,13 @@ namespace Interop.Office.Core
                 feature = (Feature) selectionManager.GetSelectedObject5(1);
             }
             // A single-start worm needs no pattern. Otherwise the cut is copied num4 times at
-            // 2π/num4 spacing, so 2 starts are 180° apart.
+            // 2π/num4 spacing, so 2 starts are 180° apart; with no cut to copy the build stops.
             if (num4 > 1.0)
             {
+                if (feature == null)
+                {
+                    return false;
+                }
                 newDoc.Extension.SelectByID2(feature.Name, "BODYFEATURE", 0.0, 0.0, 0.0, false, 4, null, 0);
                 newDoc.Extension.SelectByID2("基准轴1", "AXIS", 0.0, 0.0, 0.0, true, 1, null, 0);
                 ((FeatureManager) newDoc.FeatureManager).FeatureCircularPattern2(
@@ -221,6 +234,10 @@ namespace Interop.Office.Core
                 points[0, 0] = points[1, 0] / 2.0;
             }
             ModelDoc2 newDoc = (ModelDoc2) AllData.NewDoc(false, false, AllData.StartUpPath + @"\gear\WGear.prtdot");
+            if (newDoc == null)
+            {
+                return false;
+            }
             newDoc = (ModelDoc2) AllData.iSwApp.ActivateDoc(newDoc.GetTitle());
             if (newDoc == null)
             {
@@ -301,6 +318,10 @@ namespace Interop.Office.Core
             {
                 StringOperate.Alert("请手工选中当前创建的草图，然后单击【确定】按钮！");
                 selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
+                if (selectedObject5 == null)
+                {
+                    return false;
+                }
             }
             newDoc.ClearSelection();
             newDoc.Extension.SelectByID2("草图2", "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
@@ -325,6 +346,10 @@ namespace Interop.Office.Core
             {
                 StringOperate.Alert("切除扫描齿形没有成功，请手工操作切除扫描，并选中此特征，然后单击【确定】按钮！");
                 feature2 = (Feature) selectionManager.GetSelectedObject5(1);
+                if (feature2 == null)
+                {
+                    return false;
+                }
             }
             newDoc.Extension.SelectByID2(feature2.Name, "BODYFEATURE", 0.0, 0.0, 0.0, false, 4, null, 0);
             newDoc.Extension.SelectByID2("基准轴1", "AXIS", 0.0, 0.0, 0.0, true, 1, null, 0);

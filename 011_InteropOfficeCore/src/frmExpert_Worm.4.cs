@@ -30,8 +30,9 @@ namespace Interop.Office.Core
             }
 
             SldWorks.ModelDoc2 iSwModel = (SldWorks.ModelDoc2)AllData.NewDoc(false, false, AllData.StartUpPath + "\\gear\\WGear.prtdot");
-            // ActivateDoc returns the document that is now active; that result is the one checked
-            // for null below, not the one NewDoc gave.
+            if (iSwModel == null) { return false; }
+            // ActivateDoc returns the document that is now active; that result is checked for null
+            // again below.
             iSwModel = (SldWorks.ModelDoc2)AllData.iSwApp.ActivateDoc(iSwModel.GetTitle());
 
             if (iSwModel == null) { return false; }
@@ -138,11 +139,12 @@ namespace Interop.Office.Core
 
 
             // When the sketch is not selected, the user is asked to select it by hand and it is
-            // read again.
+            // read again; with none selected the build stops.
             if (swFeature == null)
             {
                 StringOperate.Alert("请手工选中当前创建的草图，然后单击【确定】按钮！");
                 swFeature = (SldWorks.Feature)swSelMgr.GetSelectedObject5(1);
+                if (swFeature == null) { return false; }
             }
 
             iSwModel.ClearSelection();
@@ -175,11 +177,12 @@ namespace Interop.Office.Core
             iSwModel.ClearSelection();
 
             // When the sweep fails, the user makes it by hand and selects it before the pattern
-            // goes on.
+            // goes on; with none selected the build stops.
             if (I_SweepFeat == null)
             {
                 StringOperate.Alert("切除扫描齿形没有成功，请手工操作切除扫描，并选中此特征，然后单击【确定】按钮！");
                 I_SweepFeat = (SldWorks.Feature)swSelMgr.GetSelectedObject5(1);
+                if (I_SweepFeat == null) { return false; }
             }
 
             //阵列

@@ -112,5 +112,36 @@ namespace WormGearAndWormDesign.Tests
             Assert.Subset(Features(j).ToHashSet(), new[] { "螺旋线/涡状线1", "切除-扫描1", "阵列(圆周)1" }.ToHashSet());
             Assert.Equal("27", doc.Extension.get_CustomPropertyManager("").Get("齿数"));
         }
+
+        [Fact]
+        public void BuildStopsWhenTheHelixIsNotThereAfterThePrompt()
+        {
+            string home = AllData.StartUpPath, dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "gear"));
+            File.Copy(Path.Combine(home, "gear.db"), Path.Combine(dir, "gear.db"));
+            foreach (string name in new[] { "Worm.prtdot", "WGear.prtdot" })
+            {
+                // Without the sketch 草图2 no helix is made.
+                var t = JObject.Parse(File.ReadAllText(Path.Combine(home, "gear", name)));
+                t["features"].First(x => (string)x["name"] == "草图2")["name"] = "草图9";
+                File.WriteAllText(Path.Combine(dir, "gear", name), t.ToString());
+            }
+            AllData.StartUpPath = dir;
+            try
+            {
+                ModelDoc2 doc;
+                string title;
+                System.Collections.Generic.List<string> said;
+                Build("btnOK1_Click", "2", out doc, out title, out said);
+                Assert.Contains("螺旋线", said[0]);
+                Build("btnOK2_Click", "1", out doc, out title, out said);
+                Assert.Contains("切除扫描齿形没有成功", said[0]);
+            }
+            finally
+            {
+                AllData.StartUpPath = home;
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
