@@ -84,7 +84,8 @@ namespace Interop.Office.Core
                 RegistryKey rk = this.OpenRegistryPath(Registry.CurrentUser,
                     "\\software\\microsoft\\windows\\currentversion\\explorer\\shell folders");
                 String pathname = spname.ToString();
-                return rk.GetValue(pathname).ToString();
+                using (rk)
+                    return rk.GetValue(pathname).ToString();
             }
             return System.Environment.GetFolderPath(ver);
         }
@@ -105,8 +106,10 @@ namespace Interop.Office.Core
             while (s.IndexOf("\\") != -1)
             {
                 // OpenSubKey returns null for a missing key, and the next pass or the caller then
-                // throws.
+                // throws. Each key passed is closed (a root key ignores Close).
+                RegistryKey parent = root;
                 root = root.OpenSubKey(s.Substring(0, s.IndexOf("\\")));
+                parent.Close();
                 s = s.Remove(0, s.IndexOf("\\") + 1);
             }
             return root;
