@@ -67,7 +67,7 @@ namespace Interop.Office.Core
 			str.AppendLine("蜗杆轴向齿厚sch1:  " + Math.Round(this.ssx, 3));
 			str.AppendLine("蜗杆法向齿高hch1:  " + Math.Round(this.ssn, 3));
 			str.AppendLine("");
-			str.AppendLine("蜗轮公法线跨齿数K2:  " + Math.Round(this.sk2, 3));
+			str.AppendLine("蜗轮公法线跨齿数K2:  " + Math.Round(this.sk2, 0));
 			str.AppendLine("蜗轮公法线长度Wk2:   " + Math.Round(this.swm2, 3));
 			str.AppendLine("");
 			str.AppendLine("  三、蜗杆精度");
@@ -191,6 +191,7 @@ namespace Interop.Office.Core
 			catch (System.Exception err)
 			{
 				StringOperate.Alert(err.Message);
+				this.Z2 = 28;
 				this.numZ2.TextChanged -= new System.EventHandler(this.numZ2_TextChanged);
 				this.numZ2.Text = "28";
 				this.numZ2.TextChanged += new System.EventHandler(this.numZ2_TextChanged);
@@ -492,7 +493,8 @@ namespace Interop.Office.Core
 				this.cmbd1.TextChanged -= new System.EventHandler(this.cmbd1_TextChanged);
 				// The fallback d1 scales 22.4 mm by m / 2.5. For example, m = 2.5 gives 22.4 and m
 				// = 5 gives 44.8.
-				this.cmbd1.Text = Math.Round(Convert.ToDouble(this.cmbM.Text) / 2.5 * 22.4, 1).ToString();
+				this.d1 = Math.Round(Convert.ToDouble(this.cmbM.Text) / 2.5 * 22.4, 1);
+				this.cmbd1.Text = this.d1.ToString();
 				this.cmbd1.TextChanged += new System.EventHandler(this.cmbd1_TextChanged);
 			}
 			// Same as in cmbM_TextChanged: the Z1 choices follow the final m and d1 pair.
@@ -633,7 +635,8 @@ namespace Interop.Office.Core
 				if (!this.bOk1)
 				{
 					this.txtJ_Fi.Text = this.G1_Fi;
-					this.txtJ_Fp.Text = (this.txtJ_Fpk.Text = this.G1_Fp);
+					this.txtJ_Fp.Text = this.G1_Fp;
+					this.txtJ_Fpk.Text = this.G1_Fpk;
 					this.txtJ_Fr.Text = this.G1_Fr;
 					this.txtJ_F2i.Text = this.G1_F2i;
 					this.txtJ_F1ic.Text = this.G1_F1ic;
@@ -922,10 +925,9 @@ namespace Interop.Office.Core
 			string tempPath = System.IO.Path.GetTempPath() + System.DateTime.Now.Ticks.ToString() + excelExtension;
 			//将表格内容转化为繁体中文
 			dt = StringOperate.Big5Convert(dt);
-			// The cutoff sits 30 seconds before the export starts. Only Excel processes started
-			// after it are killed below, so an Excel session the user had open earlier is left
-			// running.
-			DateTime sTime = System.DateTime.Now - new TimeSpan(0, 0, 30);
+			// The cutoff is the moment the export starts. Only Excel processes started after it
+			// are killed below, so an Excel session the user had open earlier is left running.
+			DateTime sTime = System.DateTime.Now;
 			try
 			{
 				// Export errors are swallowed, so insertion into the drawing is still tried even
