@@ -60,10 +60,10 @@ namespace Galrarix.WinForm
             {
                 switch (e.Event.WindowsKeyCode)
                 {
-                    case 123:
+                    case (int)Keys.F12:
                         this.Chromium.ShowDevTools();
                         break;
-                    case 116:
+                    case (int)Keys.F5:
                         this.Chromium.Browser.Reload();
                         break;
                 }
