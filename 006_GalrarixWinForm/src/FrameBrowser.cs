@@ -80,16 +80,15 @@ namespace Galrarix.WinForm
                     frame.TopLevel = false;
                     frame.Parent = this.pnlContainer;
                     frame.Dock = DockStyle.Fill;
-                    var browser = frame;
                     if (addins != null && addins.Length > 0)
                     {
                         foreach (var item in addins)
                         {
-                            item.Owner = browser;
-                            browser.GlobalObject.RegisterJSObject(item);
+                            item.Owner = frame;
+                            frame.GlobalObject.RegisterJSObject(item);
                         }
                     }
-                    return browser;
+                    return frame;
                 });
                 //开始加载
                 MyFrameObject.BrowserContents[key] = content;
