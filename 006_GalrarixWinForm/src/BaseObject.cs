@@ -524,15 +524,13 @@ namespace Galrarix.WinForm
         [JSFunction(JSName = "getDragFiles")]
         public string GetDragFile()
         {
-            List<string> files = new List<string>();
             var result = Owner.Invoke(new JsAction(() =>
            {
                List<object> fileList = new List<object>();
-               var bw = Owner;
-               if (bw.ListDragFiles != null && bw.ListDragFiles.Count > 0)
+               if (Owner.ListDragFiles != null && Owner.ListDragFiles.Count > 0)
                {
-                   fileList = PathToFileObj(bw.ListDragFiles);
-                   bw.ListDragFiles.Clear();
+                   fileList = PathToFileObj(Owner.ListDragFiles);
+                   Owner.ListDragFiles.Clear();
                }
                return JsonConvert.SerializeObject(fileList);
            }));
