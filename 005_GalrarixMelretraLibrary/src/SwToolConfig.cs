@@ -105,10 +105,10 @@ namespace Galrarix.Melretra.Library
         private void GetMenus(List<SwConfigModel> treeMenus, List<SwConfigModel> menus)
         {
             // Depth first, parents before children; SubItems must not be null.
-            foreach (var junk in treeMenus)
+            foreach (var node in treeMenus)
             {
-                menus.Add(junk);
-                GetMenus(junk.SubItems, menus);
+                menus.Add(node);
+                GetMenus(node.SubItems, menus);
             }
         }
 
@@ -118,13 +118,13 @@ namespace Galrarix.Melretra.Library
         private SwConfigModel GetMenu(List<SwConfigModel> treeMenus, string softKey)
         {
             // Returns the first match by SoftKey in depth-first order, or null if none.
-            foreach (var junk in treeMenus)
+            foreach (var node in treeMenus)
             {
-                if (junk.SoftKey == softKey)
+                if (node.SoftKey == softKey)
                 {
-                    return junk;
+                    return node;
                 }
-                var menu = GetMenu(junk.SubItems, softKey);
+                var menu = GetMenu(node.SubItems, softKey);
                 if (menu != null)
                 {
                     return menu;
@@ -180,11 +180,11 @@ namespace Galrarix.Melretra.Library
         /// </summary>
         private bool EditMenu(List<SwConfigModel> treeMenus, string softKey, SwConfigModel entity)
         {
-            foreach (var junk in treeMenus)
+            foreach (var node in treeMenus)
             {
-                if (junk.SoftKey == softKey)
+                if (node.SoftKey == softKey)
                 {
-                    foreach (var proThis in junk.GetType().GetProperties())
+                    foreach (var proThis in node.GetType().GetProperties())
                     {
                         foreach (var proEntity in entity.GetType().GetProperties())
                         {
@@ -193,7 +193,7 @@ namespace Galrarix.Melretra.Library
                                 var val = proEntity.GetValue(entity, null);
                                 if (val != null)
                                 {
-                                    proThis.SetValue(junk, val, null);
+                                    proThis.SetValue(node, val, null);
                                 }
                             }
                         }
@@ -201,10 +201,10 @@ namespace Galrarix.Melretra.Library
                     return true;
                 }
                 // Searches children only when the current node does not match.
-                var db = EditMenu(junk.SubItems, softKey, entity);
-                if (db)
+                var found = EditMenu(node.SubItems, softKey, entity);
+                if (found)
                 {
-                    return db;
+                    return found;
                 }
             }
             return false;
@@ -225,10 +225,10 @@ namespace Galrarix.Melretra.Library
         {
             // Top level is cleaned here, then each child list, so every depth is covered.
             treeMenus.RemoveAll(x => x.SoftID == softId && !x.IsFixed);
-            foreach (var junk in treeMenus)
+            foreach (var node in treeMenus)
             {
-                junk.SubItems.RemoveAll(x => x.SoftID == softId && !x.IsFixed);
-                DeleteMenu(junk.SubItems, softId);
+                node.SubItems.RemoveAll(x => x.SoftID == softId && !x.IsFixed);
+                DeleteMenu(node.SubItems, softId);
             }
         }
 
