@@ -118,10 +118,9 @@ namespace Galrarix.Melretra
             var processes = GetProcessesByName(Common.ProcessName);
             // The proxy is returned only while the client process is running.
             if (!processes.Any()) return null;
-            var sy = Galrarix.WinForm.Storge.GetValue("proxy", "");
-            if (string.IsNullOrEmpty(sy)) return null;
-            WinForm.ProxyInfo proxy = Newtonsoft.Json.JsonConvert.DeserializeObject<WinForm.ProxyInfo>(sy);
-            return proxy;
+            var json = Galrarix.WinForm.Storge.GetValue("proxy", "");
+            if (string.IsNullOrEmpty(json)) return null;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<WinForm.ProxyInfo>(json);
         }
 
 
@@ -169,7 +168,7 @@ namespace Galrarix.Melretra
         /// <returns></returns>
         public static string BmpToBase64(Bitmap bmp)
         {
-            string _temp;
+            string base64;
             try
             {
                 using (MemoryStream ms = new MemoryStream())
@@ -180,14 +179,14 @@ namespace Galrarix.Melretra
                     // A MemoryStream returns all bytes in one Read, so the array is filled
                     // completely.
                     ms.Read(arr, 0, (int)ms.Length);
-                    _temp = Convert.ToBase64String(arr);
+                    base64 = Convert.ToBase64String(arr);
                 }
             }
             catch
             {
                 return "";
             }
-            return $"data:image/png;base64,{_temp}";
+            return $"data:image/png;base64,{base64}";
         }
         /// <summary>
         /// 64位字符转图片
@@ -205,8 +204,7 @@ namespace Galrarix.Melretra
                 byte[] bytes = Convert.FromBase64String(base64);
                 // The stream is kept open on purpose; GDI+ needs it for the image's lifetime.
                 MemoryStream ms = new MemoryStream(bytes);
-                Image img = Image.FromStream(ms);
-                return img;
+                return Image.FromStream(ms);
             }
             catch
             {
