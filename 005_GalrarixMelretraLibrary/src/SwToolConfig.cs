@@ -44,14 +44,13 @@ namespace Galrarix.Melretra.Library
             var treeMenus = GetTreeMenus();
             var menus = new List<SwConfigModel>();
             GetMenus(treeMenus, menus);
-            var installedList = new List<SwInstalledToolModel>(menus.Where(x => x.MenuType == MenuTypeEnum.button && !x.IsFixed).Select(x => new SwInstalledToolModel
+            return new List<SwInstalledToolModel>(menus.Where(x => x.MenuType == MenuTypeEnum.button && !x.IsFixed).Select(x => new SwInstalledToolModel
             {
                 SoftKey = x.SoftKey,
                 SoftID = x.SoftID,
                 FilePath = x.FilePath,
                 LogoPath = x.LogoPath
             }));
-            return installedList;
         }
 
         /// <summary>
