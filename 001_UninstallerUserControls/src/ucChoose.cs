@@ -45,17 +45,17 @@ namespace Uninstaller.UserControls
         {
             if (rdoUninstall.Checked)
             {
-                bool flag = true;
+                bool confirmed = true;
                 if (Utility.IsHasMainExeRunning())
                 {
                     // The user is asked only when the client is running. Declining leaves the
                     // wizard on this page.
                     if (DialogForm.ShowDialog(this.FindForm(), MsgState.QA, "卸载", "卸载需要关闭正在运行的客户端,是否需要退出？") != DialogResult.OK)
                     {
-                        flag = false;
+                        confirmed = false;
                     }
                 }
-                if (flag)
+                if (confirmed)
                 {
                     // This must come before the Doing state. ucMain answers that state by starting
                     // deletion, so the client has to be closed first.

@@ -116,16 +116,16 @@ namespace Uninstaller.UserControls
                             if (!string.IsNullOrEmpty(text)) list.Insert(0, text);
                             text = sr.ReadLine();
                         }
-                        foreach (string str2 in list)
+                        foreach (string entry in list)
                         {
-                            bool flag = str2.Substring(0, 1) == "1";
-                            text = str2.Substring(1);
+                            bool isFile = entry.Substring(0, 1) == "1";
+                            text = entry.Substring(1);
                             ShowTip(string.Format("正在删除{0}...", text));
                             try
                             {
                                 // If the logged path is rooted, Path.Combine ignores StartupPath.
                                 text = System.IO.Path.Combine(Utility.StartupPath, text);
-                                if (flag)
+                                if (isFile)
                                 {
                                     if (System.IO.File.Exists(text))
                                     {
@@ -160,10 +160,10 @@ namespace Uninstaller.UserControls
             
             // Removes the desktop shortcut named after ShortName, then the whole Start Menu folder
             // named after ProductName.
-            string str = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\" + Config.ShortName + ".lnk";
-            if (System.IO.File.Exists(str))
+            string shortcut = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\" + Config.ShortName + ".lnk";
+            if (System.IO.File.Exists(shortcut))
             {
-                System.IO.File.Delete(str);
+                System.IO.File.Delete(shortcut);
             }
 
             string path = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + @"\" + Config.ProductName + @"\";
