@@ -136,8 +136,7 @@ namespace Galrarix.WinForm.BomTool
                 // The style comes from the same column one row up. If that row or cell is absent,
                 // or this is row 0, the exception is swallowed and the cell keeps the workbook
                 // default style.
-                var lastSellStyle = row.Sheet.GetRow(row.RowNum - 1).GetCell(cellIndex).CellStyle;
-                cell.CellStyle = lastSellStyle;
+                cell.CellStyle = row.Sheet.GetRow(row.RowNum - 1).GetCell(cellIndex).CellStyle;
             }catch (Exception)
             {
 
