@@ -5,7 +5,7 @@ namespace Galrarix.Plugin.SwPropWrite
         #region Windows 窗体设计器生成的代码
 
         /// <summary>
-        /// 设计器支持所需的方法 (the fields are declared in Main.cs, Dispose in Main.4.cs)
+        /// 设计器支持所需的方法 (the fields are declared in Main.cs, Dispose in Main.Menus.cs)
         /// </summary>
         private void InitializeComponent()
         {
