@@ -347,7 +347,7 @@ namespace Galrarix.Plugin.SwPropWrite
             });
         }
 
-        private void AddMdbMdbMaterial() 
+        private void AddMdbMaterial() 
         {
             GlobalCheckModel checkModel = GlobalCheck.GetCheckModel();
             if (checkModel.IsAddedMdbMaterial)

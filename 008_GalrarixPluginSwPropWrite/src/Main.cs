@@ -54,7 +54,7 @@ namespace Galrarix.Plugin.SwPropWrite
             // Registers this instance as the shared main form; a second Main would replace it.
             Core.Common.MainForm = this;
 
-            AddMdbMdbMaterial();
+            AddMdbMaterial();
         }
 
         /// <summary>
