@@ -33,7 +33,7 @@ namespace Galrarix.Plugin.SwPropWrite
 
                 // The saved property definitions are read before the record is filled, and only to
                 // look up dropdown choices; a null result just skips that lookup.
-                List<PropInfoModel> swProps = PropInfo.GetPropInfos(Common.GetPropType(), true);
+                List<PropInfoModel> savedProps = PropInfo.GetPropInfos(Common.GetPropType(), true);
                 //带入属性
                 Common.GlobalModelInfo.Name = msgInfo.Data.ModelName;
                 Common.GlobalModelInfo.FullPath = msgInfo.Data.ModelFullPath;
@@ -72,16 +72,16 @@ namespace Galrarix.Plugin.SwPropWrite
                     {
                         dynamic prop = msgInfo.Data.Props[i];
                         //读取下拉控件属性
-                        String seltVal = "";
-                        if (swProps != null)
+                        String selectVal = "";
+                        if (savedProps != null)
                         {
                             // Restores the dropdown choice saved for a property of the same name;
                             // names that don't match, or a saved choice that is empty, leave the
                             // selection as an empty string.
-                            PropInfoModel swPropD = swProps.Find(x => x.Name == prop.Name.Value);
-                            if (swPropD != null && !string.IsNullOrEmpty(swPropD.SelectVal))
+                            PropInfoModel savedProp = savedProps.Find(x => x.Name == prop.Name.Value);
+                            if (savedProp != null && !string.IsNullOrEmpty(savedProp.SelectVal))
                             {
-                                seltVal = swPropD.SelectVal;
+                                selectVal = savedProp.SelectVal;
                             }
                         }
 
@@ -91,7 +91,7 @@ namespace Galrarix.Plugin.SwPropWrite
                             Value = prop.Value.Value,
                             ResolveValue = prop.Expression.Value,
                             IsWriteCustom = prop.IsWriteCustom.Value,
-                            SelectVal = seltVal,
+                            SelectVal = selectVal,
                         });
                     }
                     // Props is replaced only when the message carries a property list; otherwise

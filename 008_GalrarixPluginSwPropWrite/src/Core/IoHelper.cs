@@ -24,12 +24,12 @@ namespace Galrarix.Plugin.SwPropWrite.Core
                     // cannot tell them apart.
                     return "";
                 }
-                using (FileStream sr = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    byte[] content = new byte[sr.Length];
+                    byte[] content = new byte[fs.Length];
                     // A single Read call is assumed to fill the buffer, and a file over
                     // int.MaxValue bytes would overflow the cast.
-                    sr.Read(content, 0, (int)sr.Length);
+                    fs.Read(content, 0, (int)fs.Length);
                     return Encoding.UTF8.GetString(content);
                 }
             }

@@ -56,25 +56,25 @@ namespace Galrarix.Plugin.SwPropWrite.Core
                 var libNode = new MaterialModel { Name =Path.GetFileNameWithoutExtension(filePath), NodeType = NodeType.Class };
                 listMaterial.Add(libNode);
                 //在xml的最外层还有一层<Table Layout="Standard">,在这里不处理
-                using (FileStream sr = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    MakeChild(sr, libNode);
+                    MakeChild(fs, libNode);
                 }
                 //添加到材料库里
                 try
                 {
                     //获取之前添加的
-                    var lstMaterialPath = JsonConvert.DeserializeObject<List<MaterialModel>>(IoHelper.ReadFile(MaterialPath));
+                    var savedMaterials = JsonConvert.DeserializeObject<List<MaterialModel>>(IoHelper.ReadFile(MaterialPath));
                     // An empty material file deserializes to null, so a new list is started to
                     // keep the import.
-                    if(lstMaterialPath==null)
+                    if(savedMaterials==null)
                     {
-                        lstMaterialPath = new List<MaterialModel>();
+                        savedMaterials = new List<MaterialModel>();
                     }
                     // Every import appends a new root node, so importing the same library twice
                     // adds a duplicate.
-                    lstMaterialPath.Add(libNode);
-                    IoHelper.WriteFile(MaterialPath, JsonConvert.SerializeObject(lstMaterialPath));
+                    savedMaterials.Add(libNode);
+                    IoHelper.WriteFile(MaterialPath, JsonConvert.SerializeObject(savedMaterials));
                 }
                 catch (Exception)
                 {
@@ -108,9 +108,9 @@ namespace Galrarix.Plugin.SwPropWrite.Core
                         // Element names are matched without regard to case.
                         if (reader.Name.ToLower() == "classification")
                         {
-                            string materialLibName = reader.GetAttribute("name");
+                            string className = reader.GetAttribute("name");
                             //创建材质节点
-                            var classNode = new MaterialModel { Name = materialLibName, NodeType = NodeType.Class, };
+                            var classNode = new MaterialModel { Name = className, NodeType = NodeType.Class, };
                             parentMaterial.Childs.Add(classNode);
                             //递归解析材料库
                             var rcontent = "<classification1>" + reader.ReadInnerXml() + "</classification1>";
