@@ -105,13 +105,13 @@ namespace Galrarix.Plugin.SwPropWrite.Core
 
         private static bool SendMessage(string serverChannelName, object payload)
         {
-            using (var message = new NamedPipeClientStream(serverChannelName))
+            using (var pipe = new NamedPipeClientStream(serverChannelName))
             {
                 try
                 {
-                    message.Connect(50);
+                    pipe.Connect(50);
                     byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(payload));
-                    message.Write(bytes, 0, bytes.Length);
+                    pipe.Write(bytes, 0, bytes.Length);
                     return true;
                 }
                 catch
