@@ -1,4 +1,3 @@
-using Galrarix.Net;
 using Newtonsoft.Json;
 using System.IO;
 using System.Net;
