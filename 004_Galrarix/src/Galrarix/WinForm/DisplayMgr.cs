@@ -18,10 +18,10 @@ namespace Galrarix.WinForm
     internal static class ProxySdk
     {
         [DllImport("proxy-sdk.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "Start")]
-        public static extern IntPtr Start(IntPtr guid, IntPtr b);
+        public static extern IntPtr Start(IntPtr name, IntPtr args);
 
         [DllImport("proxy-sdk.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "Stop")]
-        public static extern IntPtr Stop(IntPtr guid);
+        public static extern IntPtr Stop(IntPtr name);
 
         /// <summary>
         /// No calling convention is given here, so the platform default applies, unlike the Cdecl
