@@ -30,11 +30,9 @@ namespace Galrarix.WinForm
         /// <param name="id"></param>
         public static bool Regist(System.IntPtr hWnd, int modifiers, Keys vk, int id)
         {
-            bool bRes = true;
             // False when Windows refuses the registration, for example when the combination is
             // already registered.
-            if (!RegisterHotKey(hWnd, id, modifiers, vk)) bRes = false;
-            return bRes;
+            return RegisterHotKey(hWnd, id, modifiers, vk);
         }
 
         /// <summary>

@@ -188,8 +188,7 @@ namespace Galrarix.WinForm
             // database, so unsaved cache entries are not listed.
             lock (CacheList)
             {
-                var result = connection.Query<KeyValueObj>(string.Format("select [id],[key],[value] from [m_dics_c] where [groupid]=@groupid order by modifydate desc limit {0},{1}",(page-1)*count,count), new { groupid=groupid },buffered:true);
-                return result;
+                return connection.Query<KeyValueObj>(string.Format("select [id],[key],[value] from [m_dics_c] where [groupid]=@groupid order by modifydate desc limit {0},{1}",(page-1)*count,count), new { groupid=groupid },buffered:true);
             }
         }
         

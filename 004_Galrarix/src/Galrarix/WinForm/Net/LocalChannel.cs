@@ -68,7 +68,7 @@ namespace Galrarix.WinForm.Net
         /// </summary>
         public static void SendMessage(string serverChannelName, object msgObj, int timeOut = Timeout.Infinite, Action success = null, Action failed = null)
         {
-            var task = Task.Factory.StartNew(() =>
+            Task.Factory.StartNew(() =>
             {
                 bool succ = false;
                 lock (lock_send_message.GetOrAdd(serverChannelName, _ => new object()))
