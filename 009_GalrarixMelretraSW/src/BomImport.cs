@@ -223,8 +223,8 @@ namespace Galrarix.Melretra.SW
                 IModelDoc2 doc = SwHelper.OpenDoc6(iApp, item.FilePath);
                 // If the property exists at file level but not in the node's configuration, the
                 // file-level property is updated. Otherwise the value goes to the configuration.
-                if (SwHelper.IsCotainsProp(doc, writeCommand.PropertyName, "")
-                    && !SwHelper.IsCotainsProp(doc, writeCommand.PropertyName, item.ConfigName))
+                if (SwHelper.ContainsProp(doc, writeCommand.PropertyName, "")
+                    && !SwHelper.ContainsProp(doc, writeCommand.PropertyName, item.ConfigName))
                 {
                     // PropList must contain PropertyName, or the indexer throws.
                     SwHelper.AddCusProps(doc, writeCommand.PropertyName, item.PropList[writeCommand.PropertyName]);

@@ -494,7 +494,7 @@ namespace Galrarix.Melretra.SW
                 {
                     // This flag makes FileOpenNotify skip the drawing state check while the
                     // channel itself opens files.
-                    ChannelRuning = true;
+                    ChannelRunning = true;
                     switch (key)
                     {
                         case "MountMDFileTemplate:":
@@ -559,7 +559,7 @@ namespace Galrarix.Melretra.SW
                 catch { }
                 finally
                 {
-                    ChannelRuning = false;
+                    ChannelRunning = false;
                 }
             });
             LocalChannel.Listen("BomServerChannel", data =>
@@ -623,7 +623,7 @@ namespace Galrarix.Melretra.SW
         public static int FileOpenNotify(string p_FileName)
         {
             // The check is skipped while a channel command is opening documents.
-            if (!ChannelRuning)
+            if (!ChannelRunning)
             {
                 PDM.CheckDrawingState();
             }
@@ -633,7 +633,7 @@ namespace Galrarix.Melretra.SW
         /// <summary>
         /// This field is static and not synchronized. Channel handlers clear it in finally.
         /// </summary>
-        static bool ChannelRuning = false;
+        static bool ChannelRunning = false;
 
         class ConfigIndex
         {

@@ -125,7 +125,7 @@ namespace Galrarix.Melretra.SW
         /// <param name="propName">属性名</param>
         /// <param name="configName">配置名</param>
         /// <returns></returns>
-        public static bool IsCotainsProp(IModelDoc2 modelDoc2, string propName, string configName = "")
+        public static bool ContainsProp(IModelDoc2 modelDoc2, string propName, string configName = "")
         {
             if (modelDoc2 == null || propName == null)
             {
@@ -1487,7 +1487,7 @@ namespace Galrarix.Melretra.SW
         /// </summary>
         /// <param name="modelDoc2"></param>
         /// <param name="propName"></param>
-        public static void ClearCustompProps(IModelDoc2 modelDoc2, string propName = "")
+        public static void ClearCustomProps(IModelDoc2 modelDoc2, string propName = "")
         {
             if (modelDoc2 == null)
             {
@@ -1547,7 +1547,7 @@ namespace Galrarix.Melretra.SW
         /// <param name="value">原值</param>
         /// <param name="resolveValue">解析值</param>
         /// <param name="configName">配置名</param>
-        public static void GetPropValueAndResovle(IModelDoc2 modelDoc2, string propName, out string value, out string resolveValue, string configName = "")
+        public static void GetPropValueAndResolve(IModelDoc2 modelDoc2, string propName, out string value, out string resolveValue, string configName = "")
         {
             // An empty configName reads the document-level property; modelDoc2 must not be null.
             CustomPropertyManager swCusMgr = modelDoc2.Extension.CustomPropertyManager[configName];

@@ -17,7 +17,7 @@ namespace Galrarix.Melretra.SW
         /// <summary>
         /// Value 1 passed to ShowWindowAsync as the show command.
         /// </summary>
-        const int SW_SHOWNOMAL = 1;
+        const int SW_SHOWNORMAL = 1;
 
         #region 激活进程窗口
         /// <summary>
@@ -82,7 +82,7 @@ namespace Galrarix.Melretra.SW
                 {
                     // Restores or shows the window first; it is brought to the front only if that
                     // call reports success.
-                    if (ShowWindowAsync(handle, SW_SHOWNOMAL))
+                    if (ShowWindowAsync(handle, SW_SHOWNORMAL))
                     {
                         SetForegroundWindow(handle);
                         return true;

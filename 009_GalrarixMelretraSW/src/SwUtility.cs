@@ -120,11 +120,11 @@ namespace Galrarix.Melretra.SW
             // Creates the target folder so the first unpack of a new version has a destination.
             if (!Directory.Exists(outputPath))
                 Directory.CreateDirectory(outputPath);
-            FastZip fasezip = new FastZip();
+            FastZip fastZip = new FastZip();
             // An empty psw leaves the archive treated as unencrypted.
-            if (!string.IsNullOrEmpty(psw)) fasezip.Password = psw;
+            if (!string.IsNullOrEmpty(psw)) fastZip.Password = psw;
             // An empty filter extracts every entry.
-            fasezip.ExtractZip(zipPath, outputPath, "");
+            fastZip.ExtractZip(zipPath, outputPath, "");
             if (isDeleteZip)
             {
                 try

@@ -183,7 +183,7 @@ namespace Galrarix.Melretra.SW.PropWrite
                     return;
                 }
                 //清除自定义属性
-                SwHelper.ClearCustompProps(doc2, "");
+                SwHelper.ClearCustomProps(doc2, "");
                 // Drawings have no configuration properties, so only their custom properties are
                 // cleared.
                 if (CanOperatorConfigProp(doc2))
@@ -263,7 +263,7 @@ namespace Galrarix.Melretra.SW.PropWrite
                     propNameConfigsList.ForEach(name =>
                     {
                         String value = "", expression = "";
-                        SwHelper.GetPropValueAndResovle(activeMode, name, out value, out expression, configName);
+                        SwHelper.GetPropValueAndResolve(activeMode, name, out value, out expression, configName);
                         listProp.Add(new { Name = name, Value = value, Expression = expression, IsWriteCustom = false });
                     });
                 }
@@ -271,7 +271,7 @@ namespace Galrarix.Melretra.SW.PropWrite
                 propNameList.ForEach(name =>
                 {
                     String value = "", expression = "";
-                    SwHelper.GetPropValueAndResovle(activeMode, name, out value, out expression, "");
+                    SwHelper.GetPropValueAndResolve(activeMode, name, out value, out expression, "");
                     listProp.Add(new { Name = name, Value = value, Expression = expression, IsWriteCustom = true });
                 });
                 dynamic data = new System.Dynamic.ExpandoObject();
