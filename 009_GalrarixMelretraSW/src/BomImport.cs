@@ -503,14 +503,14 @@ namespace Galrarix.Melretra.SW
         /// 禁用各种模式
         /// </summary>
         /// <param name="parent"></param>
-        /// <param name="parent_drawing"></param>
-        static void GetModelComponents(IModelDoc2 parent, TreeModel parent_drawing)
+        /// <param name="parentModel"></param>
+        static void GetModelComponents(IModelDoc2 parent, TreeModel parentModel)
         {
             // The true argument limits the scan to direct children. Deeper levels come from the
-            // recursion in InitSupressComt.
+            // recursion in AddComponentNode.
             object[] components = ((AssemblyDoc)parent).GetComponents(true);
             // A fresh child list replaces any earlier one on each scan.
-            parent_drawing.subModel = new List<TreeModel>(components.Length);
+            parentModel.subModel = new List<TreeModel>(components.Length);
             foreach (Component2 component in components)
             {
                 var suppressed_state = (swComponentSuppressionState_e)component.GetSuppression();
@@ -522,11 +522,11 @@ namespace Galrarix.Melretra.SW
                     loaded = true;
                     component.SetSuppression((int)swComponentSuppressionState_e.swComponentFullyResolved);
 
-                    InitSupressComt(component, parent_drawing);
+                    AddComponentNode(component, parentModel);
                 }
                 else
                 {
-                    InitSupressComt(component, parent_drawing);
+                    AddComponentNode(component, parentModel);
                 }
                 if (loaded)
                 {
@@ -540,7 +540,7 @@ namespace Galrarix.Melretra.SW
         /// <summary>
         /// 初始化组件
         /// </summary>
-        static void InitSupressComt(Component2 component, TreeModel parentModel)
+        static void AddComponentNode(Component2 component, TreeModel parentModel)
         {
             var modelDoc = (ModelDoc2)component.IGetModelDoc();
             var child_path = component.GetPathName();
@@ -548,27 +548,27 @@ namespace Galrarix.Melretra.SW
             // Path and configuration are compared case-insensitively. A repeat of the same file
             // and configuration under one parent raises RefCount instead of adding a node, and its
             // children are not scanned again.
-            var reptitle_modelDrawing = parentModel.subModel.FirstOrDefault(x =>
+            var childModel = parentModel.subModel.FirstOrDefault(x =>
         x.FilePath.Equals(child_path, StringComparison.CurrentCultureIgnoreCase)
         && x.ConfigName.Equals(child_config, StringComparison.CurrentCultureIgnoreCase));
-            if (reptitle_modelDrawing == null)
+            if (childModel == null)
             {
-                reptitle_modelDrawing = new TreeModel
+                childModel = new TreeModel
                 {
                     FilePath = child_path,
                     ConfigName = child_config
                 };
-                parentModel.subModel.Add(reptitle_modelDrawing);
+                parentModel.subModel.Add(childModel);
                 // Only assemblies recurse. Parts and unloaded components (null document) stay
                 // leaves.
                 if (modelDoc != null && modelDoc.GetType() == (int)swDocumentTypes_e.swDocASSEMBLY)
                 {
-                    GetModelComponents(modelDoc, reptitle_modelDrawing);
+                    GetModelComponents(modelDoc, childModel);
                 }
             }
             else
             {
-                reptitle_modelDrawing.RefCount++;
+                childModel.RefCount++;
             }
         }
 

@@ -1393,8 +1393,8 @@ namespace Galrarix.Melretra.SW
             }
             //先打开文件
             OpenDoc6(sldWorks, modelDoc2.GetPathName());
-            List<IFeature> cislists = GetCutLists(modelDoc2);
-            if (cislists == null || cislists.Count() == 0)
+            List<IFeature> cutLists = GetCutLists(modelDoc2);
+            if (cutLists == null || cutLists.Count() == 0)
             {
                 return null;
             }
@@ -1402,9 +1402,9 @@ namespace Galrarix.Melretra.SW
             string modelName = Path.GetFileNameWithoutExtension(modelDoc2.GetPathName());
             try
             {
-                foreach (IFeature items in cislists)
+                foreach (IFeature cutListFeature in cutLists)
                 {
-                    BodyFolder cutListItem = (BodyFolder)items.GetSpecificFeature2();
+                    BodyFolder cutListItem = (BodyFolder)cutListFeature.GetSpecificFeature2();
                     object[] vBodies = (object[])cutListItem.GetBodies();
                     string bodyName = ((Body2)vBodies[0]).Name;
                     //生成展平态视图图片
@@ -1420,7 +1420,7 @@ namespace Galrarix.Melretra.SW
                     modelDoc2.EditRebuild3();
                     modelDoc2.ShowNamedView2(@"*正视视", (int)swStandardViews_e.swFrontView);
                     modelDoc2.ViewZoomtofit2();
-                    string path = fileFolder.TrimEnd('\\') + @"\" + modelName + "_" + items.Name + ".jpg";
+                    string path = fileFolder.TrimEnd('\\') + @"\" + modelName + "_" + cutListFeature.Name + ".jpg";
                     modelDoc2.SaveAs2(path, 0, true, true);
                     //设置弯曲状态
                     modelDoc2.Extension.SelectByID2("平板型式1", "SOLIDBODY", 0.0, 0.0, 0.0, false, 0, null, 0);
@@ -1431,7 +1431,7 @@ namespace Galrarix.Melretra.SW
                     modelDoc2.SetBendState((int)swSMBendState_e.swSMBendStateFolded);
                     modelDoc2.EditRebuild3();
                     //将结果保存到字典集合中
-                    results.Add(modelName + "_" + items.Name, path);
+                    results.Add(modelName + "_" + cutListFeature.Name, path);
                 }
                 return results;
             }
