@@ -29,8 +29,8 @@ namespace Galrarix.Melretra.SW.PropWrite
             // MsgType arrives as a JSON number; it is turned into its decimal text so Enum.Parse
             // maps it by value. A number with no matching member still parses and falls to the
             // default branch.
-            var Data = (WPChannelMsgType)Enum.Parse(typeof(WPChannelMsgType), ((int)dData.MsgType.Value).ToString());
-            switch (Data)
+            var msgType = (WPChannelMsgType)Enum.Parse(typeof(WPChannelMsgType), ((int)dData.MsgType.Value).ToString());
+            switch (msgType)
             {
                 case WPChannelMsgType.WriteProp:
                     WriteProps(dData);
@@ -222,8 +222,8 @@ namespace Galrarix.Melretra.SW.PropWrite
                     res.Data = "操作失败:获取SldWorks失败,请重新打开SolidWorks";
                     return;
                 }
-                IModelDoc2 activeMode = swApp.IActiveDoc2;
-                if (activeMode == null)
+                IModelDoc2 activeModel = swApp.IActiveDoc2;
+                if (activeModel == null)
                 {
                     res.State = false;
                     res.Data = "操作失败:请打开一个模型文件后再操作";
@@ -233,18 +233,18 @@ namespace Galrarix.Melretra.SW.PropWrite
                 // The selection is only consulted on request and never in a drawing. When a
                 // component with a loaded model is selected, all reads below use that component's
                 // model instead of the active document.
-                if (IsAsmsSelect && CanOperatorConfigProp(activeMode))
+                if (IsAsmsSelect && CanOperatorConfigProp(activeModel))
                 {
                     //判断是否选中模型
-                    int selCount = activeMode.ISelectionManager.GetSelectedObjectCount2(-1);
+                    int selCount = activeModel.ISelectionManager.GetSelectedObjectCount2(-1);
                     if (selCount > 0)
                     {
                         // Only the first selected object is taken; if it is not a component or its
                         // model is not loaded, the active document stays the target.
-                        Component2 compt2 = activeMode.ISelectionManager.GetSelectedObjectsComponent3(1, -1);
+                        Component2 compt2 = activeModel.ISelectionManager.GetSelectedObjectsComponent3(1, -1);
                         if (compt2 != null && compt2.IGetModelDoc() != null)
                         {
-                            activeMode = compt2.IGetModelDoc();
+                            activeModel = compt2.IGetModelDoc();
                             IsSelect = true;
                         }
                     }
@@ -252,46 +252,46 @@ namespace Galrarix.Melretra.SW.PropWrite
                 List<dynamic> listProp = new List<dynamic>();
                 // The null-conditional keeps this from throwing when there is no active
                 // configuration; the name is only used for non-drawings.
-                String configName = activeMode.IGetActiveConfiguration()?.Name;
-                if (CanOperatorConfigProp(activeMode))
+                String configName = activeModel.IGetActiveConfiguration()?.Name;
+                if (CanOperatorConfigProp(activeModel))
                 {
                     //读取配置同名属性
-                    SwHelper.GetAllPropName(activeMode, out List<string> propNameConfigsList, configName);
+                    SwHelper.GetAllPropName(activeModel, out List<string> propNameConfigsList, configName);
                     // Configuration properties are listed before custom ones, and each entry
                     // carries IsWriteCustom in the same sense WriteProps reads it, so a returned
                     // list can be written back unchanged.
                     propNameConfigsList.ForEach(name =>
                     {
                         String value = "", expression = "";
-                        SwHelper.GetPropValueAndResolve(activeMode, name, out value, out expression, configName);
+                        SwHelper.GetPropValueAndResolve(activeModel, name, out value, out expression, configName);
                         listProp.Add(new { Name = name, Value = value, Expression = expression, IsWriteCustom = false });
                     });
                 }
-                SwHelper.GetAllPropName(activeMode, out List<string> propNameList, "");
+                SwHelper.GetAllPropName(activeModel, out List<string> propNameList, "");
                 propNameList.ForEach(name =>
                 {
                     String value = "", expression = "";
-                    SwHelper.GetPropValueAndResolve(activeMode, name, out value, out expression, "");
+                    SwHelper.GetPropValueAndResolve(activeModel, name, out value, out expression, "");
                     listProp.Add(new { Name = name, Value = value, Expression = expression, IsWriteCustom = true });
                 });
                 dynamic data = new System.Dynamic.ExpandoObject();
                 data.Props = listProp;
-                data.ModelFullPath = activeMode.GetPathName();
-                data.ModelName = activeMode.GetTitle();
+                data.ModelFullPath = activeModel.GetPathName();
+                data.ModelName = activeModel.GetTitle();
                 // Drawings report an empty configuration name and material.
-                data.ConfigName = CanOperatorConfigProp(activeMode) ? activeMode.IGetActiveConfiguration().Name : "";
-                data.BLCC = SwHelper.GetModelBox(activeMode);
-                data.DwgSize = SwHelper.GetDwgSize(activeMode);
+                data.ConfigName = CanOperatorConfigProp(activeModel) ? activeModel.IGetActiveConfiguration().Name : "";
+                data.BLCC = SwHelper.GetModelBox(activeModel);
+                data.DwgSize = SwHelper.GetDwgSize(activeModel);
                 data.IsLoadNow = IsLoadNow;
                 // This is IModelDoc2.GetType, the document type number, not Object.GetType.
-                data.FileType = activeMode.GetType();
+                data.FileType = activeModel.GetType();
                 // True only when the data below came from a selected component rather than the
                 // active document.
                 data.IsAsmsSelect = IsSelect;
-                data.SWMass = SwHelper.GetModelMass(activeMode);//重量
-                data.SWMaterial = CanOperatorConfigProp(activeMode) ? SwHelper.GetModelMaterial(activeMode, activeMode.IGetActiveConfiguration().Name) : "";//材质
-                data.SWVolume = SwHelper.GetModelVolume(activeMode);//体积
-                data.SWSurfaceArea = SwHelper.GetModelSurfaceArea(activeMode);//表面积
+                data.SWMass = SwHelper.GetModelMass(activeModel);//重量
+                data.SWMaterial = CanOperatorConfigProp(activeModel) ? SwHelper.GetModelMaterial(activeModel, activeModel.IGetActiveConfiguration().Name) : "";//材质
+                data.SWVolume = SwHelper.GetModelVolume(activeModel);//体积
+                data.SWSurfaceArea = SwHelper.GetModelSurfaceArea(activeModel);//表面积
                 res.State = true;
                 res.Data = data;
             }
