@@ -84,21 +84,21 @@ namespace Galrarix.Melretra.SW
         {
             Task t = Task.Factory.StartNew(() =>
             {
-                bool success1 = false;
+                bool sent = false;
                 // The lock allows one send at a time to this channel across all callers.
                 lock(lock_send_message.GetOrAdd(serverChannelName, _ => new object()))
                 {
                     var startTime = DateTime.Now;
                     while (timeOut == -1 || (DateTime.Now - startTime).TotalMilliseconds < timeOut)
                     {
-                        if (success1=SendMessage(serverChannelName, msgObj))
+                        if (sent=SendMessage(serverChannelName, msgObj))
                         {
                             break;
                         }
                         System.Threading.Thread.Sleep(50);
                     }
                 }
-                if (success1)
+                if (sent)
                     success?.Invoke();
                 else
                 {
@@ -110,16 +110,16 @@ namespace Galrarix.Melretra.SW
         public static bool SendMessage(string serverChannelName, object msgObj)
         {
                 // Disposing the stream closes the pipe, which ends the listener's ReadToEnd.
-                using (var message = new NamedPipeClientStream(serverChannelName))
+                using (var pipeClient = new NamedPipeClientStream(serverChannelName))
                 {
                     try
                     {
                         // Waits up to 50 ms; a timeout throws and the send counts as failed.
-                        message.Connect(50);
-                        if (message.IsConnected)
+                        pipeClient.Connect(50);
+                        if (pipeClient.IsConnected)
                         {
                             byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(msgObj));
-                            message.Write(bytes, 0, bytes.Length);
+                            pipeClient.Write(bytes, 0, bytes.Length);
                             return true;
                         }
                     }
