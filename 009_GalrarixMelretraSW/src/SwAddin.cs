@@ -502,8 +502,8 @@ namespace Galrarix.Melretra.SW
                             libMount.MountMdFileTemplate();
                             break;
                         case "MountHJLKLib:":
-                            var libMount1 = new SwLibMount((SolidWorks.Interop.sldworks.SldWorks)SwAddinGlobal.SldWorksApp);
-                            libMount1.MountHJLKLib();
+                            var weldProfileMount = new SwLibMount((SolidWorks.Interop.sldworks.SldWorks)SwAddinGlobal.SldWorksApp);
+                            weldProfileMount.MountHJLKLib();
                             break;
                         case "MountMDMaterialLib:":
                             var libMaterialMount = new SwLibMount((SolidWorks.Interop.sldworks.SldWorks)SwAddinGlobal.SldWorksApp);
@@ -522,8 +522,8 @@ namespace Galrarix.Melretra.SW
                             break;
                         case "SetModelSuppressState:":
                             var supp = JsonConvert.DeserializeObject<SuppressModelEntity>(content);
-                            var swModel1 = new SwModel();
-                            swModel1.SetModelSuppressState(supp);
+                            var suppressModel = new SwModel();
+                            suppressModel.SetModelSuppressState(supp);
                             break;
                         case "CloseModel:":
                             var modelPaths = JsonConvert.DeserializeObject<IEnumerable<string>>(content);
@@ -534,8 +534,8 @@ namespace Galrarix.Melretra.SW
                             break;
                         case "SetReadOnlyState:":
                             var drawReadOnly = JsonConvert.DeserializeObject<DrawingReadOnlyEntity>(content);
-                            var doc1 = SwApi.GetOpenedDoc(drawReadOnly.Path);
-                            doc1?.SetReadOnlyState(drawReadOnly.ReadOnly);
+                            var readOnlyDoc = SwApi.GetOpenedDoc(drawReadOnly.Path);
+                            readOnlyDoc?.SetReadOnlyState(drawReadOnly.ReadOnly);
                             break;
                         case "CloseDrawing:":
                             SwAddinGlobal.SldWorksApp.CloseDoc(content);
@@ -581,38 +581,38 @@ namespace Galrarix.Melretra.SW
             switch (cmdObj.CommandType)
             {
                 case CommandType.Init:
-                    var cmd = JsonConvert.DeserializeObject<InitCommand>(JsonConvert.SerializeObject(data));
-                    var datas = BomImport.RefreshData(cmd.LoadConfig);
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.InitResult, Data = datas });
+                    var initCmd = JsonConvert.DeserializeObject<InitCommand>(JsonConvert.SerializeObject(data));
+                    var initData = BomImport.RefreshData(initCmd.LoadConfig);
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.InitResult, Data = initData });
                     break;
                 case CommandType.Open:
-                    var cmd1 = JsonConvert.DeserializeObject<OpenCommand>(JsonConvert.SerializeObject(data));
-                    var datas1 = BomImport.GetDataByMenu(cmd1);
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.OpenResult, Data = datas1 });
+                    var openCmd = JsonConvert.DeserializeObject<OpenCommand>(JsonConvert.SerializeObject(data));
+                    var openData = BomImport.GetDataByMenu(openCmd);
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.OpenResult, Data = openData });
                     break;
                 case CommandType.OpenSingle:
-                    var cmd2 = JsonConvert.DeserializeObject<OpenSingleCommand>(JsonConvert.SerializeObject(data));
-                    BomImport.OpenSwFile(cmd2.FilePath);
+                    var openSingleCmd = JsonConvert.DeserializeObject<OpenSingleCommand>(JsonConvert.SerializeObject(data));
+                    BomImport.OpenSwFile(openSingleCmd.FilePath);
                     LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.FinishResult });
                     break;
                 case CommandType.LoadResource:
-                    var datas2 = BomImport.LoadResource();
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.StartResult, Data = datas2 });
+                    var resourceData = BomImport.LoadResource();
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.StartResult, Data = resourceData });
                     break;
                 case CommandType.WriteDrawSize:
-                    var cmd3 = JsonConvert.DeserializeObject<WriteDrawSizeCommand>(JsonConvert.SerializeObject(data));
-                    var data3 = BomImport.WriteCommand(cmd3);
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.FinishResult , SucccessMessage= $"成功写入{data3}个零部件！" });
+                    var drawSizeCmd = JsonConvert.DeserializeObject<WriteDrawSizeCommand>(JsonConvert.SerializeObject(data));
+                    var drawSizeCount = BomImport.WriteCommand(drawSizeCmd);
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.FinishResult , SucccessMessage= $"成功写入{drawSizeCount}个零部件！" });
                     break;
                 case CommandType.WriteProperties:
-                    var cmd4 = JsonConvert.DeserializeObject<WritePropCommand>(JsonConvert.SerializeObject(data));
-                    var data4 = BomImport.WriteProperties(cmd4);
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.FinishResult, SucccessMessage = $"成功写入{data4}个零部件！" });
+                    var propCmd = JsonConvert.DeserializeObject<WritePropCommand>(JsonConvert.SerializeObject(data));
+                    var propCount = BomImport.WriteProperties(propCmd);
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.FinishResult, SucccessMessage = $"成功写入{propCount}个零部件！" });
                     break;
                 case CommandType.ScreenShot:
-                    var cmd5 = JsonConvert.DeserializeObject<ScreenShotCommand>(JsonConvert.SerializeObject(data));
-                    var data5 = BomImport.ReShotScreen(cmd5);
-                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.ScreenShotResult, Data = data5 });
+                    var shotCmd = JsonConvert.DeserializeObject<ScreenShotCommand>(JsonConvert.SerializeObject(data));
+                    var shotData = BomImport.ReShotScreen(shotCmd);
+                    LocalChannel.SendMessage("BomClientChannel", new Result { ResultType = ResultType.ScreenShotResult, Data = shotData });
                     break;
             }
         }
