@@ -75,10 +75,10 @@ namespace Galrarix.Melretra.SW
             var configNames = dimensionParams.Where(x => x.T == DimensionParamType.ConfigName.ToString()).ToArray();
             foreach (var configName in configNames)
             {
-                string activeConfigName1 = m_IModelDoc.ConfigurationManager.ActiveConfiguration.Name;
+                string activeConfigName = m_IModelDoc.ConfigurationManager.ActiveConfiguration.Name;
                 // Edits whatever configuration is active, passing V as its new name. With several
                 // entries, each edit applies to the result of the previous one.
-                m_IModelDoc.EditConfiguration3(activeConfigName1, configName.V, "", "", 32);
+                m_IModelDoc.EditConfiguration3(activeConfigName, configName.V, "", "", 32);
             }
             var dimensions = dimensionParams.Where(x => x.T == DimensionParamType.Dimension.ToString()).ToArray();
             foreach (var dimension in dimensions)
@@ -191,25 +191,25 @@ namespace Galrarix.Melretra.SW
         /// </summary>
         /// <param name="m_IModelDoc"></param>
         /// <param name="m_DimName"></param>
-        /// <param name="m_DimVlue"></param>
-        private static void SetDimension(SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc, string m_DimName, string m_DimVlue)
+        /// <param name="m_DimValue"></param>
+        private static void SetDimension(SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc, string m_DimName, string m_DimValue)
         {
             SolidWorks.Interop.sldworks.Dimension m_IDimension = (SolidWorks.Interop.sldworks.Dimension)m_IModelDoc.Parameter(m_DimName);
             // An unknown dimension name or an empty value leaves the model untouched and raises no
             // error.
-            if (m_IDimension == null || m_DimVlue == "")
+            if (m_IDimension == null || m_DimValue == "")
             {
                 return;
             }
-            int m_IntOdPunit = ((SolidWorks.Interop.sldworks.IDimension)m_IDimension).GetType();
-            double m_DoubleOutputValue = Convert.ToDouble(m_DimVlue);
+            int m_IntDimType = ((SolidWorks.Interop.sldworks.IDimension)m_IDimension).GetType();
+            double m_DoubleOutputValue = Convert.ToDouble(m_DimValue);
             // Linear values come in millimetres and SetSystemValue2 takes metres, so 250 becomes
             // 0.25.
-            if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleLinear)
+            if (m_IntDimType == (int)swDimensionParamType_e.swDimensionParamTypeDoubleLinear)
             {
                 m_DoubleOutputValue /= 1000;
             }
-            else if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleAngular)
+            else if (m_IntDimType == (int)swDimensionParamType_e.swDimensionParamTypeDoubleAngular)
             {
                 // Degrees to radians: 90 becomes about 1.5708.
                 m_DoubleOutputValue = m_DoubleOutputValue * Math.PI / 180;
@@ -331,10 +331,10 @@ namespace Galrarix.Melretra.SW
                     object[] vChild = (object[])m_Component.GetChildren();
                     for (int j = 0; j < i; j++)
                     {
-                        SolidWorks.Interop.sldworks.Component2 SchildComp = (SolidWorks.Interop.sldworks.Component2)vChild[j];
-                        if (SchildComp.Name2 == name)
+                        SolidWorks.Interop.sldworks.Component2 childComp = (SolidWorks.Interop.sldworks.Component2)vChild[j];
+                        if (childComp.Name2 == name)
                         {
-                            SchildComp.ReferencedConfiguration = item.V;
+                            childComp.ReferencedConfiguration = item.V;
                         }
                     }
                 }
@@ -631,8 +631,8 @@ namespace Galrarix.Melretra.SW
             var configNames = dimensionParams.Where(x => x.T == DimensionParamType.ConfigName.ToString()).ToArray();
             foreach (var configName in configNames)
             {
-                string activeConfigName1 = m_IModelDoc2.ConfigurationManager.ActiveConfiguration.Name;
-                m_IModelDoc2.EditConfiguration3(activeConfigName1, configName.V, "", "", 32);
+                string activeConfigName = m_IModelDoc2.ConfigurationManager.ActiveConfiguration.Name;
+                m_IModelDoc2.EditConfiguration3(activeConfigName, configName.V, "", "", 32);
             }
             var dimensions = dimensionParams.Where(x => x.T == DimensionParamType.Dimension.ToString()).ToArray();
             foreach (var dimension in dimensions)
@@ -675,12 +675,12 @@ namespace Galrarix.Melretra.SW
                     // converted, and the loop stops as soon as the name ends with ">".
                     for (int i = 0; i < 100; i++)
                     {
-                        string _i = "-" + i.ToString();
-                        string _i1 = "<" + i.ToString() + ">";
-                        if (compName.EndsWith(_i))
+                        string dashSuffix = "-" + i.ToString();
+                        string bracketSuffix = "<" + i.ToString() + ">";
+                        if (compName.EndsWith(dashSuffix))
                         {
-                            compName = compName.Remove(compName.Length - _i.Length);
-                            compName = compName + _i1;
+                            compName = compName.Remove(compName.Length - dashSuffix.Length);
+                            compName = compName + bracketSuffix;
                         }
                         if (compName.EndsWith(">"))
                         {
@@ -729,12 +729,12 @@ namespace Galrarix.Melretra.SW
                     // Same name rebuilding as in AsmOffFeature: "Bolt-2" is matched as "Bolt<2>".
                     for (int i = 0; i < 100; i++)
                     {
-                        string _i = "-" + i.ToString();
-                        string _i1 = "<" + i.ToString() + ">";
-                        if (compName.EndsWith(_i))
+                        string dashSuffix = "-" + i.ToString();
+                        string bracketSuffix = "<" + i.ToString() + ">";
+                        if (compName.EndsWith(dashSuffix))
                         {
-                            compName = compName.Remove(compName.Length - _i.Length);
-                            compName = compName + _i1;
+                            compName = compName.Remove(compName.Length - dashSuffix.Length);
+                            compName = compName + bracketSuffix;
                         }
                         if (compName.EndsWith(">"))
                         {
