@@ -708,7 +708,7 @@ namespace Galrarix.Melretra.SW
                     // referenced model is read in place of the drawing.
                     object[] oneSheetView = (object[])allViews[0];
                     View SwView = (View)oneSheetView[1];
-                    modelDoc2 = (IModelDoc2)SwView.ReferencedDocument;
+                    modelDoc2 = SwView.ReferencedDocument;
                 }
                 // The null-conditional operators leave configName and FilePath null when no model
                 // could be resolved.
@@ -811,7 +811,7 @@ namespace Galrarix.Melretra.SW
                             }
                             // A child assembly's entries are appended right after it, so result is
                             // in depth-first order.
-                            GetChildData(result, compTreeModel, (IModelDoc2)component.IGetModelDoc(), level + 1, config);
+                            GetChildData(result, compTreeModel, component.IGetModelDoc(), level + 1, config);
                         }
                     }
                     else
@@ -829,7 +829,7 @@ namespace Galrarix.Melretra.SW
                             {
                                 compTreeModel.PropList["$是否钣金件"] = "否";
                             }
-                            GetChildData(result, compTreeModel, (IModelDoc2)component.IGetModelDoc(), level + 1, config);
+                            GetChildData(result, compTreeModel, component.IGetModelDoc(), level + 1, config);
                         }
                     }
                     if (loaded)
@@ -878,7 +878,7 @@ namespace Galrarix.Melretra.SW
             {
                 // SpeedPak status and properties are read only when a document is loaded.
                 // Otherwise the default PropList is kept.
-                model.IsSpeedPak = ((Configuration)modelDoc2.IGetActiveConfiguration()).IsSpeedPak();
+                model.IsSpeedPak = modelDoc2.IGetActiveConfiguration().IsSpeedPak();
                 model.PropList = GetAttributes(modelDoc2, configName, config);
             }
 

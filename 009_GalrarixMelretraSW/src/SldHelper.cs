@@ -663,7 +663,7 @@ namespace Galrarix.Melretra.SW
             foreach (string name in names)
             {
 
-                Config = (SolidWorks.Interop.sldworks.Configuration)part.IGetConfigurationByName(name);
+                Config = part.IGetConfigurationByName(name);
                 SolidWorks.Interop.sldworks.Component2 m_Component = Config.IGetRootComponent2();
                 object[] vchild = (object[])m_Component.GetChildren();
                 foreach (object child in vchild)
@@ -719,7 +719,7 @@ namespace Galrarix.Melretra.SW
             foreach (string name in names)
             {
 
-                Config = (SolidWorks.Interop.sldworks.Configuration)part.IGetConfigurationByName(name);
+                Config = part.IGetConfigurationByName(name);
                 SolidWorks.Interop.sldworks.Component2 m_Component = Config.IGetRootComponent2();
                 object[] vchild = (object[])m_Component.GetChildren();
                 foreach (object child in vchild)

@@ -769,7 +769,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string PanoramaShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -854,7 +854,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string FrontShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -930,7 +930,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string VerticalShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1006,7 +1006,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string BackShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1082,7 +1082,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string LeftShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1158,7 +1158,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string RightShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1234,7 +1234,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string UpperShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1310,7 +1310,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string LowerShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1386,7 +1386,7 @@ namespace Galrarix.Melretra.SW
         /// <returns></returns>
         public static Dictionary<string, string> ScreenShotUnFold(IModelDoc2 modelDoc2, string fileFolder)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return null;
