@@ -457,14 +457,12 @@ namespace Galrarix.Melretra.SW
         /// <returns></returns>
         public static List<TreeModel> LoadResource()
         {
-            List<TreeModel> result = new List<TreeModel>();
             //获取当前打开的模型
             var mainModel = GetActiveModel();
             //完成后按层级顺序写入树控件的数据集中
             startResult.Clear();
             GetTreeModel(mainModel, 1, 0);
-            result = startResult;
-            return result;
+            return startResult;
         }
 
         /// <summary>

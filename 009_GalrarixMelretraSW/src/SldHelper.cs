@@ -33,14 +33,12 @@ namespace Galrarix.Melretra.SW
 
         public static SolidWorks.Interop.sldworks.IModelDoc2 OpenDoc6(string modelPath)
         {
-            SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc = null;
             int m_IntError = 0;
             int m_IntWarning = 0;
             int m_IntDocumentType = GetDocumentType(modelPath);
             // Opens silently, with no configuration name. The error and warning codes are read but
             // not checked, so a failed open returns null to the caller.
-            m_IModelDoc = SwAddinGlobal.SldWorksApp.OpenDoc6(modelPath, m_IntDocumentType, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref m_IntError, ref m_IntWarning);
-            return m_IModelDoc;
+            return SwAddinGlobal.SldWorksApp.OpenDoc6(modelPath, m_IntDocumentType, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref m_IntError, ref m_IntWarning);
         }
 
         public static int GetDocumentType(string modelPath)

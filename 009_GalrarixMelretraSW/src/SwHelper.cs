@@ -417,8 +417,7 @@ namespace Galrarix.Melretra.SW
             PartDoc partDoc = (PartDoc)modelDoc;
             // The database name is returned through the out argument and discarded; only the
             // material name is returned.
-            string name = partDoc.GetMaterialPropertyName2(cfgName, out database);
-            return name;
+            return partDoc.GetMaterialPropertyName2(cfgName, out database);
         }
 
         /// <summary>
@@ -580,7 +579,7 @@ namespace Galrarix.Melretra.SW
             // The file is named after the cut-list feature and saved silently. An existing file of
             // the same name in the folder is written over by that name, and the result and error
             // codes are not checked.
-            var r = swPartDoc.SaveToFile2(fileFolder + "\\" + feature.Name + ".SLDPRT", (int)swSaveAsOptions_e.swSaveAsOptions_Silent, out Errors, out Warnings);
+            swPartDoc.SaveToFile2(fileFolder + "\\" + feature.Name + ".SLDPRT", (int)swSaveAsOptions_e.swSaveAsOptions_Silent, out Errors, out Warnings);
         }
         #endregion
 
