@@ -83,9 +83,9 @@ namespace Galrarix.Melretra.SW
         {
             // The three default template paths are read first and written back afterwards, so
             // changing a file location list leaves those defaults as they were.
-            string libPathNeedBackup1 = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplatePart);
-            string libPathNeedBackup2 = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateAssembly);
-            string libPathNeedBackup3 = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateDrawing);
+            string partTemplateBackup = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplatePart);
+            string assemblyTemplateBackup = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateAssembly);
+            string drawingTemplateBackup = swApp.GetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateDrawing);
             string libraryPath = swApp.GetUserPreferenceStringValue((int)swConstEnum);
             string libraryPathSave = string.Empty;
             //获取路径
@@ -102,9 +102,9 @@ namespace Galrarix.Melretra.SW
             libraryPathSave = string.Join(";", libraryPathList).TrimStart(';').TrimEnd(';');
             swApp.SetUserPreferenceStringValue((int)swConstEnum, libraryPathSave);
             // Empty defaults are not written back.
-            if (libPathNeedBackup1.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplatePart, libPathNeedBackup1);
-            if (libPathNeedBackup2.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateAssembly, libPathNeedBackup2);
-            if (libPathNeedBackup3.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateDrawing, libPathNeedBackup3);
+            if (partTemplateBackup.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplatePart, partTemplateBackup);
+            if (assemblyTemplateBackup.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateAssembly, assemblyTemplateBackup);
+            if (drawingTemplateBackup.Length > 0) swApp.SetUserPreferenceStringValue((int)swUserPreferenceStringValue_e.swDefaultTemplateDrawing, drawingTemplateBackup);
         }
         #endregion
     }
