@@ -113,7 +113,7 @@ namespace Galrarix.Melretra.SW
         /// 获取并添加外部装配体到父装配体
         /// </summary>
         /// <param name="parent">父装配</param>
-        /// <param name="parent_drawing">父承压绘图实体</param>
+        /// <param name="parent_drawing">父图纸实体</param>
         private static void GetComponents(IModelDoc2 parent, Drawing parent_drawing, DrawingPropKind kind)
         {
             // Passing true returns only top-level components; nested ones are reached by recursing
@@ -193,7 +193,7 @@ namespace Galrarix.Melretra.SW
         /// 获取外部引用
         /// </summary>
         /// <param name="doc">文档</param>
-        /// <param name="drawing">父承压绘图实体</param>
+        /// <param name="drawing">父图纸实体</param>
         private static void GetExternalReference(IModelDoc2 doc, Drawing drawing)
         {
             int refCount = doc.ListExternalFileReferencesCount2();
