@@ -223,8 +223,8 @@ namespace Galrarix.Melretra.SW
                 IModelDoc2 doc = SwHelper.OpenDoc6(iApp, item.FilePath);
                 // If the property exists at file level but not in the node's configuration, the
                 // file-level property is updated. Otherwise the value goes to the configuration.
-                if (SwHelper.IsCotainsProp(doc, writeCommand.PropertyName, "")
-                    && !SwHelper.IsCotainsProp(doc, writeCommand.PropertyName, item.ConfigName))
+                if (SwHelper.ContainsProp(doc, writeCommand.PropertyName, "")
+                    && !SwHelper.ContainsProp(doc, writeCommand.PropertyName, item.ConfigName))
                 {
                     // PropList must contain PropertyName, or the indexer throws.
                     SwHelper.AddCusProps(doc, writeCommand.PropertyName, item.PropList[writeCommand.PropertyName]);
@@ -457,14 +457,12 @@ namespace Galrarix.Melretra.SW
         /// <returns></returns>
         public static List<TreeModel> LoadResource()
         {
-            List<TreeModel> result = new List<TreeModel>();
             //获取当前打开的模型
             var mainModel = GetActiveModel();
             //完成后按层级顺序写入树控件的数据集中
             startResult.Clear();
             GetTreeModel(mainModel, 1, 0);
-            result = startResult;
-            return result;
+            return startResult;
         }
 
         /// <summary>
@@ -503,14 +501,14 @@ namespace Galrarix.Melretra.SW
         /// 禁用各种模式
         /// </summary>
         /// <param name="parent"></param>
-        /// <param name="parent_drawing"></param>
-        static void GetModelComponents(IModelDoc2 parent, TreeModel parent_drawing)
+        /// <param name="parentModel"></param>
+        static void GetModelComponents(IModelDoc2 parent, TreeModel parentModel)
         {
             // The true argument limits the scan to direct children. Deeper levels come from the
-            // recursion in InitSupressComt.
+            // recursion in AddComponentNode.
             object[] components = ((AssemblyDoc)parent).GetComponents(true);
             // A fresh child list replaces any earlier one on each scan.
-            parent_drawing.subModel = new List<TreeModel>(components.Length);
+            parentModel.subModel = new List<TreeModel>(components.Length);
             foreach (Component2 component in components)
             {
                 var suppressed_state = (swComponentSuppressionState_e)component.GetSuppression();
@@ -522,11 +520,11 @@ namespace Galrarix.Melretra.SW
                     loaded = true;
                     component.SetSuppression((int)swComponentSuppressionState_e.swComponentFullyResolved);
 
-                    InitSupressComt(component, parent_drawing);
+                    AddComponentNode(component, parentModel);
                 }
                 else
                 {
-                    InitSupressComt(component, parent_drawing);
+                    AddComponentNode(component, parentModel);
                 }
                 if (loaded)
                 {
@@ -540,7 +538,7 @@ namespace Galrarix.Melretra.SW
         /// <summary>
         /// 初始化组件
         /// </summary>
-        static void InitSupressComt(Component2 component, TreeModel parentModel)
+        static void AddComponentNode(Component2 component, TreeModel parentModel)
         {
             var modelDoc = (ModelDoc2)component.IGetModelDoc();
             var child_path = component.GetPathName();
@@ -548,27 +546,27 @@ namespace Galrarix.Melretra.SW
             // Path and configuration are compared case-insensitively. A repeat of the same file
             // and configuration under one parent raises RefCount instead of adding a node, and its
             // children are not scanned again.
-            var reptitle_modelDrawing = parentModel.subModel.FirstOrDefault(x =>
+            var childModel = parentModel.subModel.FirstOrDefault(x =>
         x.FilePath.Equals(child_path, StringComparison.CurrentCultureIgnoreCase)
         && x.ConfigName.Equals(child_config, StringComparison.CurrentCultureIgnoreCase));
-            if (reptitle_modelDrawing == null)
+            if (childModel == null)
             {
-                reptitle_modelDrawing = new TreeModel
+                childModel = new TreeModel
                 {
                     FilePath = child_path,
                     ConfigName = child_config
                 };
-                parentModel.subModel.Add(reptitle_modelDrawing);
+                parentModel.subModel.Add(childModel);
                 // Only assemblies recurse. Parts and unloaded components (null document) stay
                 // leaves.
                 if (modelDoc != null && modelDoc.GetType() == (int)swDocumentTypes_e.swDocASSEMBLY)
                 {
-                    GetModelComponents(modelDoc, reptitle_modelDrawing);
+                    GetModelComponents(modelDoc, childModel);
                 }
             }
             else
             {
-                reptitle_modelDrawing.RefCount++;
+                childModel.RefCount++;
             }
         }
 
@@ -708,7 +706,7 @@ namespace Galrarix.Melretra.SW
                     // referenced model is read in place of the drawing.
                     object[] oneSheetView = (object[])allViews[0];
                     View SwView = (View)oneSheetView[1];
-                    modelDoc2 = (IModelDoc2)SwView.ReferencedDocument;
+                    modelDoc2 = SwView.ReferencedDocument;
                 }
                 // The null-conditional operators leave configName and FilePath null when no model
                 // could be resolved.
@@ -811,7 +809,7 @@ namespace Galrarix.Melretra.SW
                             }
                             // A child assembly's entries are appended right after it, so result is
                             // in depth-first order.
-                            GetChildData(result, compTreeModel, (IModelDoc2)component.IGetModelDoc(), level + 1, config);
+                            GetChildData(result, compTreeModel, component.IGetModelDoc(), level + 1, config);
                         }
                     }
                     else
@@ -829,7 +827,7 @@ namespace Galrarix.Melretra.SW
                             {
                                 compTreeModel.PropList["$是否钣金件"] = "否";
                             }
-                            GetChildData(result, compTreeModel, (IModelDoc2)component.IGetModelDoc(), level + 1, config);
+                            GetChildData(result, compTreeModel, component.IGetModelDoc(), level + 1, config);
                         }
                     }
                     if (loaded)
@@ -878,7 +876,7 @@ namespace Galrarix.Melretra.SW
             {
                 // SpeedPak status and properties are read only when a document is loaded.
                 // Otherwise the default PropList is kept.
-                model.IsSpeedPak = ((Configuration)modelDoc2.IGetActiveConfiguration()).IsSpeedPak();
+                model.IsSpeedPak = modelDoc2.IGetActiveConfiguration().IsSpeedPak();
                 model.PropList = GetAttributes(modelDoc2, configName, config);
             }
 

@@ -33,14 +33,12 @@ namespace Galrarix.Melretra.SW
 
         public static SolidWorks.Interop.sldworks.IModelDoc2 OpenDoc6(string modelPath)
         {
-            SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc = null;
             int m_IntError = 0;
             int m_IntWarning = 0;
             int m_IntDocumentType = GetDocumentType(modelPath);
             // Opens silently, with no configuration name. The error and warning codes are read but
             // not checked, so a failed open returns null to the caller.
-            m_IModelDoc = SwAddinGlobal.SldWorksApp.OpenDoc6(modelPath, m_IntDocumentType, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref m_IntError, ref m_IntWarning);
-            return m_IModelDoc;
+            return SwAddinGlobal.SldWorksApp.OpenDoc6(modelPath, m_IntDocumentType, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref m_IntError, ref m_IntWarning);
         }
 
         public static int GetDocumentType(string modelPath)
@@ -75,10 +73,10 @@ namespace Galrarix.Melretra.SW
             var configNames = dimensionParams.Where(x => x.T == DimensionParamType.ConfigName.ToString()).ToArray();
             foreach (var configName in configNames)
             {
-                string activeConfigName1 = m_IModelDoc.ConfigurationManager.ActiveConfiguration.Name;
+                string activeConfigName = m_IModelDoc.ConfigurationManager.ActiveConfiguration.Name;
                 // Edits whatever configuration is active, passing V as its new name. With several
                 // entries, each edit applies to the result of the previous one.
-                m_IModelDoc.EditConfiguration3(activeConfigName1, configName.V, "", "", 32);
+                m_IModelDoc.EditConfiguration3(activeConfigName, configName.V, "", "", 32);
             }
             var dimensions = dimensionParams.Where(x => x.T == DimensionParamType.Dimension.ToString()).ToArray();
             foreach (var dimension in dimensions)
@@ -191,25 +189,25 @@ namespace Galrarix.Melretra.SW
         /// </summary>
         /// <param name="m_IModelDoc"></param>
         /// <param name="m_DimName"></param>
-        /// <param name="m_DimVlue"></param>
-        private static void SetDimension(SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc, string m_DimName, string m_DimVlue)
+        /// <param name="m_DimValue"></param>
+        private static void SetDimension(SolidWorks.Interop.sldworks.IModelDoc2 m_IModelDoc, string m_DimName, string m_DimValue)
         {
             SolidWorks.Interop.sldworks.Dimension m_IDimension = (SolidWorks.Interop.sldworks.Dimension)m_IModelDoc.Parameter(m_DimName);
             // An unknown dimension name or an empty value leaves the model untouched and raises no
             // error.
-            if (m_IDimension == null || m_DimVlue == "")
+            if (m_IDimension == null || m_DimValue == "")
             {
                 return;
             }
-            int m_IntOdPunit = ((SolidWorks.Interop.sldworks.IDimension)m_IDimension).GetType();
-            double m_DoubleOutputValue = Convert.ToDouble(m_DimVlue);
+            int m_IntDimType = ((SolidWorks.Interop.sldworks.IDimension)m_IDimension).GetType();
+            double m_DoubleOutputValue = Convert.ToDouble(m_DimValue);
             // Linear values come in millimetres and SetSystemValue2 takes metres, so 250 becomes
             // 0.25.
-            if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleLinear)
+            if (m_IntDimType == (int)swDimensionParamType_e.swDimensionParamTypeDoubleLinear)
             {
                 m_DoubleOutputValue /= 1000;
             }
-            else if (m_IntOdPunit == (int)swDimensionParamType_e.swDimensionParamTypeDoubleAngular)
+            else if (m_IntDimType == (int)swDimensionParamType_e.swDimensionParamTypeDoubleAngular)
             {
                 // Degrees to radians: 90 becomes about 1.5708.
                 m_DoubleOutputValue = m_DoubleOutputValue * Math.PI / 180;
@@ -331,10 +329,10 @@ namespace Galrarix.Melretra.SW
                     object[] vChild = (object[])m_Component.GetChildren();
                     for (int j = 0; j < i; j++)
                     {
-                        SolidWorks.Interop.sldworks.Component2 SchildComp = (SolidWorks.Interop.sldworks.Component2)vChild[j];
-                        if (SchildComp.Name2 == name)
+                        SolidWorks.Interop.sldworks.Component2 childComp = (SolidWorks.Interop.sldworks.Component2)vChild[j];
+                        if (childComp.Name2 == name)
                         {
-                            SchildComp.ReferencedConfiguration = item.V;
+                            childComp.ReferencedConfiguration = item.V;
                         }
                     }
                 }
@@ -631,8 +629,8 @@ namespace Galrarix.Melretra.SW
             var configNames = dimensionParams.Where(x => x.T == DimensionParamType.ConfigName.ToString()).ToArray();
             foreach (var configName in configNames)
             {
-                string activeConfigName1 = m_IModelDoc2.ConfigurationManager.ActiveConfiguration.Name;
-                m_IModelDoc2.EditConfiguration3(activeConfigName1, configName.V, "", "", 32);
+                string activeConfigName = m_IModelDoc2.ConfigurationManager.ActiveConfiguration.Name;
+                m_IModelDoc2.EditConfiguration3(activeConfigName, configName.V, "", "", 32);
             }
             var dimensions = dimensionParams.Where(x => x.T == DimensionParamType.Dimension.ToString()).ToArray();
             foreach (var dimension in dimensions)
@@ -663,7 +661,7 @@ namespace Galrarix.Melretra.SW
             foreach (string name in names)
             {
 
-                Config = (SolidWorks.Interop.sldworks.Configuration)part.IGetConfigurationByName(name);
+                Config = part.IGetConfigurationByName(name);
                 SolidWorks.Interop.sldworks.Component2 m_Component = Config.IGetRootComponent2();
                 object[] vchild = (object[])m_Component.GetChildren();
                 foreach (object child in vchild)
@@ -675,12 +673,12 @@ namespace Galrarix.Melretra.SW
                     // converted, and the loop stops as soon as the name ends with ">".
                     for (int i = 0; i < 100; i++)
                     {
-                        string _i = "-" + i.ToString();
-                        string _i1 = "<" + i.ToString() + ">";
-                        if (compName.EndsWith(_i))
+                        string dashSuffix = "-" + i.ToString();
+                        string bracketSuffix = "<" + i.ToString() + ">";
+                        if (compName.EndsWith(dashSuffix))
                         {
-                            compName = compName.Remove(compName.Length - _i.Length);
-                            compName = compName + _i1;
+                            compName = compName.Remove(compName.Length - dashSuffix.Length);
+                            compName = compName + bracketSuffix;
                         }
                         if (compName.EndsWith(">"))
                         {
@@ -719,7 +717,7 @@ namespace Galrarix.Melretra.SW
             foreach (string name in names)
             {
 
-                Config = (SolidWorks.Interop.sldworks.Configuration)part.IGetConfigurationByName(name);
+                Config = part.IGetConfigurationByName(name);
                 SolidWorks.Interop.sldworks.Component2 m_Component = Config.IGetRootComponent2();
                 object[] vchild = (object[])m_Component.GetChildren();
                 foreach (object child in vchild)
@@ -729,12 +727,12 @@ namespace Galrarix.Melretra.SW
                     // Same name rebuilding as in AsmOffFeature: "Bolt-2" is matched as "Bolt<2>".
                     for (int i = 0; i < 100; i++)
                     {
-                        string _i = "-" + i.ToString();
-                        string _i1 = "<" + i.ToString() + ">";
-                        if (compName.EndsWith(_i))
+                        string dashSuffix = "-" + i.ToString();
+                        string bracketSuffix = "<" + i.ToString() + ">";
+                        if (compName.EndsWith(dashSuffix))
                         {
-                            compName = compName.Remove(compName.Length - _i.Length);
-                            compName = compName + _i1;
+                            compName = compName.Remove(compName.Length - dashSuffix.Length);
+                            compName = compName + bracketSuffix;
                         }
                         if (compName.EndsWith(">"))
                         {

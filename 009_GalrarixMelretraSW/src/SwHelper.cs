@@ -125,7 +125,7 @@ namespace Galrarix.Melretra.SW
         /// <param name="propName">属性名</param>
         /// <param name="configName">配置名</param>
         /// <returns></returns>
-        public static bool IsCotainsProp(IModelDoc2 modelDoc2, string propName, string configName = "")
+        public static bool ContainsProp(IModelDoc2 modelDoc2, string propName, string configName = "")
         {
             if (modelDoc2 == null || propName == null)
             {
@@ -417,8 +417,7 @@ namespace Galrarix.Melretra.SW
             PartDoc partDoc = (PartDoc)modelDoc;
             // The database name is returned through the out argument and discarded; only the
             // material name is returned.
-            string name = partDoc.GetMaterialPropertyName2(cfgName, out database);
-            return name;
+            return partDoc.GetMaterialPropertyName2(cfgName, out database);
         }
 
         /// <summary>
@@ -580,7 +579,7 @@ namespace Galrarix.Melretra.SW
             // The file is named after the cut-list feature and saved silently. An existing file of
             // the same name in the folder is written over by that name, and the result and error
             // codes are not checked.
-            var r = swPartDoc.SaveToFile2(fileFolder + "\\" + feature.Name + ".SLDPRT", (int)swSaveAsOptions_e.swSaveAsOptions_Silent, out Errors, out Warnings);
+            swPartDoc.SaveToFile2(fileFolder + "\\" + feature.Name + ".SLDPRT", (int)swSaveAsOptions_e.swSaveAsOptions_Silent, out Errors, out Warnings);
         }
         #endregion
 
@@ -769,7 +768,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string PanoramaShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -854,7 +853,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string FrontShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -930,7 +929,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string VerticalShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1006,7 +1005,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string BackShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1082,7 +1081,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string LeftShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1158,7 +1157,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string RightShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1234,7 +1233,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string UpperShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1310,7 +1309,7 @@ namespace Galrarix.Melretra.SW
         /// <returns>临时文件地址</returns>
         public static string LowerShot(IModelDoc2 modelDoc2, string saveDirectory)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return "";
@@ -1386,15 +1385,15 @@ namespace Galrarix.Melretra.SW
         /// <returns></returns>
         public static Dictionary<string, string> ScreenShotUnFold(IModelDoc2 modelDoc2, string fileFolder)
         {
-            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp as ISldWorks;
+            ISldWorks sldWorks = SwAddinGlobal.SldWorksApp;
             if (modelDoc2 == null || sldWorks == null)
             {
                 return null;
             }
             //先打开文件
             OpenDoc6(sldWorks, modelDoc2.GetPathName());
-            List<IFeature> cislists = GetCutLists(modelDoc2);
-            if (cislists == null || cislists.Count() == 0)
+            List<IFeature> cutLists = GetCutLists(modelDoc2);
+            if (cutLists == null || cutLists.Count() == 0)
             {
                 return null;
             }
@@ -1402,9 +1401,9 @@ namespace Galrarix.Melretra.SW
             string modelName = Path.GetFileNameWithoutExtension(modelDoc2.GetPathName());
             try
             {
-                foreach (IFeature items in cislists)
+                foreach (IFeature cutListFeature in cutLists)
                 {
-                    BodyFolder cutListItem = (BodyFolder)items.GetSpecificFeature2();
+                    BodyFolder cutListItem = (BodyFolder)cutListFeature.GetSpecificFeature2();
                     object[] vBodies = (object[])cutListItem.GetBodies();
                     string bodyName = ((Body2)vBodies[0]).Name;
                     //生成展平态视图图片
@@ -1420,7 +1419,7 @@ namespace Galrarix.Melretra.SW
                     modelDoc2.EditRebuild3();
                     modelDoc2.ShowNamedView2(@"*正视视", (int)swStandardViews_e.swFrontView);
                     modelDoc2.ViewZoomtofit2();
-                    string path = fileFolder.TrimEnd('\\') + @"\" + modelName + "_" + items.Name + ".jpg";
+                    string path = fileFolder.TrimEnd('\\') + @"\" + modelName + "_" + cutListFeature.Name + ".jpg";
                     modelDoc2.SaveAs2(path, 0, true, true);
                     //设置弯曲状态
                     modelDoc2.Extension.SelectByID2("平板型式1", "SOLIDBODY", 0.0, 0.0, 0.0, false, 0, null, 0);
@@ -1431,7 +1430,7 @@ namespace Galrarix.Melretra.SW
                     modelDoc2.SetBendState((int)swSMBendState_e.swSMBendStateFolded);
                     modelDoc2.EditRebuild3();
                     //将结果保存到字典集合中
-                    results.Add(modelName + "_" + items.Name, path);
+                    results.Add(modelName + "_" + cutListFeature.Name, path);
                 }
                 return results;
             }
@@ -1487,7 +1486,7 @@ namespace Galrarix.Melretra.SW
         /// </summary>
         /// <param name="modelDoc2"></param>
         /// <param name="propName"></param>
-        public static void ClearCustompProps(IModelDoc2 modelDoc2, string propName = "")
+        public static void ClearCustomProps(IModelDoc2 modelDoc2, string propName = "")
         {
             if (modelDoc2 == null)
             {
@@ -1547,7 +1546,7 @@ namespace Galrarix.Melretra.SW
         /// <param name="value">原值</param>
         /// <param name="resolveValue">解析值</param>
         /// <param name="configName">配置名</param>
-        public static void GetPropValueAndResovle(IModelDoc2 modelDoc2, string propName, out string value, out string resolveValue, string configName = "")
+        public static void GetPropValueAndResolve(IModelDoc2 modelDoc2, string propName, out string value, out string resolveValue, string configName = "")
         {
             // An empty configName reads the document-level property; modelDoc2 must not be null.
             CustomPropertyManager swCusMgr = modelDoc2.Extension.CustomPropertyManager[configName];
