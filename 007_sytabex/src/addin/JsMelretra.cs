@@ -6,7 +6,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Drawing;
-using micode = System.Drawing.Imaging.ImageFormat;
+using System.Drawing.Imaging;
 using Newtonsoft.Json;
 using NetDimension.WinForm;
 using System.Reflection;
@@ -316,16 +316,16 @@ namespace sytabex.addin
                     {
                         case ".jpg":
                         case ".jpeg":
-                            bmp.Save(filePath, micode.Jpeg);
+                            bmp.Save(filePath, ImageFormat.Jpeg);
                             break;
                         case ".bmp":
-                            bmp.Save(filePath, micode.Bmp);
+                            bmp.Save(filePath, ImageFormat.Bmp);
                             break;
                         case ".png":
-                            bmp.Save(filePath, micode.Png);
+                            bmp.Save(filePath, ImageFormat.Png);
                             break;
                         case ".gif":
-                            bmp.Save(filePath, micode.Gif);
+                            bmp.Save(filePath, ImageFormat.Gif);
                             break;
                         default:
                             return;
