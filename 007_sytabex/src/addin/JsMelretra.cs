@@ -155,7 +155,7 @@ namespace sytabex.addin
                     {
                        base64 = Utility.BmpToBase64(b);
                     }
-                    ((Formium)Owner).ExecuteJavascript(cutComplate+"(" + JsonConvert.SerializeObject(base64) + ")");
+                    Owner.ExecuteJavascript(cutComplate+"(" + JsonConvert.SerializeObject(base64) + ")");
                 }
                 if (isHide)
                 {
@@ -283,7 +283,7 @@ namespace sytabex.addin
         [JSFunction(JSName="openHeaderMenu")]
         public void ShowHeaderMenu()
         {
-            var isChat = ((Formium)Owner).Url.Query == "?type=chat";
+            var isChat = Owner.Url.Query == "?type=chat";
             if (Owner.RequireUIThread(() =>
             {
                 var frame = isChat ? Config.frmChat : BrowserSetting.DefaultBrowser;
