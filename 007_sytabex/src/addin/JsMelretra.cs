@@ -261,7 +261,7 @@ namespace sytabex.addin
                 Keys key = Keys.A;
                 if (!Enum.TryParse((hko.key.Length == 1 && char.IsDigit(hko.key[0]) ? "D" : "") + hko.key.ToUpper(), out key))
                     return;
-                int flag = (hko.ctrlKey ? 2 : 0) | (hko.altKey ? 1 : 0) | (hko.shiftKey ? 4 : 0);
+                int flag = (hko.ctrlKey ? (int)HotkeyModifiers.Control : 0) | (hko.altKey ? (int)HotkeyModifiers.Alt : 0) | (hko.shiftKey ? (int)HotkeyModifiers.Shift : 0);
                 var addkeyid = HotKeyManage.keyid++;
                 switch (hotkeyFunc)
                 {
