@@ -245,7 +245,6 @@ namespace sytabex.addin
                 var obj = Newtonsoft.Json.JsonConvert.DeserializeObject(msgContent);
                 if(obj.GetType() == typeof(Newtonsoft.Json.Linq.JArray))
                     return;
-                var robj = Newtonsoft.Json.JsonConvert.DeserializeObject(msgContent);
                 if(obj.GetType() == typeof(Newtonsoft.Json.Linq.JObject))
                     return;
             }
