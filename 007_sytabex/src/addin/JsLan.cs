@@ -72,13 +72,13 @@ namespace sytabex.addin
         private static void Manager_TextMessageReceived(object sender, MessageEventArgs e)
         {
             if (string.IsNullOrEmpty(e.Message.NormalMsg)) return;
-            var match = Regex.Match(e.Message.NormalMsg, @"<proxyserver:(?<msg_text>\d+)?><proxycomp:(?<comp_id>\d+)?>");
+            var match = Regex.Match(e.Message.NormalMsg, @"<proxyserver:(?<port>\d+)?><proxycomp:(?<comp_id>\d+)?>");
             if (match.Success)
             {
                 Storge.SetValue("proxy", new ProxyInfo
                 {
                     host = e.Message.HostAddr.Address.ToString(),
-                    port = proxy_port = int.Parse(match.Groups["msg_text"].Value)
+                    port = proxy_port = int.Parse(match.Groups["port"].Value)
                 }, "");
                 Storge.SetValue("proxycompid", match.Groups["comp_id"].Value);
             }
