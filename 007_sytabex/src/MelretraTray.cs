@@ -17,11 +17,11 @@ namespace sytabex
         public static NotifyIcon tray = new NotifyIcon();
         static Timer msgtimer = null;
         static Icon icon;
-        static Icon icon2;
+        static Icon blankIcon;
         /// <summary>
         /// True while the second icon is showing during a flash.
         /// </summary>
-        static bool isVisibleIcon = false;
+        static bool isBlankIconShown = false;
         [DllImport("user32")]
         static extern long FlashWindow(IntPtr handle, bool bInvert);
         [DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = true)]
@@ -39,8 +39,8 @@ namespace sytabex
             // embedded resource's name.
             var iconStream = ass.GetManifestResourceStream(typeof(MelretraTray).Namespace + ".mdyun.ico");
             icon = new Icon(iconStream);
-            var icon2Stream = ass.GetManifestResourceStream(typeof(MelretraTray).Namespace + ".null.ico");
-            icon2 = new Icon(icon2Stream);
+            var blankIconStream = ass.GetManifestResourceStream(typeof(MelretraTray).Namespace + ".null.ico");
+            blankIcon = new Icon(blankIconStream);
             tray.Icon = icon;
             tray.Text = GetText();
             tray.Visible = true;
@@ -210,7 +210,7 @@ namespace sytabex
                 {
                     if (msgtimer != null)
                     {
-                        // Stopping puts back the normal icon. isVisibleIcon is not reset, so the
+                        // Stopping puts back the normal icon. isBlankIconShown is not reset, so the
                         // next flash may start on either icon.
                         msgtimer.Stop();
                         tray.Icon = icon;
@@ -231,16 +231,16 @@ namespace sytabex
             {
                 //托盘图标闪动
 
-                if (isVisibleIcon)
+                if (isBlankIconShown)
                 {
                     // Each 500 ms tick swaps the icons, so one full blink takes 1 second.
                     tray.Icon = icon;
-                    isVisibleIcon = false;
+                    isBlankIconShown = false;
                 }
                 else
                 {
-                    tray.Icon = icon2;
-                    isVisibleIcon = true;
+                    tray.Icon = blankIcon;
+                    isBlankIconShown = true;
                 }
             }
             else

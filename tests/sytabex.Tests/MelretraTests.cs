@@ -60,7 +60,7 @@ namespace sytabex.Tests
         {
             var icon = (Icon)Field(typeof(MelretraTray), "icon");
             App.Chat.Js("melretra", "notify", true);
-            Helpers.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == Field(typeof(MelretraTray), "icon2"), 3000);
+            Helpers.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == Field(typeof(MelretraTray), "blankIcon"), 3000);
             Helpers.WaitFor(() => App.Run(() => MelretraTray.tray.Icon) == icon, 3000);
             App.Chat.Js("melretra", "notify", false);
             System.Threading.Thread.Sleep(700);
