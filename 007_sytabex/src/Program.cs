@@ -317,14 +317,14 @@ namespace sytabex
                         WebForm.OpenTab(Config.frmChat, Url.ServerFormat(JsUrl.Instance().melretra, "/views/prodlib.html#gb"), "标准件", "icon-biaozhunjian", "biaozhunjian");
                         break;
                     case "RewardTool:":
-                        new BaseObject((BaseBrowser)null).EmitEvent("RewardTool", actionStr, false);
+                        new BaseObject(null).EmitEvent("RewardTool", actionStr, false);
                         break;
                     case "ActiveBrowser:":
                         Config.frmChat.RequireUIThread(Config.frmChat.ShowActive);
                         break;
                     case "OpenDrawingStart:":
                         // The whole message, prefix included, is forwarded.
-                        new BaseObject((BaseBrowser)null).EmitEvent("swCheckUpdate", message, false);
+                        new BaseObject(null).EmitEvent("swCheckUpdate", message, false);
                         break;
                     case "OpenDrawingEnd:":
                     case "CheckIn:":
@@ -336,11 +336,11 @@ namespace sytabex
                         // them apart by that prefix.
                         if (actionCode == "CheckIn:")
                         {
-                            new BaseObject((BaseBrowser)null).EmitEvent("swCheckIn", JsonConvert.SerializeObject(eventReturn), false);
+                            new BaseObject(null).EmitEvent("swCheckIn", JsonConvert.SerializeObject(eventReturn), false);
                         }
                         else
                         {
-                            new BaseObject((BaseBrowser)null).EmitEvent("swCheckUpdate", actionCode + JsonConvert.SerializeObject(eventReturn), false);
+                            new BaseObject(null).EmitEvent("swCheckUpdate", actionCode + JsonConvert.SerializeObject(eventReturn), false);
                         }
                         break;
                     default:
