@@ -6,7 +6,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Drawing;
-using micode = System.Drawing.Imaging.ImageFormat;
+using System.Drawing.Imaging;
 using Newtonsoft.Json;
 using NetDimension.WinForm;
 using System.Reflection;
@@ -155,7 +155,7 @@ namespace sytabex.addin
                     {
                        base64 = Utility.BmpToBase64(b);
                     }
-                    ((Formium)Owner).ExecuteJavascript(cutComplate+"(" + JsonConvert.SerializeObject(base64) + ")");
+                    Owner.ExecuteJavascript(cutComplate+"(" + JsonConvert.SerializeObject(base64) + ")");
                 }
                 if (isHide)
                 {
@@ -261,7 +261,7 @@ namespace sytabex.addin
                 Keys key = Keys.A;
                 if (!Enum.TryParse((hko.key.Length == 1 && char.IsDigit(hko.key[0]) ? "D" : "") + hko.key.ToUpper(), out key))
                     return;
-                int flag = (hko.ctrlKey ? 2 : 0) | (hko.altKey ? 1 : 0) | (hko.shiftKey ? 4 : 0);
+                int flag = (hko.ctrlKey ? (int)HotkeyModifiers.Control : 0) | (hko.altKey ? (int)HotkeyModifiers.Alt : 0) | (hko.shiftKey ? (int)HotkeyModifiers.Shift : 0);
                 var addkeyid = HotKeyManage.keyid++;
                 switch (hotkeyFunc)
                 {
@@ -283,7 +283,7 @@ namespace sytabex.addin
         [JSFunction(JSName="openHeaderMenu")]
         public void ShowHeaderMenu()
         {
-            var isChat = ((Formium)Owner).Url.Query == "?type=chat";
+            var isChat = Owner.Url.Query == "?type=chat";
             if (Owner.RequireUIThread(() =>
             {
                 var frame = isChat ? Config.frmChat : BrowserSetting.DefaultBrowser;
@@ -316,16 +316,16 @@ namespace sytabex.addin
                     {
                         case ".jpg":
                         case ".jpeg":
-                            bmp.Save(filePath, micode.Jpeg);
+                            bmp.Save(filePath, ImageFormat.Jpeg);
                             break;
                         case ".bmp":
-                            bmp.Save(filePath, micode.Bmp);
+                            bmp.Save(filePath, ImageFormat.Bmp);
                             break;
                         case ".png":
-                            bmp.Save(filePath, micode.Png);
+                            bmp.Save(filePath, ImageFormat.Png);
                             break;
                         case ".gif":
-                            bmp.Save(filePath, micode.Gif);
+                            bmp.Save(filePath, ImageFormat.Gif);
                             break;
                         default:
                             return;
