@@ -55,7 +55,7 @@ namespace Interop.Office.Core
                 str.AppendLine("");
                 str.AppendLine("生成日期：" + DateTime.Now.ToShortDateString());
                 string path = AllData.StartUpPath + @"\gear\" + fileName;
-                new backMethod().WriteTextFileCreate(path, StringOperate.Big5Convert(str.ToString()), Encoding.UTF8);
+                new FileMethod().WriteTextFileCreate(path, StringOperate.Big5Convert(str.ToString()), Encoding.UTF8);
                 System.Diagnostics.Process.Start(path);
             }
             catch (Exception er)

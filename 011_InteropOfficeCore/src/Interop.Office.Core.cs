@@ -3,7 +3,7 @@ using Microsoft.Office.Interop.Excel;
 using WormGearAndWormDesign.Common;
 namespace Interop.Office.Core
 {
-    partial class frmExpert_Belel : System.Windows.Forms.Form
+    partial class frmExpert_Bevel : System.Windows.Forms.Form
     {
         #region 继承自己的点类
         /// <summary>

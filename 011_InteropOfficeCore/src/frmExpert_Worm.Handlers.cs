@@ -107,9 +107,9 @@ namespace Interop.Office.Core
 			str.AppendLine("轴交角极限偏差ΔF∑:       " + this.G3_fE);
 			str.AppendLine("");
 			str.AppendLine("生成日期：" + System.DateTime.Now.ToShortDateString());
-			backMethod backMethod = new backMethod();
+			FileMethod fileMethod = new FileMethod();
 			// The text is converted with Big5Convert and then written as UTF-8.
-			backMethod.WriteTextFileCreate(sFilePath, StringOperate.Big5Convert(str.ToString()), System.Text.Encoding.UTF8);
+			fileMethod.WriteTextFileCreate(sFilePath, StringOperate.Big5Convert(str.ToString()), System.Text.Encoding.UTF8);
 		}
 		private void toolCalculate_Click(object sender, System.EventArgs e)
 		{

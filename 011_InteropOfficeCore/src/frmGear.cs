@@ -23,8 +23,8 @@ namespace Interop.Office.Core
         /// calculate clicks.
         /// </summary>
         int idx = 1;
-        frmExpert_1 g1 = null;
-        frmExpert_Belel g2 = null;
+        frmExpert_Cylinder g1 = null;
+        frmExpert_Bevel g2 = null;
         frmExpert_Worm g3 = null;
         private void frmGear_Load(object sender, EventArgs e)
         {
@@ -70,7 +70,7 @@ namespace Interop.Office.Core
             // is called directly because the form itself never shows.
             if (g1 == null)
             {
-                g1 = new frmExpert_1();
+                g1 = new frmExpert_Cylinder();
                 g1.frmExpert_Load(null,null);
             }
             SetDynamicForm("圆柱齿轮", g1.panel1);
@@ -84,7 +84,7 @@ namespace Interop.Office.Core
             mnuInv.Visible = false;
             if (g2 == null)
             {
-                g2 = new frmExpert_Belel();
+                g2 = new frmExpert_Bevel();
                 g2.frmExpert_Load(null, null);
             }
             SetDynamicForm("圆锥齿轮", g2.panel1);
@@ -116,7 +116,7 @@ namespace Interop.Office.Core
 
         private void mnuInv_Click(object sender, EventArgs e)
         {
-            afrminv a = new afrminv();
+            frmInvolute a = new frmInvolute();
             a.Show();
             a.BringToFront();
         }

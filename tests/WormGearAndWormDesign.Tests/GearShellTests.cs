@@ -54,7 +54,7 @@ namespace WormGearAndWormDesign.Tests
                 Assert.Equal("44.95", panel.Controls[0].Controls.Find("txta", true)[0].Text);
 
                 Ui.Click(g, "mnuInv_Click");
-                var inv = Application.OpenForms.OfType<afrminv>().Single();
+                var inv = Application.OpenForms.OfType<frmInvolute>().Single();
                 Assert.Equal("0.014904", inv.Controls[0].Controls.OfType<TextBox>().Last().Text);
                 inv.Close();
             }

@@ -8,7 +8,7 @@ namespace Interop.Office.Core
     /// strength (强度) and the small-tooth-difference internal pair (少差齿). Never shown itself:
     /// frmGear shows panel1 and clicks the items.
     /// </summary>
-    internal partial class frmExpert_1 : Form
+    internal partial class frmExpert_Cylinder : Form
     {
         private readonly GearPage page = new GearPage();
         internal Panel panel1;
@@ -19,7 +19,7 @@ namespace Interop.Office.Core
         private TextBox txtM, txtZ1, txtZ2, txtA, txtHa, txtC, txtB, txtP, txtN;
         private TextBox txtD1, txtD2, txtDa1, txtDa2, txtDf1, txtDf2, txtCenter, txtI, txtSigmaH, txtZd, txtIhv, txtAi;
 
-        internal frmExpert_1()
+        internal frmExpert_Cylinder()
         {
             Text = "圆柱齿轮";
             txtM = page.Add("模数 m (mm)", "2");

@@ -7,7 +7,7 @@ namespace Interop.Office.Core
     /// Straight bevel gear page of frmGear (shaft angle 90°): cone angles, diameters, cone
     /// distance and face width. Never shown itself: frmGear shows panel1 and clicks the items.
     /// </summary>
-    partial class frmExpert_Belel : System.Windows.Forms.Form
+    partial class frmExpert_Bevel : System.Windows.Forms.Form
     {
         private readonly GearPage page = new GearPage();
         internal Panel panel1;
@@ -16,7 +16,7 @@ namespace Interop.Office.Core
         private TextBox txtM, txtZ1, txtZ2, txtHa, txtC;
         private TextBox txtDelta1, txtDelta2, txtD1, txtD2, txtDa1, txtDa2, txtDf1, txtDf2, txtR, txtB, txtI;
 
-        internal frmExpert_Belel()
+        internal frmExpert_Bevel()
         {
             Text = "圆锥齿轮";
             txtM = page.Add("大端模数 m (mm)", "3");

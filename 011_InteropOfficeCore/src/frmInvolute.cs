@@ -4,11 +4,11 @@ using System.Windows.Forms;
 namespace Interop.Office.Core
 {
     /// <summary>Involute function (函数): inv α = tan α − α for an angle in degrees.</summary>
-    internal class afrminv : Form
+    internal class frmInvolute : Form
     {
         private readonly TextBox txtAlpha, txtInv;
 
-        internal afrminv()
+        internal frmInvolute()
         {
             GearPage page = new GearPage();
             Text = "渐开线函数";
