@@ -2704,7 +2704,7 @@ namespace Interop.Office.Core
    this.toolReport.Name = "toolReport";
    this.toolReport.Size = new System.Drawing.Size(60, 21);
    this.toolReport.Text = "报告";
-   this.toolReport.Click += new System.EventHandler(this.toolStripSplitButton1_Click);
+   this.toolReport.Click += new System.EventHandler(this.toolReport_Click);
     // 
     // toolCalculate
     // 
@@ -2785,7 +2785,7 @@ namespace Interop.Office.Core
    this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
    this.Tag = "1";
    this.Text = "迈迪蜗轮蜗杆设计";
-   this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmExpert_Worm2_FormClosed);
+   this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmExpert_Worm_FormClosed);
    this.Load += new System.EventHandler(this.frmExpert_Load);
    this.tabGear.ResumeLayout(false);
    this.tabGeomerty.ResumeLayout(false);

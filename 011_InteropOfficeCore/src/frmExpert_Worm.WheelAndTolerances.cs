@@ -208,9 +208,9 @@ namespace Interop.Office.Core
             SW.SetAtrByModel("导程角", srr.ToString(), iSwModel);
 
             //蜗轮数
-            SldWorks.Dimension disPTXQmo = (SldWorks.Dimension)iSwModel.Parameter("D1@阵列(圆周)1");
-            if (disPTXQmo != null)
-                disPTXQmo.Name = "Z";
+            SldWorks.Dimension patternCount = (SldWorks.Dimension)iSwModel.Parameter("D1@阵列(圆周)1");
+            if (patternCount != null)
+                patternCount.Name = "Z";
             return true;
 
         }
@@ -825,12 +825,12 @@ namespace Interop.Office.Core
         {
             get
             {
-                // The gear database is opened the first time it is used and kept in zzdb.
-                if (zzdb == null)
+                // The gear database is opened the first time it is used and kept in gearDb.
+                if (gearDb == null)
                 {
-                    zzdb = AllData.getDBMethod(dbnames.gear);
+                    gearDb = AllData.getDBMethod(dbnames.gear);
                 }
-                return zzdb;
+                return gearDb;
             }
         }
         /// <summary>
@@ -843,7 +843,7 @@ namespace Interop.Office.Core
             double ppx1 = 0;
             double[,] Bs = new double[101, 2];
             double Lf1, Lf2, Lf3;
-            string excelVer = AllData.iSwApp.RevisionNumber();
+            string swRevision = AllData.iSwApp.RevisionNumber();
             double sk1 = Math.PI * sm / 2;//轮齿齿槽的弧长
             double r, ra, rf;
             double sz = this.sZ2;
@@ -907,7 +907,7 @@ namespace Interop.Office.Core
             // The major revision is the text before the first '.' of the host's revision string;
             // from 17 upward, low tooth counts drop the first PtsCask generated points, so the
             // profile starts further from the root.
-            if (!(Convert.ToInt16(excelVer.Remove(excelVer.IndexOf('.'))) < 17))
+            if (!(Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
                 short PtsCask = 6;
                 if (sZ2 >= 15) { PtsCask = 5; }
@@ -1017,8 +1017,8 @@ namespace Interop.Office.Core
             Lf3 = Math.Abs(Lf3);
             // π·d1 / tan(srr); it is stored in row 100 column 1 just as in GetPoints.
             ppx1 = Math.PI * k1 / Math.Tan(srr);
-            string excelVer = AllData.iSwApp.RevisionNumber();
-            if (!(System.Convert.ToInt16(excelVer.Remove(excelVer.IndexOf('.'))) < 17))
+            string swRevision = AllData.iSwApp.RevisionNumber();
+            if (!(System.Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
                 short PtsCask = 6;
                 if (sZ1 >= 15) { PtsCask = 5; }

@@ -28,7 +28,7 @@ namespace Interop.Office.Core
         private double N1 = 1000;                                                        //蜗杆输入的转速
         //以上均为私有变量，不可访问
 
-        private DBMethod zzdb = null;//质量数据库
+        private DBMethod gearDb = null;//质量数据库
 
         #region 私有的使用公式计算的变量
         private double team1 = 5, team2 = 5, team3 = 5;
@@ -950,7 +950,7 @@ namespace Interop.Office.Core
         /// <summary>
         /// 关闭窗口释放所有引用
         /// </summary>
-        private void frmExpert_Worm2_FormClosed(object sender, FormClosedEventArgs e)
+        private void frmExpert_Worm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // This disposes the form on close so that the loaded images and controls are released.
             this.Dispose(true);
@@ -1122,7 +1122,7 @@ namespace Interop.Office.Core
         /// <summary>
         /// 渐开线蜗杆计算报告
         /// </summary>
-        private void toolStripSplitButton1_Click(object sender, System.EventArgs e)
+        private void toolReport_Click(object sender, System.EventArgs e)
         {
             try
             {

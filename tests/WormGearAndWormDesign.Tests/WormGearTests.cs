@@ -75,7 +75,7 @@ namespace WormGearAndWormDesign.Tests
             string report = Path.Combine(AllData.StartUpPath, "gear", "report.txt");
             File.Delete(report);
             using (var f = Open())
-                Ui.Answer(() => Ui.Click(f, "toolStripSplitButton1_Click"));
+                Ui.Answer(() => Ui.Click(f, "toolReport_Click"));
             string text = File.ReadAllText(report);
             Assert.Contains("传动中心距a :         44.95", text);
             Assert.Contains("公差组Ⅲ：", text);
