@@ -92,14 +92,14 @@ namespace Interop.Office.Core
         private bool JKXWorm()
         {
             ModelDoc2 newDoc;
-            double num = Convert.ToDouble(this.cmbd1.Text);
-            double num2 = this.sda1;
-            double num3 = this.sdf1;
+            double pitchDia = Convert.ToDouble(this.cmbd1.Text);
+            double tipDia = this.sda1;
+            double rootDia = this.sdf1;
             // The start count is read back from the form text, not from sZ1. It is used both for
             // the pattern and for the part title.
-            double num4 = Convert.ToDouble(this.numZ1.Text);
+            double starts = Convert.ToDouble(this.numZ1.Text);
             double spz1 = this.spz1;
-            double num9 = this.sb1;
+            double width = this.sb1;
             // All lengths on the form are in millimetres, but SetSystemValue2 takes metres, so
             // each value below is divided by 1000. The tip diameter is divided by 2000 because
             // this dimension holds half of sda1: 50 mm gives 0.025.
@@ -115,17 +115,17 @@ namespace Interop.Office.Core
             {
                 return false;
             }
-            newDoc.SetTitle2("蜗杆" + num4.ToString() + "×" + this.cmbM.Text);
+            newDoc.SetTitle2("蜗杆" + starts.ToString() + "×" + this.cmbM.Text);
             Dimension dimension = (Dimension) newDoc.Parameter("da1@草图1");
-            dimension.SetSystemValue2(num2 / 2000.0, 1);
+            dimension.SetSystemValue2(tipDia / 2000.0, 1);
             dimension = (Dimension) newDoc.Parameter("B1@草图1");
             dimension.SetSystemValue2(this.sb1 / 1000.0, 1);
             dimension = (Dimension) newDoc.Parameter("d1@草图2");
-            dimension.SetSystemValue2(num / 1000.0, 1);
+            dimension.SetSystemValue2(pitchDia / 1000.0, 1);
             dimension = (Dimension) newDoc.Parameter("df1@草图3");
-            dimension.SetSystemValue2(num3 / 1000.0, 1);
+            dimension.SetSystemValue2(rootDia / 1000.0, 1);
             dimension = (Dimension) newDoc.Parameter("d1@草图3");
-            dimension.SetSystemValue2(num / 1000.0, 1);
+            dimension.SetSystemValue2(pitchDia / 1000.0, 1);
             dimension = (Dimension) newDoc.Parameter("aa1@草图3");
             // The pressure angle is entered in degrees and stored in radians, so 20° becomes about
             // 0.349.
@@ -143,22 +143,22 @@ namespace Interop.Office.Core
                 // face width over the lead, for example 60 / 12.566 × 2 ≈ 9.55 turns. The start
                 // angle is π/2. The only difference between the branches is the clockwise flag,
                 // which follows the chosen hand.
-                newDoc.InsertHelix(false, false, false, true, 0, 0.0, spz1 / 1000.0, (num9 / spz1) * 2.0, 0.0, 1.5707963267948966);
+                newDoc.InsertHelix(false, false, false, true, 0, 0.0, spz1 / 1000.0, (width / spz1) * 2.0, 0.0, 1.5707963267948966);
             }
             else
             {
-                newDoc.InsertHelix(false, true, false, true, 0, 0.0, spz1 / 1000.0, (num9 / spz1) * 2.0, 0.0, 1.5707963267948966);
+                newDoc.InsertHelix(false, true, false, true, 0, 0.0, spz1 / 1000.0, (width / spz1) * 2.0, 0.0, 1.5707963267948966);
             }
             SelectionMgr selectionManager = (SelectionMgr) newDoc.SelectionManager;
             // The helix is expected to stay selected after InsertHelix. If it is not, the user is
             // asked to pick it, and the selection is read again after the prompt; with none
             // picked the build stops.
-            Feature selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
-            if (selectedObject5 == null)
+            Feature helix = (Feature) selectionManager.GetSelectedObject5(1);
+            if (helix == null)
             {
                 StringOperate.Alert("请手工选中当前创建的螺旋线/涡状线，然后单击【确定】按钮！");
-                selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
-                if (selectedObject5 == null)
+                helix = (Feature) selectionManager.GetSelectedObject5(1);
+                if (helix == null)
                 {
                     return false;
                 }
@@ -166,12 +166,12 @@ namespace Interop.Office.Core
             newDoc.ClearSelection();
             newDoc.Extension.SelectByID2("前视基准面", "PLANE", 0.0, 0.0, 0.0, false, 0, null, 0);
             newDoc.ShowNamedView2(StringOperate.CEN("*正视于"), 0);
-            newDoc.ViewZoomTo2(-num2 / 2000.0, -num2 / 2000.0, 0.0, num2 / 2000.0, num2 / 2000.0, 0.0);
+            newDoc.ViewZoomTo2(-tipDia / 2000.0, -tipDia / 2000.0, 0.0, tipDia / 2000.0, tipDia / 2000.0, 0.0);
             newDoc.ClearSelection2(true);
             newDoc.Extension.SelectByID2("草图3", "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
             // The mark values matter to the swept cut. Sketch3 is the profile (mark 1) and the
             // helix is the path (mark 4). The second selection appends, so both stay selected.
-            newDoc.Extension.SelectByID2(selectedObject5.Name, "REFERENCECURVES", 0.0, 0.0, 0.0, true, 4, null, 0);
+            newDoc.Extension.SelectByID2(helix.Name, "REFERENCECURVES", 0.0, 0.0, 0.0, true, 4, null, 0);
             Feature feature = ((FeatureManager) newDoc.FeatureManager).InsertCutSwept3(false, true, 0, false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0.0, true);
             newDoc.ClearSelection();
             if (feature == null)
@@ -179,9 +179,9 @@ namespace Interop.Office.Core
                 StringOperate.Alert("切除扫描齿形没有成功，请手工操作切除扫描，并选中此特征，然后单击【确定】按钮！");
                 feature = (Feature) selectionManager.GetSelectedObject5(1);
             }
-            // A single-start worm needs no pattern. Otherwise the cut is copied num4 times at
-            // 2π/num4 spacing, so 2 starts are 180° apart; with no cut to copy the build stops.
-            if (num4 > 1.0)
+            // A single-start worm needs no pattern. Otherwise the cut is copied once per start at
+            // 2π/starts spacing, so 2 starts are 180° apart; with no cut to copy the build stops.
+            if (starts > 1.0)
             {
                 if (feature == null)
                 {
@@ -190,7 +190,7 @@ namespace Interop.Office.Core
                 newDoc.Extension.SelectByID2(feature.Name, "BODYFEATURE", 0.0, 0.0, 0.0, false, 4, null, 0);
                 newDoc.Extension.SelectByID2("基准轴1", "AXIS", 0.0, 0.0, 0.0, true, 1, null, 0);
                 ((FeatureManager) newDoc.FeatureManager).FeatureCircularPattern2(
-                    (int) num4, 6.2831853071795862 / num4, false, "NULL", false);
+                    (int) starts, 6.2831853071795862 / starts, false, "NULL", false);
             }
             newDoc.Extension.SelectByID2("草图4", "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
             newDoc.EditSketch();
@@ -206,17 +206,17 @@ namespace Interop.Office.Core
             newDoc.ViewZoomtofit2();
             newDoc.SetUserPreferenceToggle(198, true);
             SolidWorksMethod method = new SolidWorksMethod();
-            method.SetAtrByModel("齿数", num4.ToString(), newDoc);
+            method.SetAtrByModel("齿数", starts.ToString(), newDoc);
             method.SetAtrByModel("模数", this.sm.ToString(), newDoc);
             method.SetAtrByModel("压力角", this.cmbA.Text, newDoc);
             method.SetAtrByModel("导程角", this.txtGama.Text, newDoc);
             // The pattern's instance count is renamed "Z", so the tooth count can be found under
             // that name. If the pattern does not exist, for example on a single-start worm, the
             // lookup returns null and the rename is skipped.
-            Dimension dimension2 = (Dimension) newDoc.Parameter("D1@阵列(圆周)1");
-            if (dimension2 != null)
+            Dimension patternCount = (Dimension) newDoc.Parameter("D1@阵列(圆周)1");
+            if (patternCount != null)
             {
-                dimension2.Name = "Z";
+                patternCount.Name = "Z";
             }
             return true;
         }
@@ -226,7 +226,7 @@ namespace Interop.Office.Core
             double[,] points = this.GetPoints(true);
             // Row 100 of the point table holds the index of the last profile point, not a
             // coordinate.
-            short num = Convert.ToInt16(points[100, 0]);
+            short last = Convert.ToInt16(points[100, 0]);
             // The first x is raised to at least half of the second point's x. This keeps the root
             // arc through point 0 from being narrower than that.
             if (points[0, 0] < (points[1, 0] / 2.0))
@@ -258,26 +258,26 @@ namespace Interop.Office.Core
             dimension = (Dimension) newDoc.Parameter("B2@草图1");
             // A non-zero return means the width was not accepted. This is reported but does not
             // stop the build.
-            int num5 = dimension.SetSystemValue2(this.sb2 / 1000.0, 1);
-            if (num5 != 0)
+            int swErr = dimension.SetSystemValue2(this.sb2 / 1000.0, 1);
+            if (swErr != 0)
             {
-                MessageBox.Show("设置尺寸有误：返回值为" + num5.ToString());
+                MessageBox.Show("设置尺寸有误：返回值为" + swErr.ToString());
             }
             ConstMethod method = new ConstMethod();
             // Key sizes come from a table lookup keyed on a quarter of the wheel tip diameter.
             // They are applied only when both width and depth are non-zero, so an out-of-range
             // size keeps the template's key dimensions.
-            float sda1 = (float) (this.sda2 / 4.0);
-            float[] numArray = new float[2];
-            numArray = method.getKeyValue(sda1);
-            double num6 = numArray[0];
-            double num7 = numArray[1];
-            if (numArray[0] != 0f && numArray[1] != 0f)
+            float boreDia = (float) (this.sda2 / 4.0);
+            float[] key = new float[2];
+            key = method.getKeyValue(boreDia);
+            double keyWidth = key[0];
+            double keyDepth = key[1];
+            if (key[0] != 0f && key[1] != 0f)
             {
                 dimension = (Dimension) newDoc.Parameter("键槽宽度@键槽草图");
-                dimension.SetSystemValue2(num6 / 1000.0, 1);
+                dimension.SetSystemValue2(keyWidth / 1000.0, 1);
                 dimension = (Dimension) newDoc.Parameter("t1@键槽草图");
-                dimension.SetSystemValue2(num7 / 1000.0, 1);
+                dimension.SetSystemValue2(keyDepth / 1000.0, 1);
             }
             newDoc.ClearSelection();
             newDoc.Extension.SelectByID2("前视基准面", "PLANE", 0.0, 0.0, 0.0, false, 0, null, 0);
@@ -290,17 +290,17 @@ namespace Interop.Office.Core
             sketchSegment.ConstructionGeometry = true;
             newDoc.ClearSelection();
             // The view zooms to the span between the first and last profile points, in metres.
-            newDoc.ViewZoomTo2(points[1, 0] / 1000.0, points[1, 1] / 1000.0, 0.0, points[num, 0] / 1000.0, points[num, 1] / 1000.0, 0.0);
+            newDoc.ViewZoomTo2(points[1, 0] / 1000.0, points[1, 1] / 1000.0, 0.0, points[last, 0] / 1000.0, points[last, 1] / 1000.0, 0.0);
             int index = 0;
-            // Points 0 through num are sent in order, inclusive. The first argument counts down
+            // Points 0 through last are sent in order, inclusive. The first argument counts down
             // the points still to come and reaches 0 on the last one, which ends the spline.
-            while (index <= num)
+            while (index <= last)
             {
-                newDoc.SketchSpline(num - index, points[index, 0] / 1000.0, points[index, 1] / 1000.0, 0.0);
+                newDoc.SketchSpline(last - index, points[index, 0] / 1000.0, points[index, 1] / 1000.0, 0.0);
                 index++;
             }
             // This arc runs from point 0 to its mirror at −x, closing the tooth space at the root.
-            // A second arc through point num later closes it at the tip.
+            // A second arc through point last later closes it at the tip.
             newDoc.CreateArcVB(
                 0.0, 0.0, 0.0, points[0, 0] / 1000.0, points[0, 1] / 1000.0, 0.0, (-points[0, 0] / 1000.0), (points[0, 1] / 1000.0), 0.0, 1);
             newDoc.Extension.SelectByID2("Arc1", "SKETCHSEGMENT", 0.0, 0.0, 0.0, true, 0, null, 0);
@@ -310,15 +310,15 @@ namespace Interop.Office.Core
             newDoc.Extension.SelectByID2("Line1", "SKETCHSEGMENT", 0.0, 0.1380129818282, 0.0, true, 0, null, 0);
             newDoc.SketchMirror();
             newDoc.ClearSelection();
-            newDoc.CreateArcVB(0.0, 0.0, 0.0, points[(int) num, 0] / 1000.0, points[(int) num, 1] / 1000.0, 0.0, (-points[(int) num, 0] / 1000.0), points[(int) num, 1] / 1000.0, 0.0, (short) 1);
+            newDoc.CreateArcVB(0.0, 0.0, 0.0, points[(int) last, 0] / 1000.0, points[(int) last, 1] / 1000.0, 0.0, (-points[(int) last, 0] / 1000.0), points[(int) last, 1] / 1000.0, 0.0, (short) 1);
             newDoc.InsertSketch2(true);
             SelectionMgr selectionManager = (SelectionMgr) newDoc.SelectionManager;
-            Feature selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
-            if (selectedObject5 == null)
+            Feature sketch = (Feature) selectionManager.GetSelectedObject5(1);
+            if (sketch == null)
             {
                 StringOperate.Alert("请手工选中当前创建的草图，然后单击【确定】按钮！");
-                selectedObject5 = (Feature) selectionManager.GetSelectedObject5(1);
-                if (selectedObject5 == null)
+                sketch = (Feature) selectionManager.GetSelectedObject5(1);
+                if (sketch == null)
                 {
                     return false;
                 }
@@ -336,7 +336,7 @@ namespace Interop.Office.Core
                 newDoc.InsertHelix(false, true, false, false, 0, (this.spz1 * 0.5) / 1000.0, spz1 / 1000.0, 0.75, 0.0, 0.0);
             }
             newDoc.ClearSelection();
-            newDoc.Extension.SelectByID2(selectedObject5.Name, "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
+            newDoc.Extension.SelectByID2(sketch.Name, "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
             // The helix is found by its default feature name passed through CEN, so it relies on
             // this being the first helix in the template.
             newDoc.Extension.SelectByID2(StringOperate.CEN("螺旋线/涡状线1"), "REFERENCECURVES", 0.0, 0.0, 0.0, true, 4, null, 0);
@@ -365,10 +365,10 @@ namespace Interop.Office.Core
             // The lead angle is stored in radians here. The worm stores the rounded degree text
             // from txtGama.
             method2.SetAtrByModel("导程角", this.srr.ToString(), newDoc);
-            Dimension dimension2 = (Dimension) newDoc.Parameter("D1@阵列(圆周)1");
-            if (dimension2 != null)
+            Dimension patternCount = (Dimension) newDoc.Parameter("D1@阵列(圆周)1");
+            if (patternCount != null)
             {
-                dimension2.Name = "Z";
+                patternCount.Name = "Z";
             }
             return true;
         }
