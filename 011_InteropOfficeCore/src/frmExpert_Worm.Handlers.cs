@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using SolidWorks.Interop.sldworks;
+using SolidWorks.Interop.swconst;
 
 namespace Interop.Office.Core
 {
@@ -906,7 +907,7 @@ namespace Interop.Office.Core
 					string ValValue = row[2].ToString();
 					//重新存储自定义属性
 					PropManager.Delete(ValName); 
-					int PropSetRet = PropManager.Add2(ValName, 30, ValValue);
+					int PropSetRet = PropManager.Add2(ValName, (int)swCustomInfoType_e.swCustomInfoText, ValValue);
 				}
 			}
 

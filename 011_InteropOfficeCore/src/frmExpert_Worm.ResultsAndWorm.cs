@@ -37,7 +37,7 @@ namespace Interop.Office.Core
             }
             // Angles are held in radians and shown in degrees to two places. For example, 0.0997
             // rad is shown as 5.71.
-            this.txtAt.Text = Convert.ToString(Math.Round((double) ((this.srrb * 180.0) / 3.1415926535897931), 2));
+            this.txtAt.Text = Convert.ToString(Math.Round((this.srrb * 180.0) / Math.PI, 2));
             this.txtPt.Text = Convert.ToString(Math.Round(this.spbn, 3));
             this.txtBb.Text = Convert.ToString(Math.Round(this.spz1, 3));
             this.txtP.Text = Convert.ToString(Math.Round(this.spx, 3));
@@ -61,9 +61,9 @@ namespace Interop.Office.Core
                 this.numZ2.Text = this.sZ2.ToString();
                 this.cmbM.Text = this.sm.ToString();
                 this.txtea1.Text = Convert.ToString(Math.Round(this.seeaa, 2));
-                this.txtGama.Text = Convert.ToString(Math.Round((double) ((this.srr * 180.0) / 3.1415926535897931), 2));
+                this.txtGama.Text = Convert.ToString(Math.Round((this.srr * 180.0) / Math.PI, 2));
                 this.cmbHa.Text = this.shan.ToString();
-                this.txtb2_Angle.Text = Convert.ToString(Math.Round((double) ((this.sth * 180.0) / 3.1415926535897931), 2));
+                this.txtb2_Angle.Text = Convert.ToString(Math.Round((this.sth * 180.0) / Math.PI, 2));
                 this.txtX2.Text = this.sx2n.ToString();
             }
             catch (Exception ee)
@@ -129,10 +129,10 @@ namespace Interop.Office.Core
             dimension = (Dimension) newDoc.Parameter("aa1@草图3");
             // The pressure angle is entered in degrees and stored in radians, so 20° becomes about
             // 0.349.
-            dimension.SetSystemValue2((this.ax * 3.1415926535897931) / 180.0, 1);
+            dimension.SetSystemValue2((this.ax * Math.PI) / 180.0, 1);
             dimension = (Dimension) newDoc.Parameter("0.5px@草图3");
             // Half the axial pitch is π·m/2. For m = 4 that is 6.283 mm, set as 0.006283 m.
-            dimension.SetSystemValue2(((3.1415926535897931 * this.sm) / 2.0) / 1000.0, 1);
+            dimension.SetSystemValue2(((Math.PI * this.sm) / 2.0) / 1000.0, 1);
             dimension = (Dimension) newDoc.Parameter("ppn@草图3");
             dimension.SetSystemValue2((this.sppn * this.sm) / 1000.0, 1);
             newDoc.ClearSelection();

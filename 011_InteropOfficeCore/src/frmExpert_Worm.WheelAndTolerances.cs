@@ -248,7 +248,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double Ls1 = 3.141592653589793 * sd2;
+                double Ls1 = Math.PI * sd2;
                 // Looks up the first row, by ID, whose L is at least the pitch circumference
                 // π·sd2; the column is the chosen grade.
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T1.Text) + "] from [W1_Fp] where L >=" + Ls1.ToString() + " order by [ID] ASC";
