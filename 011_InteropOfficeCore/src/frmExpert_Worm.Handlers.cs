@@ -800,13 +800,13 @@ namespace Interop.Office.Core
 			{
 				dt.Rows[n][0] = "蜗杆头数";
 				dt.Rows[n][1] = "z";
-				dt.Rows[n][2] = this.numZ1.Text.ToString();
+				dt.Rows[n][2] = this.numZ1.Text;
 			}
 			else
 			{
 				dt.Rows[n][0] = "蜗轮齿数";
 				dt.Rows[n][1] = "z";
-				dt.Rows[n][2] = this.numZ2.Text.ToString();
+				dt.Rows[n][2] = this.numZ2.Text;
 			}
 			n++;
 			dt.Rows[n][0] = "齿形角";
@@ -839,7 +839,7 @@ namespace Interop.Office.Core
 			n++;
 			dt.Rows[n][0] = "精度等级";
 			dt.Rows[n][1] = "";
-			dt.Rows[n][2] = s.ToString();
+			dt.Rows[n][2] = s;
 			n++;
 			dt.Rows[n][0] = "传动中心距";
 			dt.Rows[n][1] = "a";
@@ -933,7 +933,7 @@ namespace Interop.Office.Core
 			{
 				// Export errors are swallowed, so insertion into the drawing is still tried even
 				// when no spreadsheet was written.
-				excelOperate.SetExcelFromTableCOM(dt, tempPath, (ArrayList)null, false, true);
+				excelOperate.SetExcelFromTableCOM(dt, tempPath, null, false, true);
 			}
 			catch
 			{ }

@@ -172,7 +172,7 @@ namespace Interop.Office.Core
             // The mark values matter to the swept cut. Sketch3 is the profile (mark 1) and the
             // helix is the path (mark 4). The second selection appends, so both stay selected.
             newDoc.Extension.SelectByID2(helix.Name, "REFERENCECURVES", 0.0, 0.0, 0.0, true, 4, null, 0);
-            Feature feature = ((FeatureManager) newDoc.FeatureManager).InsertCutSwept3(false, true, 0, false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0.0, true);
+            Feature feature = newDoc.FeatureManager.InsertCutSwept3(false, true, 0, false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0.0, true);
             newDoc.ClearSelection();
             if (feature == null)
             {
@@ -189,18 +189,18 @@ namespace Interop.Office.Core
                 }
                 newDoc.Extension.SelectByID2(feature.Name, "BODYFEATURE", 0.0, 0.0, 0.0, false, 4, null, 0);
                 newDoc.Extension.SelectByID2("基准轴1", "AXIS", 0.0, 0.0, 0.0, true, 1, null, 0);
-                ((FeatureManager) newDoc.FeatureManager).FeatureCircularPattern2(
+                newDoc.FeatureManager.FeatureCircularPattern2(
                     (int) starts, 6.2831853071795862 / starts, false, "NULL", false);
             }
             newDoc.Extension.SelectByID2("草图4", "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
             newDoc.EditSketch();
-            ((FeatureManager) newDoc.FeatureManager).FeatureExtrusion(
-                true, false, true, 0, 0, (double) (this.sb1 / 2000.0), 0.01, false, false, false, false,
+            newDoc.FeatureManager.FeatureExtrusion(
+                true, false, true, 0, 0, this.sb1 / 2000.0, 0.01, false, false, false, false,
                 0.01745329251994, 0.01745329251994, false, false, false, false, true, true, true);
             newDoc.Extension.SelectByID2("草图5", "SKETCH", 0.0, 0.0, 0.0, false, 1, null, 0);
             newDoc.EditSketch();
-            ((FeatureManager) newDoc.FeatureManager).FeatureExtrusion(
-                true, false, false, 0, 0, (double) (this.sb1 / 2000.0), 0.01, false, false, false, false,
+            newDoc.FeatureManager.FeatureExtrusion(
+                true, false, false, 0, 0, this.sb1 / 2000.0, 0.01, false, false, false, false,
                 0.01745329251994, 0.01745329251994, false, false, false, false, true, true, true);
             newDoc.ShowNamedView2(StringOperate.CEN("*等轴测"), 7);
             newDoc.ViewZoomtofit2();
@@ -310,7 +310,7 @@ namespace Interop.Office.Core
             newDoc.Extension.SelectByID2("Line1", "SKETCHSEGMENT", 0.0, 0.1380129818282, 0.0, true, 0, null, 0);
             newDoc.SketchMirror();
             newDoc.ClearSelection();
-            newDoc.CreateArcVB(0.0, 0.0, 0.0, points[(int) last, 0] / 1000.0, points[(int) last, 1] / 1000.0, 0.0, (-points[(int) last, 0] / 1000.0), points[(int) last, 1] / 1000.0, 0.0, (short) 1);
+            newDoc.CreateArcVB(0.0, 0.0, 0.0, points[last, 0] / 1000.0, points[last, 1] / 1000.0, 0.0, (-points[last, 0] / 1000.0), points[last, 1] / 1000.0, 0.0, 1);
             newDoc.InsertSketch2(true);
             SelectionMgr selectionManager = (SelectionMgr) newDoc.SelectionManager;
             Feature sketch = (Feature) selectionManager.GetSelectedObject5(1);
@@ -340,7 +340,7 @@ namespace Interop.Office.Core
             // The helix is found by its default feature name passed through CEN, so it relies on
             // this being the first helix in the template.
             newDoc.Extension.SelectByID2(StringOperate.CEN("螺旋线/涡状线1"), "REFERENCECURVES", 0.0, 0.0, 0.0, true, 4, null, 0);
-            Feature feature2 = ((FeatureManager) newDoc.FeatureManager).InsertCutSwept3(false, true, 0, false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0.0, true);
+            Feature feature2 = newDoc.FeatureManager.InsertCutSwept3(false, true, 0, false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0.0, true);
             newDoc.ClearSelection();
             if (feature2 == null)
             {
@@ -353,7 +353,7 @@ namespace Interop.Office.Core
             }
             newDoc.Extension.SelectByID2(feature2.Name, "BODYFEATURE", 0.0, 0.0, 0.0, false, 4, null, 0);
             newDoc.Extension.SelectByID2("基准轴1", "AXIS", 0.0, 0.0, 0.0, true, 1, null, 0);
-            ((FeatureManager) newDoc.FeatureManager).FeatureCircularPattern2(
+            newDoc.FeatureManager.FeatureCircularPattern2(
                 (int) this.sZ2, 6.2831853071795862 / this.sZ2, false, "NULL", true);
             newDoc.ShowNamedView2(StringOperate.CEN("*等轴测"), 7);
             newDoc.ViewZoomtofit2();

@@ -172,7 +172,7 @@ namespace Interop.Office.Core
             bool boolstatus1 = iSwModel.Extension.SelectByID2(StringOperate.CEN("螺旋线/涡状线1"), "REFERENCECURVES", 0, 0, 0,
                         true, 4, null, 0);
             //插入切除-扫描
-            SldWorks.Feature I_SweepFeat = (SldWorks.Feature)iSwModel.FeatureManager.InsertCutSwept3(false, true, 0,
+            SldWorks.Feature I_SweepFeat = iSwModel.FeatureManager.InsertCutSwept3(false, true, 0,
                 false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0, true);
             iSwModel.ClearSelection();
 
@@ -289,7 +289,7 @@ namespace Interop.Office.Core
 
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 // The column here is team1, not a grade combo, and it is not escaped.
                 string strSql = "select top 1 [" + this.team1.ToString() + "] from [W1_Fr] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by ID ASC";
@@ -315,7 +315,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T1.Text) + "] from [W1_F2i] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -502,7 +502,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 // Reads the W1_F2i table, as G1_F2i does, but with the grade from cmbGear1T2.
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T2.Text) + "] from [W1_F2i] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
@@ -528,7 +528,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T2.Text) + "] from [W2_fpt] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -602,7 +602,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T3.Text) + "] from [W3_ff2] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -1087,7 +1087,7 @@ namespace Interop.Office.Core
         private void cmbM_KeyPress(object sender, KeyPressEventArgs e)
         {
             this.cmbM.MaxLength = 10;
-            int code = (Int32)e.KeyChar;
+            int code = e.KeyChar;
             // Lets through digits, backspace (8) and the decimal point (46); every other key is
             // dropped.
             bool restrictStatus = (((code >= 48) & (code <= 57)) | (code == 8)) || (code == 46);
