@@ -521,16 +521,14 @@ namespace Interop.Office.Core
 				{
 					arrZ1[i] = dt.Rows[i][0].ToString();
 				}
-				var cmbItems = this.numZ1.Items;
-				cmbItems.AddRange(arrZ1);
+				this.numZ1.Items.AddRange(arrZ1);
 				// Setting the text raises numZ1_TextChanged, which recalculates through updata1.
 				this.numZ1.Text = dt.Rows[0][0].ToString();
 			}
 			else
 			{
 				string[] strZ1 = new string[] { "1", "2", "4", "6" };
-				var cmbItems = this.numZ1.Items;
-				cmbItems.AddRange(strZ1);
+				this.numZ1.Items.AddRange(strZ1);
 				this.numZ1.Text = "1";
 			}
 		}
@@ -907,7 +905,7 @@ namespace Interop.Office.Core
 					string ValValue = row[2].ToString();
 					//重新存储自定义属性
 					PropManager.Delete(ValName); 
-					int PropSetRet = PropManager.Add2(ValName, (int)swCustomInfoType_e.swCustomInfoText, ValValue);
+					PropManager.Add2(ValName, (int)swCustomInfoType_e.swCustomInfoText, ValValue);
 				}
 			}
 
@@ -920,7 +918,6 @@ namespace Interop.Office.Core
 					return;
 				}
 			}
-			GetSystemPath path = new GetSystemPath();
 			// Clock ticks make the temporary file name unique for each call, so an earlier sheet
 			// still held by the drawing is never overwritten.
 			string tempPath = System.IO.Path.GetTempPath() + System.DateTime.Now.Ticks.ToString() + excelExtension;

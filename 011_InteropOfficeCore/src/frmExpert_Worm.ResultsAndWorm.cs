@@ -268,8 +268,7 @@ namespace Interop.Office.Core
             // They are applied only when both width and depth are non-zero, so an out-of-range
             // size keeps the template's key dimensions.
             float boreDia = (float) (this.sda2 / 4.0);
-            float[] key = new float[2];
-            key = method.getKeyValue(boreDia);
+            float[] key = method.getKeyValue(boreDia);
             double keyWidth = key[0];
             double keyDepth = key[1];
             if (key[0] != 0f && key[1] != 0f)

@@ -69,8 +69,7 @@ namespace Interop.Office.Core
             ConstMethod CM = new ConstMethod();
             //孔径=齿顶圆直径/4
             double k1 = sda2 / 4;
-            float[] key = new float[2];
-            key = CM.getKeyValue((float)k1);
+            float[] key = CM.getKeyValue((float)k1);
             double keyValue = key[0];//槽宽
             double keyT1 = key[1];//t1参数
             // The bore and keyway stay at the template values when either key value comes back as
@@ -186,7 +185,6 @@ namespace Interop.Office.Core
             }
 
             //阵列
-            string newname = StringOperate.CEN("切除-扫描1");
             iSwModel.Extension.SelectByID2(I_SweepFeat.Name, "BODYFEATURE", 0, 0, 0,
                             false, 4, null, 0);
             iSwModel.Extension.SelectByID2("基准轴1", "AXIS", 0, 0, 0,

@@ -354,8 +354,7 @@ namespace Interop.Office.Core
                 // Efficiency is taken as (100 - i/2)/100, so it falls as the ratio rises. With
                 // i=28 this gives 0.86. It goes to zero at i=200 and below zero past that, which
                 // makes sP2 and sT2 negative.
-                double sxiaolv = (100 - si / 2) / 100;
-                return sxiaolv;
+                return (100 - si / 2) / 100;
             }
         }
         private double seeaa

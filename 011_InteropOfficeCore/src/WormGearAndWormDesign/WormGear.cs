@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Resources;
 using System.Reflection;
 using System.Windows.Forms;
-using System;
 
 using Galrarix.Plugin;
 
@@ -40,8 +39,7 @@ namespace WormGearAndWormDesign
                     object obj = imageManagment.GetObject("app");
                     // A direct cast, so a resource of another type throws here and is caught
                     // below.
-                    Bitmap res = (Bitmap)(obj);
-                    image = res;
+                    image = (Bitmap)obj;
                 }
                 catch
                 {
