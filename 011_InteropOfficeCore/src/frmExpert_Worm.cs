@@ -1011,13 +1011,13 @@ namespace Interop.Office.Core
         /// </summary>
         private bool CheckStandardZ1()
         {
-            double num1 = Convert.ToDouble(this.cmbM.Text);
-            double num2 = Convert.ToDouble(this.cmbd1.Text);
-            double num3 = Convert.ToDouble(this.numZ1.Text);
+            double m = Convert.ToDouble(this.cmbM.Text);
+            double d1 = Convert.ToDouble(this.cmbd1.Text);
+            double z1 = Convert.ToDouble(this.numZ1.Text);
 
             // Values are formatted with the current culture. On systems that use a comma as the
             // decimal separator, a module such as 2.5 would break the SQL text.
-            string strSql1 = string.Format("select [z1] from Basic_Worm where [m]={0} and [d1]={1} and [z1]={2}", num1, num2, num3);
+            string strSql1 = string.Format("select [z1] from Basic_Worm where [m]={0} and [d1]={1} and [z1]={2}", m, d1, z1);
 
             DataTable dt1 = this.db.DBTable(strSql1);
             // Any matching row means the m/d1/z1 triple appears in the standard table. An empty
