@@ -903,35 +903,35 @@ namespace Interop.Office.Core
 
 
             // The major revision is the text before the first '.' of the host's revision string;
-            // from 17 upward, low tooth counts drop the first PtsCask generated points, so the
+            // from 17 upward, low tooth counts drop the first PtsSkip generated points, so the
             // profile starts further from the root.
             if (!(Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
-                short PtsCask = 6;
-                if (sZ2 >= 15) { PtsCask = 5; }
-                if (sZ2 >= 20) { PtsCask = 4; }
-                if (sZ2 >= 25) { PtsCask = 3; }
-                if (sZ2 >= 30) { PtsCask = 2; }
-                if (sZ2 >= 35) { PtsCask = 1; }
-                if (sZ2 >= 40) { PtsCask = 0; }
-                if (PtsCask > 0)
+                short PtsSkip = 6;
+                if (sZ2 >= 15) { PtsSkip = 5; }
+                if (sZ2 >= 20) { PtsSkip = 4; }
+                if (sZ2 >= 25) { PtsSkip = 3; }
+                if (sZ2 >= 30) { PtsSkip = 2; }
+                if (sZ2 >= 35) { PtsSkip = 1; }
+                if (sZ2 >= 40) { PtsSkip = 0; }
+                if (PtsSkip > 0)
                 {
                     // Shrinks the point count by the same amount as the shift so Bs[100,0] still
-                    // names the last valid index; for example 12 teeth gives PtsCask 6, so 30
+                    // names the last valid index; for example 12 teeth gives PtsSkip 6, so 30
                     // generated points become 24.
-                    ssre -= PtsCask;
+                    ssre -= PtsSkip;
                     double[,] Nw = new double[101, 2];
                     // Slot 0 holds the root point set after the involute loop and is kept; only
-                    // slots from 1 onward are shifted down by PtsCask.
+                    // slots from 1 onward are shifted down by PtsSkip.
                     Nw[0, 0] = Bs[0, 0];
                     Nw[0, 1] = Bs[0, 1];
                     int i = 1;
-                    // Stops at 101 - PtsCask so that i + PtsCask never reads past index 100 of the
+                    // Stops at 101 - PtsSkip so that i + PtsSkip never reads past index 100 of the
                     // source array.
-                    while (i < 101 - PtsCask)
+                    while (i < 101 - PtsSkip)
                     {
-                        Nw[i, 0] = Bs[i + PtsCask, 0];
-                        Nw[i, 1] = Bs[i + PtsCask, 1];
+                        Nw[i, 0] = Bs[i + PtsSkip, 0];
+                        Nw[i, 1] = Bs[i + PtsSkip, 1];
                         i++;
                     }
                     Bs = Nw;
@@ -1018,24 +1018,24 @@ namespace Interop.Office.Core
             string swRevision = AllData.iSwApp.RevisionNumber();
             if (!(System.Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
-                short PtsCask = 6;
-                if (sZ1 >= 15) { PtsCask = 5; }
-                if (sZ1 >= 20) { PtsCask = 4; }
-                if (sZ1 >= 25) { PtsCask = 3; }
-                if (sZ1 >= 30) { PtsCask = 2; }
-                if (sZ1 >= 35) { PtsCask = 1; }
-                if (sZ1 >= 40) { PtsCask = 0; }
-                if (PtsCask > 0)
+                short PtsSkip = 6;
+                if (sZ1 >= 15) { PtsSkip = 5; }
+                if (sZ1 >= 20) { PtsSkip = 4; }
+                if (sZ1 >= 25) { PtsSkip = 3; }
+                if (sZ1 >= 30) { PtsSkip = 2; }
+                if (sZ1 >= 35) { PtsSkip = 1; }
+                if (sZ1 >= 40) { PtsSkip = 0; }
+                if (PtsSkip > 0)
                 {
-                    ssre -= PtsCask;
+                    ssre -= PtsSkip;
                     double[,] Nw = new double[101, 2];
                     Nw[0, 0] = Bs[0, 0];
                     Nw[0, 1] = Bs[0, 1];
                     int i = 1;
-                    while (i < 101 - PtsCask)
+                    while (i < 101 - PtsSkip)
                     {
-                        Nw[i, 0] = Bs[i + PtsCask, 0];
-                        Nw[i, 1] = Bs[i + PtsCask, 1];
+                        Nw[i, 0] = Bs[i + PtsSkip, 0];
+                        Nw[i, 1] = Bs[i + PtsSkip, 1];
                         i++;
                     }
                     Bs = Nw;
