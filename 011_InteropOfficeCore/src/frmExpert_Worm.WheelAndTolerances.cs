@@ -68,9 +68,9 @@ namespace Interop.Office.Core
             }
             ConstMethod CM = new ConstMethod();
             //孔径=齿顶圆直径/4
-            double k1 = sda2 / 4;
-            float[] key = CM.getKeyValue((float)k1);
-            double keyValue = key[0];//槽宽
+            double boreDia = sda2 / 4;
+            float[] key = CM.getKeyValue((float)boreDia);
+            double keyWidth = key[0];//槽宽
             double keyT1 = key[1];//t1参数
             // The bore and keyway stay at the template values when either key value comes back as
             // 0.
@@ -78,14 +78,14 @@ namespace Interop.Office.Core
             {
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("hole@草图1");
-                D1.SetSystemValue2(k1 / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2(boreDia / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("键槽宽度@键槽草图");
-                D1.SetSystemValue2(keyValue / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2(keyWidth / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("t1@键槽草图");
                 // t1 is measured from the bore center, so half the bore is added to the key depth.
-                D1.SetSystemValue2((keyT1 + k1 / 2) / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2((keyT1 + boreDia / 2) / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
             }
 
             iSwModel.ClearSelection();
