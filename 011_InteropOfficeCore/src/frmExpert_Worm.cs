@@ -28,7 +28,7 @@ namespace Interop.Office.Core
         private double N1 = 1000;                                                        //蜗杆输入的转速
         //以上均为私有变量，不可访问
 
-        private DBMethod zzdb = null;//质量数据库
+        private DBMethod gearDb = null;//质量数据库
 
         #region 私有的使用公式计算的变量
         private double team1 = 5, team2 = 5, team3 = 5;
@@ -354,8 +354,7 @@ namespace Interop.Office.Core
                 // Efficiency is taken as (100 - i/2)/100, so it falls as the ratio rises. With
                 // i=28 this gives 0.86. It goes to zero at i=200 and below zero past that, which
                 // makes sP2 and sT2 negative.
-                double sxiaolv = (100 - si / 2) / 100;
-                return sxiaolv;
+                return (100 - si / 2) / 100;
             }
         }
         private double seeaa
@@ -950,7 +949,7 @@ namespace Interop.Office.Core
         /// <summary>
         /// 关闭窗口释放所有引用
         /// </summary>
-        private void frmExpert_Worm2_FormClosed(object sender, FormClosedEventArgs e)
+        private void frmExpert_Worm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // This disposes the form on close so that the loaded images and controls are released.
             this.Dispose(true);
@@ -1012,13 +1011,13 @@ namespace Interop.Office.Core
         /// </summary>
         private bool CheckStandardZ1()
         {
-            double num1 = Convert.ToDouble(this.cmbM.Text);
-            double num2 = Convert.ToDouble(this.cmbd1.Text);
-            double num3 = Convert.ToDouble(this.numZ1.Text);
+            double m = Convert.ToDouble(this.cmbM.Text);
+            double d1 = Convert.ToDouble(this.cmbd1.Text);
+            double z1 = Convert.ToDouble(this.numZ1.Text);
 
             // Values are formatted with the current culture. On systems that use a comma as the
             // decimal separator, a module such as 2.5 would break the SQL text.
-            string strSql1 = string.Format("select [z1] from Basic_Worm where [m]={0} and [d1]={1} and [z1]={2}", num1, num2, num3);
+            string strSql1 = string.Format("select [z1] from Basic_Worm where [m]={0} and [d1]={1} and [z1]={2}", m, d1, z1);
 
             DataTable dt1 = this.db.DBTable(strSql1);
             // Any matching row means the m/d1/z1 triple appears in the standard table. An empty
@@ -1122,7 +1121,7 @@ namespace Interop.Office.Core
         /// <summary>
         /// 渐开线蜗杆计算报告
         /// </summary>
-        private void toolStripSplitButton1_Click(object sender, System.EventArgs e)
+        private void toolReport_Click(object sender, System.EventArgs e)
         {
             try
             {

@@ -68,10 +68,9 @@ namespace Interop.Office.Core
             }
             ConstMethod CM = new ConstMethod();
             //孔径=齿顶圆直径/4
-            double k1 = sda2 / 4;
-            float[] key = new float[2];
-            key = CM.getKeyValue((float)k1);
-            double keyValue = key[0];//槽宽
+            double boreDia = sda2 / 4;
+            float[] key = CM.getKeyValue((float)boreDia);
+            double keyWidth = key[0];//槽宽
             double keyT1 = key[1];//t1参数
             // The bore and keyway stay at the template values when either key value comes back as
             // 0.
@@ -79,14 +78,14 @@ namespace Interop.Office.Core
             {
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("hole@草图1");
-                D1.SetSystemValue2(k1 / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2(boreDia / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("键槽宽度@键槽草图");
-                D1.SetSystemValue2(keyValue / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2(keyWidth / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
 
                 D1 = (SldWorks.Dimension)iSwModel.Parameter("t1@键槽草图");
                 // t1 is measured from the bore center, so half the bore is added to the key depth.
-                D1.SetSystemValue2((keyT1 + k1 / 2) / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
+                D1.SetSystemValue2((keyT1 + boreDia / 2) / 1000, (int)SwConst.swSetValueInConfiguration_e.swSetValue_InThisConfiguration);
             }
 
             iSwModel.ClearSelection();
@@ -172,7 +171,7 @@ namespace Interop.Office.Core
             bool boolstatus1 = iSwModel.Extension.SelectByID2(StringOperate.CEN("螺旋线/涡状线1"), "REFERENCECURVES", 0, 0, 0,
                         true, 4, null, 0);
             //插入切除-扫描
-            SldWorks.Feature I_SweepFeat = (SldWorks.Feature)iSwModel.FeatureManager.InsertCutSwept3(false, true, 0,
+            SldWorks.Feature I_SweepFeat = iSwModel.FeatureManager.InsertCutSwept3(false, true, 0,
                 false, false, 0, 0, false, 0.0, 0.0, 0, 0, true, true, 0, true);
             iSwModel.ClearSelection();
 
@@ -186,7 +185,6 @@ namespace Interop.Office.Core
             }
 
             //阵列
-            string newname = StringOperate.CEN("切除-扫描1");
             iSwModel.Extension.SelectByID2(I_SweepFeat.Name, "BODYFEATURE", 0, 0, 0,
                             false, 4, null, 0);
             iSwModel.Extension.SelectByID2("基准轴1", "AXIS", 0, 0, 0,
@@ -208,9 +206,9 @@ namespace Interop.Office.Core
             SW.SetAtrByModel("导程角", srr.ToString(), iSwModel);
 
             //蜗轮数
-            SldWorks.Dimension disPTXQmo = (SldWorks.Dimension)iSwModel.Parameter("D1@阵列(圆周)1");
-            if (disPTXQmo != null)
-                disPTXQmo.Name = "Z";
+            SldWorks.Dimension patternCount = (SldWorks.Dimension)iSwModel.Parameter("D1@阵列(圆周)1");
+            if (patternCount != null)
+                patternCount.Name = "Z";
             return true;
 
         }
@@ -248,7 +246,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double Ls1 = 3.141592653589793 * sd2;
+                double Ls1 = Math.PI * sd2;
                 // Looks up the first row, by ID, whose L is at least the pitch circumference
                 // π·sd2; the column is the chosen grade.
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T1.Text) + "] from [W1_Fp] where L >=" + Ls1.ToString() + " order by [ID] ASC";
@@ -289,7 +287,7 @@ namespace Interop.Office.Core
 
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 // The column here is team1, not a grade combo, and it is not escaped.
                 string strSql = "select top 1 [" + this.team1.ToString() + "] from [W1_Fr] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by ID ASC";
@@ -315,7 +313,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T1.Text) + "] from [W1_F2i] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -502,7 +500,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 // Reads the W1_F2i table, as G1_F2i does, but with the grade from cmbGear1T2.
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T2.Text) + "] from [W1_F2i] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
@@ -528,7 +526,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T2.Text) + "] from [W2_fpt] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -602,7 +600,7 @@ namespace Interop.Office.Core
         {
             get
             {
-                double dm = System.Convert.ToDouble(sd2);
+                double dm = sd2;
                 string strSql = "select top 1 [" + SqlColumn(this.cmbGear1T3.Text) + "] from [W3_ff2] where d2>=" +
                     dm.ToString() + " and Mmax >=" + SqlNumber(cmbM.Text) + " order by [ID] ASC";
                 object g = db.FirstValue(strSql);
@@ -825,12 +823,12 @@ namespace Interop.Office.Core
         {
             get
             {
-                // The gear database is opened the first time it is used and kept in zzdb.
-                if (zzdb == null)
+                // The gear database is opened the first time it is used and kept in gearDb.
+                if (gearDb == null)
                 {
-                    zzdb = AllData.getDBMethod(dbnames.gear);
+                    gearDb = AllData.getDBMethod(dbnames.gear);
                 }
-                return zzdb;
+                return gearDb;
             }
         }
         /// <summary>
@@ -843,7 +841,7 @@ namespace Interop.Office.Core
             double ppx1 = 0;
             double[,] Bs = new double[101, 2];
             double Lf1, Lf2, Lf3;
-            string excelVer = AllData.iSwApp.RevisionNumber();
+            string swRevision = AllData.iSwApp.RevisionNumber();
             double sk1 = Math.PI * sm / 2;//轮齿齿槽的弧长
             double r, ra, rf;
             double sz = this.sZ2;
@@ -905,35 +903,35 @@ namespace Interop.Office.Core
 
 
             // The major revision is the text before the first '.' of the host's revision string;
-            // from 17 upward, low tooth counts drop the first PtsCask generated points, so the
+            // from 17 upward, low tooth counts drop the first PtsSkip generated points, so the
             // profile starts further from the root.
-            if (!(Convert.ToInt16(excelVer.Remove(excelVer.IndexOf('.'))) < 17))
+            if (!(Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
-                short PtsCask = 6;
-                if (sZ2 >= 15) { PtsCask = 5; }
-                if (sZ2 >= 20) { PtsCask = 4; }
-                if (sZ2 >= 25) { PtsCask = 3; }
-                if (sZ2 >= 30) { PtsCask = 2; }
-                if (sZ2 >= 35) { PtsCask = 1; }
-                if (sZ2 >= 40) { PtsCask = 0; }
-                if (PtsCask > 0)
+                short PtsSkip = 6;
+                if (sZ2 >= 15) { PtsSkip = 5; }
+                if (sZ2 >= 20) { PtsSkip = 4; }
+                if (sZ2 >= 25) { PtsSkip = 3; }
+                if (sZ2 >= 30) { PtsSkip = 2; }
+                if (sZ2 >= 35) { PtsSkip = 1; }
+                if (sZ2 >= 40) { PtsSkip = 0; }
+                if (PtsSkip > 0)
                 {
                     // Shrinks the point count by the same amount as the shift so Bs[100,0] still
-                    // names the last valid index; for example 12 teeth gives PtsCask 6, so 30
+                    // names the last valid index; for example 12 teeth gives PtsSkip 6, so 30
                     // generated points become 24.
-                    ssre -= PtsCask;
+                    ssre -= PtsSkip;
                     double[,] Nw = new double[101, 2];
                     // Slot 0 holds the root point set after the involute loop and is kept; only
-                    // slots from 1 onward are shifted down by PtsCask.
+                    // slots from 1 onward are shifted down by PtsSkip.
                     Nw[0, 0] = Bs[0, 0];
                     Nw[0, 1] = Bs[0, 1];
                     int i = 1;
-                    // Stops at 101 - PtsCask so that i + PtsCask never reads past index 100 of the
+                    // Stops at 101 - PtsSkip so that i + PtsSkip never reads past index 100 of the
                     // source array.
-                    while (i < 101 - PtsCask)
+                    while (i < 101 - PtsSkip)
                     {
-                        Nw[i, 0] = Bs[i + PtsCask, 0];
-                        Nw[i, 1] = Bs[i + PtsCask, 1];
+                        Nw[i, 0] = Bs[i + PtsSkip, 0];
+                        Nw[i, 1] = Bs[i + PtsSkip, 1];
                         i++;
                     }
                     Bs = Nw;
@@ -1017,27 +1015,27 @@ namespace Interop.Office.Core
             Lf3 = Math.Abs(Lf3);
             // π·d1 / tan(srr); it is stored in row 100 column 1 just as in GetPoints.
             ppx1 = Math.PI * k1 / Math.Tan(srr);
-            string excelVer = AllData.iSwApp.RevisionNumber();
-            if (!(System.Convert.ToInt16(excelVer.Remove(excelVer.IndexOf('.'))) < 17))
+            string swRevision = AllData.iSwApp.RevisionNumber();
+            if (!(System.Convert.ToInt16(swRevision.Remove(swRevision.IndexOf('.'))) < 17))
             {
-                short PtsCask = 6;
-                if (sZ1 >= 15) { PtsCask = 5; }
-                if (sZ1 >= 20) { PtsCask = 4; }
-                if (sZ1 >= 25) { PtsCask = 3; }
-                if (sZ1 >= 30) { PtsCask = 2; }
-                if (sZ1 >= 35) { PtsCask = 1; }
-                if (sZ1 >= 40) { PtsCask = 0; }
-                if (PtsCask > 0)
+                short PtsSkip = 6;
+                if (sZ1 >= 15) { PtsSkip = 5; }
+                if (sZ1 >= 20) { PtsSkip = 4; }
+                if (sZ1 >= 25) { PtsSkip = 3; }
+                if (sZ1 >= 30) { PtsSkip = 2; }
+                if (sZ1 >= 35) { PtsSkip = 1; }
+                if (sZ1 >= 40) { PtsSkip = 0; }
+                if (PtsSkip > 0)
                 {
-                    ssre -= PtsCask;
+                    ssre -= PtsSkip;
                     double[,] Nw = new double[101, 2];
                     Nw[0, 0] = Bs[0, 0];
                     Nw[0, 1] = Bs[0, 1];
                     int i = 1;
-                    while (i < 101 - PtsCask)
+                    while (i < 101 - PtsSkip)
                     {
-                        Nw[i, 0] = Bs[i + PtsCask, 0];
-                        Nw[i, 1] = Bs[i + PtsCask, 1];
+                        Nw[i, 0] = Bs[i + PtsSkip, 0];
+                        Nw[i, 1] = Bs[i + PtsSkip, 1];
                         i++;
                     }
                     Bs = Nw;
@@ -1087,7 +1085,7 @@ namespace Interop.Office.Core
         private void cmbM_KeyPress(object sender, KeyPressEventArgs e)
         {
             this.cmbM.MaxLength = 10;
-            int code = (Int32)e.KeyChar;
+            int code = e.KeyChar;
             // Lets through digits, backspace (8) and the decimal point (46); every other key is
             // dropped.
             bool restrictStatus = (((code >= 48) & (code <= 57)) | (code == 8)) || (code == 46);

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using SolidWorks.Interop.sldworks;
+using SolidWorks.Interop.swconst;
 
 namespace Interop.Office.Core
 {
@@ -107,9 +108,9 @@ namespace Interop.Office.Core
 			str.AppendLine("轴交角极限偏差ΔF∑:       " + this.G3_fE);
 			str.AppendLine("");
 			str.AppendLine("生成日期：" + System.DateTime.Now.ToShortDateString());
-			backMethod backMethod = new backMethod();
+			FileMethod fileMethod = new FileMethod();
 			// The text is converted with Big5Convert and then written as UTF-8.
-			backMethod.WriteTextFileCreate(sFilePath, StringOperate.Big5Convert(str.ToString()), System.Text.Encoding.UTF8);
+			fileMethod.WriteTextFileCreate(sFilePath, StringOperate.Big5Convert(str.ToString()), System.Text.Encoding.UTF8);
 		}
 		private void toolCalculate_Click(object sender, System.EventArgs e)
 		{
@@ -520,16 +521,14 @@ namespace Interop.Office.Core
 				{
 					arrZ1[i] = dt.Rows[i][0].ToString();
 				}
-				var cmbItems = this.numZ1.Items;
-				cmbItems.AddRange(arrZ1);
+				this.numZ1.Items.AddRange(arrZ1);
 				// Setting the text raises numZ1_TextChanged, which recalculates through updata1.
 				this.numZ1.Text = dt.Rows[0][0].ToString();
 			}
 			else
 			{
 				string[] strZ1 = new string[] { "1", "2", "4", "6" };
-				var cmbItems = this.numZ1.Items;
-				cmbItems.AddRange(strZ1);
+				this.numZ1.Items.AddRange(strZ1);
 				this.numZ1.Text = "1";
 			}
 		}
@@ -799,13 +798,13 @@ namespace Interop.Office.Core
 			{
 				dt.Rows[n][0] = "蜗杆头数";
 				dt.Rows[n][1] = "z";
-				dt.Rows[n][2] = this.numZ1.Text.ToString();
+				dt.Rows[n][2] = this.numZ1.Text;
 			}
 			else
 			{
 				dt.Rows[n][0] = "蜗轮齿数";
 				dt.Rows[n][1] = "z";
-				dt.Rows[n][2] = this.numZ2.Text.ToString();
+				dt.Rows[n][2] = this.numZ2.Text;
 			}
 			n++;
 			dt.Rows[n][0] = "齿形角";
@@ -838,7 +837,7 @@ namespace Interop.Office.Core
 			n++;
 			dt.Rows[n][0] = "精度等级";
 			dt.Rows[n][1] = "";
-			dt.Rows[n][2] = s.ToString();
+			dt.Rows[n][2] = s;
 			n++;
 			dt.Rows[n][0] = "传动中心距";
 			dt.Rows[n][1] = "a";
@@ -906,7 +905,7 @@ namespace Interop.Office.Core
 					string ValValue = row[2].ToString();
 					//重新存储自定义属性
 					PropManager.Delete(ValName); 
-					int PropSetRet = PropManager.Add2(ValName, 30, ValValue);
+					PropManager.Add2(ValName, (int)swCustomInfoType_e.swCustomInfoText, ValValue);
 				}
 			}
 
@@ -919,7 +918,6 @@ namespace Interop.Office.Core
 					return;
 				}
 			}
-			GetSystemPath path = new GetSystemPath();
 			// Clock ticks make the temporary file name unique for each call, so an earlier sheet
 			// still held by the drawing is never overwritten.
 			string tempPath = System.IO.Path.GetTempPath() + System.DateTime.Now.Ticks.ToString() + excelExtension;
@@ -932,7 +930,7 @@ namespace Interop.Office.Core
 			{
 				// Export errors are swallowed, so insertion into the drawing is still tried even
 				// when no spreadsheet was written.
-				excelOperate.SetExcelFromTableCOM(dt, tempPath, (ArrayList)null, false, true);
+				excelOperate.SetExcelFromTableCOM(dt, tempPath, null, false, true);
 			}
 			catch
 			{ }
