@@ -146,11 +146,11 @@ namespace AsmNameChanged
             for (int i = 0; i <= n - 1; i++)
             {
                 // Matching is by OldName, so every instance of the same file gets the new name and
-                // is marked 管理.
+                // is marked Modify.
                 if (_component[i].OldName == (string)obj[OLDNAME])
                 {
                     _component[i].NewName = (string)obj[NEWNAME];
-                    _component[i].psStaus = partStatus.管理;
+                    _component[i].psStaus = partStatus.Modify;
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace AsmNameChanged
             for (int i = 0; i <= cnt - 1; i++)
             {
                 Node parentNode = new Node(CompConvertObj(comp[i]));
-                if (comp[i].ptType == partType.Assem)
+                if (comp[i].ptType == partType.Component)
                 {
                     // Image ids 0 and 1 are the assembly and part icons added in FrmMain_Load, in
                     // that order.
@@ -377,17 +377,17 @@ namespace AsmNameChanged
                 List<ModifyInfo> modifyTopare = _cd.ModifyAssembly(_component);
                 foreach (ModifyInfo info in modifyTopare)
                 {
-                    // 零件 adds nothing to the message. Every other listed status adds the name and
+                    // succ adds nothing to the message. Every other listed status adds the name and
                     // error text once per ModifyName, using the Contains check.
                     switch (info.MStatus)
                     {
-                        case modifyStatus.零件:
-                        case modifyStatus.装配体窗口错误:
-                            if (info.MStatus == modifyStatus.装配体窗口错误 && !errorMassageTopare.Contains(info.ModifyName))
+                        case modifyStatus.succ:
+                        case modifyStatus.fail:
+                            if (info.MStatus == modifyStatus.fail && !errorMassageTopare.Contains(info.ModifyName))
                                 errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo;
                             break;
-                        case modifyStatus.零件窗口错误:
-                        case modifyStatus.装配体:
+                        case modifyStatus.partFail:
+                        case modifyStatus.pictureFail:
                             if (!errorMassageTopare.Contains(info.ModifyName))
                                 errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo ?? "";
                             break;
@@ -476,11 +476,11 @@ namespace AsmNameChanged
                 {
                     if (_component[j].OldName == comp[i].OldName)
                     {
-                        // Entries left unchanged are skipped, so their psStaus is not set to 管理.
+                        // Entries left unchanged are skipped, so their psStaus is not set to Modify.
                         if (comp[i].OldName == comp[i].NewName)
                             continue;
                         _component[j].NewName = comp[i].NewName;
-                        _component[j].psStaus = partStatus.管理;
+                        _component[j].psStaus = partStatus.Modify;
                     }
                 }
             }
@@ -777,9 +777,9 @@ namespace AsmNameChanged
                 Dictionary<string, string> PropVal;
                 StringBuilder sBuilder= new StringBuilder ();
                 if (rbDefine.Checked)
-                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.自定义);
+                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.Define);
                 else
-                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.配置);
+                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.Configure);
                 // A null result from the property read aborts the whole batch, not just this
                 // component.
                 if (PropVal == null)
@@ -857,9 +857,9 @@ namespace AsmNameChanged
                 ComponentInfo comp = selected.First();
                 List<string> lsStr;
                 if (rbDefine.Checked)
-                    lsStr = _cd.assemblyProperty(comp, PropertyType.自定义);
+                    lsStr = _cd.assemblyProperty(comp, PropertyType.Define);
                 else
-                    lsStr = _cd.assemblyProperty(comp, PropertyType.配置);
+                    lsStr = _cd.assemblyProperty(comp, PropertyType.Configure);
                 if (lsStr == null)
                     return;
                 AssemProperty asmPro = new AssemProperty(chkcbInit);

@@ -10,7 +10,6 @@ namespace AssemTreeData.Interface
 		/// Assembly; also used for the root.
 		/// </summary>
 		Component=0,//组件件
-		Assem=Component,
 		Part=1,//零件
 
 	}
@@ -25,7 +24,6 @@ namespace AssemTreeData.Interface
 		/// </summary>
 		UnAction=0,
 		Modify=1,
-		管理=Modify,
 	}
 	/// <summary>
 	/// 零件修改状态
@@ -33,19 +31,15 @@ namespace AssemTreeData.Interface
 	public enum modifyStatus
 	{
 		succ=0,
-		零件=succ,
 		fail=1,
-		装配体窗口错误=fail,
 		/// <summary>
 		/// File renamed, but the drawing update failed.
 		/// </summary>
 		partFail=2,
-		零件窗口错误=partFail,
 		/// <summary>
 		/// Drawing update failed, but the file rename succeeded.
 		/// </summary>
 		pictureFail=3,
-		装配体=pictureFail,
 	}
 	public struct ComponentInfo
 	{

@@ -8,9 +8,7 @@ namespace AssemTreeData.Interface
 	public enum PropertyType
 	{
 		Define,
-		Configure,
-		自定义=Define,
-		配置=Configure
+		Configure
 
 	}
 	public interface iComData
