@@ -546,11 +546,11 @@ namespace AssemTreeData.Entity
 			}
 			if (compType == partType.Component)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (compType == partType.Part)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (propType == PropertyType.Configure)       //属性
 			{
@@ -559,7 +559,7 @@ namespace AssemTreeData.Entity
 
 
 				_swConfig = (IConfiguration)_swModel.GetActiveConfiguration();
-				_swCusPropMgr = (ICustomPropertyManager)_swConfig.CustomPropertyManager;
+				_swCusPropMgr = _swConfig.CustomPropertyManager;
 
 				object[] vPropNames = null;
 				object vPropNameArry = new object();
@@ -609,11 +609,11 @@ namespace AssemTreeData.Entity
 			}
 			if (comp.ptType == partType.Part)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDPRT", (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDPRT", (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (comp.ptType == partType.Component)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDASM", (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDASM", (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (ppType == PropertyType.Configure)       //属性
 			{
@@ -622,7 +622,7 @@ namespace AssemTreeData.Entity
 				string ResolvedValOut = null;
 
 				_swConfig = (IConfiguration)_swModel.GetActiveConfiguration();
-				_swCusPropMgr = (ICustomPropertyManager)_swConfig.CustomPropertyManager;
+				_swCusPropMgr = _swConfig.CustomPropertyManager;
 
 				int iPropCount = lsProperty.Count;
 				for (int i = 0; i < iPropCount; i++)
