@@ -168,10 +168,9 @@ namespace AssemTreeData.Entity
 			FileInfo[] fis = di.GetFiles();
 			foreach (FileInfo fi in fis)
 			{
-				string fiport = fi.FullName;
 				if (fi.Extension == extension)
 				{
-					fileList.Add(fiport);
+					fileList.Add(fi.FullName);
 				}
 			}
 			DirectoryInfo[] dd = di.GetDirectories();
@@ -179,8 +178,7 @@ namespace AssemTreeData.Entity
 			{
 				foreach (DirectoryInfo ddsub in dd)
 				{
-					string directorSub = ddsub.FullName;
-					GetFileByDir(directorSub, extension);
+					GetFileByDir(ddsub.FullName, extension);
 				}
 			}
 
@@ -572,7 +570,7 @@ namespace AssemTreeData.Entity
 				for (int i = 0; i < iPropCount; i++)
 				{
 					string sPropName = vPropNames[i].ToString();
-					bool isok = _swCusPropMgr.Get3(sPropName, false, out pValVal, out ResolvedValOut);
+					_swCusPropMgr.Get3(sPropName, false, out pValVal, out ResolvedValOut);
 					if (pValVal.Trim() != "")
 				    {
 						lsProperty.Add(sPropName);
@@ -627,7 +625,7 @@ namespace AssemTreeData.Entity
 				int iPropCount = lsProperty.Count;
 				for (int i = 0; i < iPropCount; i++)
 				{
-					bool isok = _swCusPropMgr.Get3(lsProperty[i], false, out pValVal, out ResolvedValOut);
+					_swCusPropMgr.Get3(lsProperty[i], false, out pValVal, out ResolvedValOut);
 					// Add throws if the same property name appears twice in lsProperty.
 					dProperty.Add(lsProperty[i], pValVal);
 				}
