@@ -388,33 +388,33 @@ namespace AssemTreeData.Entity
 				if (lsOldName.IndexOf(comp.OldName) == -1)
 				{
 					//修改图纸名称
-					List<string> liNameNew = new List<string>();
-					List<string> liNameOld = new List<string>();
+					List<string> liPicOld = new List<string>();
+					List<string> liPicNew = new List<string>();
 					foreach (KeyValuePair<List<string>, string> item in comp.PicturePath)
 					{
 						if (item.Value.Equals(comp.OldName))		//关联的图纸
 						{
-							liNameNew = item.Key;
-							for (int i = 0; i < liNameNew.Count; i++)
+							liPicOld = item.Key;
+							for (int i = 0; i < liPicOld.Count; i++)
 							{
-								bresult = _swApp.ReplaceReferencedDocument(liNameNew[i], spathOld, spathNew);
+								bresult = _swApp.ReplaceReferencedDocument(liPicOld[i], spathOld, spathNew);
 								// A drawing whose reference was not replaced keeps its name, and a
 								// failed move keeps its old path and fails the item.
-								if (bresult && comp.bModPic) bresult = ModifyFileName(liNameNew[i], SubLastString(liNameNew[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
+								if (bresult && comp.bModPic) bresult = ModifyFileName(liPicOld[i], SubLastString(liPicOld[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 								if (bresult && comp.bModPic)
 									{
 										// Drawings are renamed to the new component name in the
 										// same folder only when bModPic is set.
-										liNameOld.Add(SubLastString(liNameNew[i],SPRIT.ToString()) + comp.NewName + ".SLDDRW");
+										liPicNew.Add(SubLastString(liPicOld[i],SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 									}
 								else
 									{
-										liNameOld.Add(liNameNew[i]);
+										liPicNew.Add(liPicOld[i]);
 									}
 							}
 						}
 					}
-					if (liNameOld.Count > 0)
+					if (liPicNew.Count > 0)
 					{
 						string sSpritPath = SubLastString(comp.NewName, SPRIT.ToString());
 						string sNewName = comp.NewName;
@@ -422,10 +422,10 @@ namespace AssemTreeData.Entity
 						{
 							sNewName = comp.NewName.Replace(sSpritPath, "");
 						}
-						comp.PicturePath.Add(liNameOld, sNewName);		//添加新的关联图纸引用
+						comp.PicturePath.Add(liPicNew, sNewName);		//添加新的关联图纸引用
 						// Replaces the old drawing-list key with the new list so later lookups see
 						// the renamed files.
-						comp.PicturePath.Remove(liNameNew);
+						comp.PicturePath.Remove(liPicOld);
 					}
 				}
 			}
