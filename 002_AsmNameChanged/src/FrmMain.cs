@@ -1062,7 +1062,7 @@ namespace AsmNameChanged
 
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            abTorbeLor frmText = new abTorbeLor();
+            FrmHelp frmText = new FrmHelp();
             using (frmText)
             {
                 frmText.ShowDialog();

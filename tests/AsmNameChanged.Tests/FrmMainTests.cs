@@ -326,7 +326,7 @@ namespace AsmNameChanged.Tests
             _form = new FrmMain();
             Assert.NotEqual(IntPtr.Zero, _form.Handle);
             bool modal = false;
-            WithDialog<abTorbeLor>(d => { modal = d.Modal; d.Close(); }, () => Click("btnHelp"));
+            WithDialog<FrmHelp>(d => { modal = d.Modal; d.Close(); }, () => Click("btnHelp"));
             Assert.True(modal);
         }
     }
