@@ -896,7 +896,7 @@ namespace AsmNameChanged
                 sFileName = snewName;
             else//新名字去掉目录的字符串
                 sFileName = snewName.Replace(sPath, "");
-            string str1 = Commom.MakeValidFileName(sFileName);
+            string str1 = Commom.FindInvalidFileNameChars(sFileName);
             // A non-empty result lists the characters not allowed, and the first failure stops the
             // check with a message.
             if (str1 != "")
@@ -904,7 +904,7 @@ namespace AsmNameChanged
                 MessageBox.Show("文件名中不能包含字符" + str1);
                 return false;
             }
-            string str2 = Commom.MakeValidPathName(sPath);
+            string str2 = Commom.FindInvalidPathNameChars(sPath);
             if (str2 != "")
             {
                 MessageBox.Show("文件夹中不能包含字符" + str2);

@@ -34,7 +34,7 @@ namespace AsmNameChanged.Public
         /// <summary>
         /// 返回文件名中的非法字符，合法时返回 ""
         /// </summary>
-        public static string MakeValidFileName(string fileName)
+        public static string FindInvalidFileNameChars(string fileName)
         {
             return new string(fileName.Where(c => InvalidFileChars.Contains(c)).Distinct().ToArray());
         }
@@ -42,7 +42,7 @@ namespace AsmNameChanged.Public
         /// <summary>
         /// 返回文件夹名中的非法字符（目录分隔符除外），合法时返回 ""
         /// </summary>
-        public static string MakeValidPathName(string pathName)
+        public static string FindInvalidPathNameChars(string pathName)
         {
             return new string(pathName.Where(c => c != Path.DirectorySeparatorChar && InvalidFileChars.Contains(c)).Distinct().ToArray());
         }
