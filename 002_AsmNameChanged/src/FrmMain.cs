@@ -695,7 +695,7 @@ namespace AsmNameChanged
             var sMyStack = new Stack(iStrAllLen + firstBrace);
             string sStr = string.Empty;
             string sOriStr = string.Empty;
-            int iCléStart = 0;
+            int iBraceLenSum = 0;
             for (int i = 0; i < iStrAllLen; i++)
             {
                 if (cbProp.Text[i] == LBRACE)//'{'
@@ -726,20 +726,20 @@ namespace AsmNameChanged
                         sStr = sStr.Insert(0, sChar);
                     }
                     int iLbrace = (int)sBraceStack.Pop();
-                    // Empty braces "{}" add no entry; iCléStart still counts them.
+                    // Empty braces "{}" add no entry; iBraceLenSum still counts them.
                     if (sStr != string.Empty)
                     {
-                        // iCléStart is the number of template characters used up by earlier brace
+                        // iBraceLenSum is the number of template characters used up by earlier brace
                         // groups, so Pos is measured in sOriStr. In "AB{0}C{1}" the second '{' is
                         // at 6, less 3 for "{0}", giving 3.
-                        int iPos = iLbrace - iCléStart;
+                        int iPos = iLbrace - iBraceLenSum;
                         Prop.Add(new PropertyIndex
                         {
                             Number = int.Parse(sStr),
                             Pos = iPos,
                         });
                     }
-                    iCléStart = i - iLbrace + 1 + iCléStart;
+                    iBraceLenSum = i - iLbrace + 1 + iBraceLenSum;
                     sStr = string.Empty;
                 }
                 else if (!sMyStack.IsEmpty())
