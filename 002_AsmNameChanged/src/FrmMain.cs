@@ -373,9 +373,9 @@ namespace AsmNameChanged
             // being renamed.
             lock (_lockObj)
             {
-                string errorMassageTopare = string.Empty;
-                List<ModifyInfo> modifyTopare = _cd.ModifyAssembly(_component);
-                foreach (ModifyInfo info in modifyTopare)
+                string errorMessage = string.Empty;
+                List<ModifyInfo> modifyList = _cd.ModifyAssembly(_component);
+                foreach (ModifyInfo info in modifyList)
                 {
                     // succ adds nothing to the message. Every other listed status adds the name and
                     // error text once per ModifyName, using the Contains check.
@@ -383,23 +383,23 @@ namespace AsmNameChanged
                     {
                         case modifyStatus.succ:
                         case modifyStatus.fail:
-                            if (info.MStatus == modifyStatus.fail && !errorMassageTopare.Contains(info.ModifyName))
-                                errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo;
+                            if (info.MStatus == modifyStatus.fail && !errorMessage.Contains(info.ModifyName))
+                                errorMessage += " " + info.ModifyName + " " + info.MErrorInfo;
                             break;
                         case modifyStatus.partFail:
                         case modifyStatus.pictureFail:
-                            if (!errorMassageTopare.Contains(info.ModifyName))
-                                errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo ?? "";
+                            if (!errorMessage.Contains(info.ModifyName))
+                                errorMessage += " " + info.ModifyName + " " + info.MErrorInfo ?? "";
                             break;
                     }
                 }
                 // The tree is rebuilt only when the rename returned results. BeginInvoke moves
                 // that work onto the UI thread.
-                if (modifyTopare.Count > 0)
+                if (modifyList.Count > 0)
                 {
                     //委托调用
                     MyInvoke dlg = new MyInvoke(UpdateAssem);
-                    this.BeginInvoke(dlg, errorMassageTopare);
+                    this.BeginInvoke(dlg, errorMessage);
                 }
             }
         }
