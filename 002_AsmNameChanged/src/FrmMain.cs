@@ -707,7 +707,7 @@ namespace AsmNameChanged
                         return null;
                     }
                     sBraceStack.Push(i);
-                    sMyStack.Push('{');
+                    sMyStack.Push(LBRACE);
                 }
                 else if (cbProp.Text[i] == RBRACE)//'}'
                 {
@@ -719,7 +719,7 @@ namespace AsmNameChanged
                     while (!sMyStack.IsEmpty())
                     {
                         string sChar = ((char)sMyStack.Pop()).ToString();
-                        if (sChar == '{'.ToString())
+                        if (sChar == LBRACE.ToString())
                         {
                             break;
                         }
