@@ -309,7 +309,7 @@ namespace AsmNameChanged
                 {
                     // _component is replaced only for a non-empty path. With an empty path the
                     // last data read is shown again.
-                    _component = _cd.assemblyData((string)obj);
+                    _component = _cd.assemblyData(str);
                 }
                 else if (!(str == string.Empty && txtComponetPath.Text != string.Empty))
                 {
