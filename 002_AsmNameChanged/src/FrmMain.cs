@@ -703,7 +703,7 @@ namespace AsmNameChanged
                     // A '{' while another is still open is rejected, so brace groups never nest.
                     if (!sBraceStack.IsEmpty())
                     {
-                        lblHit.Text = lblHit.Text = "错误的大括号位置";
+                        lblHit.Text = "错误的大括号位置";
                         return null;
                     }
                     sBraceStack.Push(i);
