@@ -682,17 +682,17 @@ namespace AsmNameChanged
             // Property template syntax: text outside braces becomes sOriStr, and each {n} records
             // value index n and its insert position within sOriStr. Example "AB{0}C{1}" gives
             // sOriStr "ABC", {0} at 2 and {1} at 3.
-            int firstBrace = cbProp.Text.Split(LBRACE).Length - 1;//左括号的个数
-            int secondBrace = cbProp.Text.Split(RBRACE).Length - 1;//右括号的个数
-            if (firstBrace != secondBrace)
+            int iLbraceCnt = cbProp.Text.Split(LBRACE).Length - 1;//左括号的个数
+            int iRbraceCnt = cbProp.Text.Split(RBRACE).Length - 1;//右括号的个数
+            if (iLbraceCnt != iRbraceCnt)
             {
                 MessageBox.Show("大括号未封闭，请检查大括号的个数");
                 return null;
             }
             List<PropertyIndex> Prop = new List<PropertyIndex>();
-            var sBraceStack = new Stack(firstBrace);
+            var sBraceStack = new Stack(iLbraceCnt);
             int iStrAllLen = cbProp.Text.Length;
-            var sMyStack = new Stack(iStrAllLen + firstBrace);
+            var sMyStack = new Stack(iStrAllLen + iLbraceCnt);
             string sStr = string.Empty;
             string sOriStr = string.Empty;
             int iBraceLenSum = 0;
