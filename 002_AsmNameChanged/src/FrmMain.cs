@@ -692,7 +692,7 @@ namespace AsmNameChanged
             List<PropertyIndex> Prop = new List<PropertyIndex>();
             var sBraceStack = new Stack(iLbraceCnt);
             int iStrAllLen = cbProp.Text.Length;
-            var sMyStack = new Stack(iStrAllLen + iLbraceCnt);
+            var sCharStack = new Stack(iStrAllLen + iLbraceCnt);
             string sStr = string.Empty;
             string sOriStr = string.Empty;
             int iBraceLenSum = 0;
@@ -707,7 +707,7 @@ namespace AsmNameChanged
                         return null;
                     }
                     sBraceStack.Push(i);
-                    sMyStack.Push(LBRACE);
+                    sCharStack.Push(LBRACE);
                 }
                 else if (cbProp.Text[i] == RBRACE)//'}'
                 {
@@ -716,9 +716,9 @@ namespace AsmNameChanged
                         lblHit.Text = "错误的大括号位置";
                         return null;
                     }
-                    while (!sMyStack.IsEmpty())
+                    while (!sCharStack.IsEmpty())
                     {
-                        string sChar = ((char)sMyStack.Pop()).ToString();
+                        string sChar = ((char)sCharStack.Pop()).ToString();
                         if (sChar == LBRACE.ToString())
                         {
                             break;
@@ -742,14 +742,14 @@ namespace AsmNameChanged
                     iBraceLenSum = i - iLbrace + 1 + iBraceLenSum;
                     sStr = string.Empty;
                 }
-                else if (!sMyStack.IsEmpty())
+                else if (!sCharStack.IsEmpty())
                 {
                     if(!(Commom.IsNumber ( cbProp.Text[i].ToString () )))
                     {
                         lblHit.Text = "大括号中不能包含除数字以外的字符";
                         return null;
                     }
-                    sMyStack.Push(cbProp.Text[i]);//字符串栈压入数据
+                    sCharStack.Push(cbProp.Text[i]);//字符串栈压入数据
                 }
                 else if (sBraceStack.IsEmpty())
                     sOriStr += cbProp.Text[i];
