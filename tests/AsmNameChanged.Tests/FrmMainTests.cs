@@ -76,7 +76,7 @@ namespace AsmNameChanged.Tests
             }
         }
 
-        /// <summary>A new form with its handle (no Load) and the assembly read as job 2's thread does.</summary>
+        /// <summary>A new form with its handle (no Load) and the assembly read as btnBrowser_Click's thread does.</summary>
         private void Open()
         {
             _form = new FrmMain();
