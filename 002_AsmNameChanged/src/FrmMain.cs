@@ -146,11 +146,11 @@ namespace AsmNameChanged
             for (int i = 0; i <= n - 1; i++)
             {
                 // Matching is by OldName, so every instance of the same file gets the new name and
-                // is marked 管理.
+                // is marked Modify.
                 if (_component[i].OldName == (string)obj[OLDNAME])
                 {
                     _component[i].NewName = (string)obj[NEWNAME];
-                    _component[i].psStaus = partStatus.管理;
+                    _component[i].psStaus = partStatus.Modify;
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace AsmNameChanged
             for (int i = 0; i <= cnt - 1; i++)
             {
                 Node parentNode = new Node(CompConvertObj(comp[i]));
-                if (comp[i].ptType == partType.Assem)
+                if (comp[i].ptType == partType.Component)
                 {
                     // Image ids 0 and 1 are the assembly and part icons added in FrmMain_Load, in
                     // that order.
@@ -309,7 +309,7 @@ namespace AsmNameChanged
                 {
                     // _component is replaced only for a non-empty path. With an empty path the
                     // last data read is shown again.
-                    _component = _cd.assemblyData((string)obj);
+                    _component = _cd.assemblyData(str);
                 }
                 else if (!(str == string.Empty && txtComponetPath.Text != string.Empty))
                 {
@@ -373,33 +373,33 @@ namespace AsmNameChanged
             // being renamed.
             lock (_lockObj)
             {
-                string errorMassageTopare = string.Empty;
-                List<ModifyInfo> modifyTopare = _cd.ModifyAssembly(_component);
-                foreach (ModifyInfo info in modifyTopare)
+                string errorMessage = string.Empty;
+                List<ModifyInfo> modifyList = _cd.ModifyAssembly(_component);
+                foreach (ModifyInfo info in modifyList)
                 {
-                    // 零件 adds nothing to the message. Every other listed status adds the name and
+                    // succ adds nothing to the message. Every other listed status adds the name and
                     // error text once per ModifyName, using the Contains check.
                     switch (info.MStatus)
                     {
-                        case modifyStatus.零件:
-                        case modifyStatus.装配体窗口错误:
-                            if (info.MStatus == modifyStatus.装配体窗口错误 && !errorMassageTopare.Contains(info.ModifyName))
-                                errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo;
+                        case modifyStatus.succ:
+                        case modifyStatus.fail:
+                            if (info.MStatus == modifyStatus.fail && !errorMessage.Contains(info.ModifyName))
+                                errorMessage += " " + info.ModifyName + " " + info.MErrorInfo;
                             break;
-                        case modifyStatus.零件窗口错误:
-                        case modifyStatus.装配体:
-                            if (!errorMassageTopare.Contains(info.ModifyName))
-                                errorMassageTopare += " " + info.ModifyName + " " + info.MErrorInfo ?? "";
+                        case modifyStatus.partFail:
+                        case modifyStatus.pictureFail:
+                            if (!errorMessage.Contains(info.ModifyName))
+                                errorMessage += " " + info.ModifyName + " " + info.MErrorInfo ?? "";
                             break;
                     }
                 }
                 // The tree is rebuilt only when the rename returned results. BeginInvoke moves
                 // that work onto the UI thread.
-                if (modifyTopare.Count > 0)
+                if (modifyList.Count > 0)
                 {
                     //委托调用
                     MyInvoke dlg = new MyInvoke(UpdateAssem);
-                    this.BeginInvoke(dlg, errorMassageTopare);
+                    this.BeginInvoke(dlg, errorMessage);
                 }
             }
         }
@@ -476,11 +476,11 @@ namespace AsmNameChanged
                 {
                     if (_component[j].OldName == comp[i].OldName)
                     {
-                        // Entries left unchanged are skipped, so their psStaus is not set to 管理.
+                        // Entries left unchanged are skipped, so their psStaus is not set to Modify.
                         if (comp[i].OldName == comp[i].NewName)
                             continue;
                         _component[j].NewName = comp[i].NewName;
-                        _component[j].psStaus = partStatus.管理;
+                        _component[j].psStaus = partStatus.Modify;
                     }
                 }
             }
@@ -682,20 +682,20 @@ namespace AsmNameChanged
             // Property template syntax: text outside braces becomes sOriStr, and each {n} records
             // value index n and its insert position within sOriStr. Example "AB{0}C{1}" gives
             // sOriStr "ABC", {0} at 2 and {1} at 3.
-            int firstBrace = cbProp.Text.Split(LBRACE).Length - 1;//左括号的个数
-            int secondBrace = cbProp.Text.Split(RBRACE).Length - 1;//右括号的个数
-            if (firstBrace != secondBrace)
+            int iLbraceCnt = cbProp.Text.Split(LBRACE).Length - 1;//左括号的个数
+            int iRbraceCnt = cbProp.Text.Split(RBRACE).Length - 1;//右括号的个数
+            if (iLbraceCnt != iRbraceCnt)
             {
                 MessageBox.Show("大括号未封闭，请检查大括号的个数");
                 return null;
             }
             List<PropertyIndex> Prop = new List<PropertyIndex>();
-            var sBraceStack = new Stack(firstBrace);
+            var sBraceStack = new Stack(iLbraceCnt);
             int iStrAllLen = cbProp.Text.Length;
-            var sMyStack = new Stack(iStrAllLen + firstBrace);
+            var sCharStack = new Stack(iStrAllLen + iLbraceCnt);
             string sStr = string.Empty;
             string sOriStr = string.Empty;
-            int iCléStart = 0;
+            int iBraceLenSum = 0;
             for (int i = 0; i < iStrAllLen; i++)
             {
                 if (cbProp.Text[i] == LBRACE)//'{'
@@ -703,11 +703,11 @@ namespace AsmNameChanged
                     // A '{' while another is still open is rejected, so brace groups never nest.
                     if (!sBraceStack.IsEmpty())
                     {
-                        lblHit.Text = lblHit.Text = "错误的大括号位置";
+                        lblHit.Text = "错误的大括号位置";
                         return null;
                     }
                     sBraceStack.Push(i);
-                    sMyStack.Push('{');
+                    sCharStack.Push(LBRACE);
                 }
                 else if (cbProp.Text[i] == RBRACE)//'}'
                 {
@@ -716,40 +716,40 @@ namespace AsmNameChanged
                         lblHit.Text = "错误的大括号位置";
                         return null;
                     }
-                    while (!sMyStack.IsEmpty())
+                    while (!sCharStack.IsEmpty())
                     {
-                        string sChar = ((char)sMyStack.Pop()).ToString();
-                        if (sChar == '{'.ToString())
+                        string sChar = ((char)sCharStack.Pop()).ToString();
+                        if (sChar == LBRACE.ToString())
                         {
                             break;
                         }
                         sStr = sStr.Insert(0, sChar);
                     }
                     int iLbrace = (int)sBraceStack.Pop();
-                    // Empty braces "{}" add no entry; iCléStart still counts them.
+                    // Empty braces "{}" add no entry; iBraceLenSum still counts them.
                     if (sStr != string.Empty)
                     {
-                        // iCléStart is the number of template characters used up by earlier brace
+                        // iBraceLenSum is the number of template characters used up by earlier brace
                         // groups, so Pos is measured in sOriStr. In "AB{0}C{1}" the second '{' is
                         // at 6, less 3 for "{0}", giving 3.
-                        int iPos = iLbrace - iCléStart;
+                        int iPos = iLbrace - iBraceLenSum;
                         Prop.Add(new PropertyIndex
                         {
                             Number = int.Parse(sStr),
                             Pos = iPos,
                         });
                     }
-                    iCléStart = i - iLbrace + 1 + iCléStart;
+                    iBraceLenSum = i - iLbrace + 1 + iBraceLenSum;
                     sStr = string.Empty;
                 }
-                else if (!sMyStack.IsEmpty())
+                else if (!sCharStack.IsEmpty())
                 {
                     if(!(Commom.IsNumber ( cbProp.Text[i].ToString () )))
                     {
                         lblHit.Text = "大括号中不能包含除数字以外的字符";
                         return null;
                     }
-                    sMyStack.Push(cbProp.Text[i]);//字符串栈压入数据
+                    sCharStack.Push(cbProp.Text[i]);//字符串栈压入数据
                 }
                 else if (sBraceStack.IsEmpty())
                     sOriStr += cbProp.Text[i];
@@ -777,9 +777,9 @@ namespace AsmNameChanged
                 Dictionary<string, string> PropVal;
                 StringBuilder sBuilder= new StringBuilder ();
                 if (rbDefine.Checked)
-                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.自定义);
+                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.Define);
                 else
-                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.配置);
+                    PropVal = _cd.GetPropertyValue(selected[m], lsName, PropertyType.Configure);
                 // A null result from the property read aborts the whole batch, not just this
                 // component.
                 if (PropVal == null)
@@ -857,9 +857,9 @@ namespace AsmNameChanged
                 ComponentInfo comp = selected.First();
                 List<string> lsStr;
                 if (rbDefine.Checked)
-                    lsStr = _cd.assemblyProperty(comp, PropertyType.自定义);
+                    lsStr = _cd.assemblyProperty(comp, PropertyType.Define);
                 else
-                    lsStr = _cd.assemblyProperty(comp, PropertyType.配置);
+                    lsStr = _cd.assemblyProperty(comp, PropertyType.Configure);
                 if (lsStr == null)
                     return;
                 AssemProperty asmPro = new AssemProperty(chkcbInit);
@@ -896,7 +896,7 @@ namespace AsmNameChanged
                 sFileName = snewName;
             else//新名字去掉目录的字符串
                 sFileName = snewName.Replace(sPath, "");
-            string str1 = Commom.MakeValidFileName(sFileName);
+            string str1 = Commom.FindInvalidFileNameChars(sFileName);
             // A non-empty result lists the characters not allowed, and the first failure stops the
             // check with a message.
             if (str1 != "")
@@ -904,7 +904,7 @@ namespace AsmNameChanged
                 MessageBox.Show("文件名中不能包含字符" + str1);
                 return false;
             }
-            string str2 = Commom.MakeValidPathName(sPath);
+            string str2 = Commom.FindInvalidPathNameChars(sPath);
             if (str2 != "")
             {
                 MessageBox.Show("文件夹中不能包含字符" + str2);
@@ -1062,7 +1062,7 @@ namespace AsmNameChanged
 
         private void btnHelp_Click(object sender, EventArgs e)
         {
-            abTorbeLor frmText = new abTorbeLor();
+            FrmHelp frmText = new FrmHelp();
             using (frmText)
             {
                 frmText.ShowDialog();

@@ -76,7 +76,7 @@ namespace AsmNameChanged.Tests
             }
         }
 
-        /// <summary>A new form with its handle (no Load) and the assembly read as job 2's thread does.</summary>
+        /// <summary>A new form with its handle (no Load) and the assembly read as btnBrowser_Click's thread does.</summary>
         private void Open()
         {
             _form = new FrmMain();
@@ -326,7 +326,7 @@ namespace AsmNameChanged.Tests
             _form = new FrmMain();
             Assert.NotEqual(IntPtr.Zero, _form.Handle);
             bool modal = false;
-            WithDialog<abTorbeLor>(d => { modal = d.Modal; d.Close(); }, () => Click("btnHelp"));
+            WithDialog<FrmHelp>(d => { modal = d.Modal; d.Close(); }, () => Click("btnHelp"));
             Assert.True(modal);
         }
     }

@@ -168,10 +168,9 @@ namespace AssemTreeData.Entity
 			FileInfo[] fis = di.GetFiles();
 			foreach (FileInfo fi in fis)
 			{
-				string fiport = fi.FullName;
 				if (fi.Extension == extension)
 				{
-					fileList.Add(fiport);
+					fileList.Add(fi.FullName);
 				}
 			}
 			DirectoryInfo[] dd = di.GetDirectories();
@@ -179,8 +178,7 @@ namespace AssemTreeData.Entity
 			{
 				foreach (DirectoryInfo ddsub in dd)
 				{
-					string directorSub = ddsub.FullName;
-					GetFileByDir(directorSub, extension);
+					GetFileByDir(ddsub.FullName, extension);
 				}
 			}
 
@@ -390,33 +388,33 @@ namespace AssemTreeData.Entity
 				if (lsOldName.IndexOf(comp.OldName) == -1)
 				{
 					//修改图纸名称
-					List<string> liNameNew = new List<string>();
-					List<string> liNameOld = new List<string>();
+					List<string> liPicOld = new List<string>();
+					List<string> liPicNew = new List<string>();
 					foreach (KeyValuePair<List<string>, string> item in comp.PicturePath)
 					{
 						if (item.Value.Equals(comp.OldName))		//关联的图纸
 						{
-							liNameNew = item.Key;
-							for (int i = 0; i < liNameNew.Count; i++)
+							liPicOld = item.Key;
+							for (int i = 0; i < liPicOld.Count; i++)
 							{
-								bresult = _swApp.ReplaceReferencedDocument(liNameNew[i], spathOld, spathNew);
+								bresult = _swApp.ReplaceReferencedDocument(liPicOld[i], spathOld, spathNew);
 								// A drawing whose reference was not replaced keeps its name, and a
 								// failed move keeps its old path and fails the item.
-								if (bresult && comp.bModPic) bresult = ModifyFileName(liNameNew[i], SubLastString(liNameNew[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
+								if (bresult && comp.bModPic) bresult = ModifyFileName(liPicOld[i], SubLastString(liPicOld[i], SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 								if (bresult && comp.bModPic)
 									{
 										// Drawings are renamed to the new component name in the
 										// same folder only when bModPic is set.
-										liNameOld.Add(SubLastString(liNameNew[i],SPRIT.ToString()) + comp.NewName + ".SLDDRW");
+										liPicNew.Add(SubLastString(liPicOld[i],SPRIT.ToString()) + comp.NewName + ".SLDDRW");
 									}
 								else
 									{
-										liNameOld.Add(liNameNew[i]);
+										liPicNew.Add(liPicOld[i]);
 									}
 							}
 						}
 					}
-					if (liNameOld.Count > 0)
+					if (liPicNew.Count > 0)
 					{
 						string sSpritPath = SubLastString(comp.NewName, SPRIT.ToString());
 						string sNewName = comp.NewName;
@@ -424,10 +422,10 @@ namespace AssemTreeData.Entity
 						{
 							sNewName = comp.NewName.Replace(sSpritPath, "");
 						}
-						comp.PicturePath.Add(liNameOld, sNewName);		//添加新的关联图纸引用
+						comp.PicturePath.Add(liPicNew, sNewName);		//添加新的关联图纸引用
 						// Replaces the old drawing-list key with the new list so later lookups see
 						// the renamed files.
-						comp.PicturePath.Remove(liNameNew);
+						comp.PicturePath.Remove(liPicOld);
 					}
 				}
 			}
@@ -546,11 +544,11 @@ namespace AssemTreeData.Entity
 			}
 			if (compType == partType.Component)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (compType == partType.Part)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(Compath, (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (propType == PropertyType.Configure)       //属性
 			{
@@ -559,7 +557,7 @@ namespace AssemTreeData.Entity
 
 
 				_swConfig = (IConfiguration)_swModel.GetActiveConfiguration();
-				_swCusPropMgr = (ICustomPropertyManager)_swConfig.CustomPropertyManager;
+				_swCusPropMgr = _swConfig.CustomPropertyManager;
 
 				object[] vPropNames = null;
 				object vPropNameArry = new object();
@@ -572,7 +570,7 @@ namespace AssemTreeData.Entity
 				for (int i = 0; i < iPropCount; i++)
 				{
 					string sPropName = vPropNames[i].ToString();
-					bool isok = _swCusPropMgr.Get3(sPropName, false, out pValVal, out ResolvedValOut);
+					_swCusPropMgr.Get3(sPropName, false, out pValVal, out ResolvedValOut);
 					if (pValVal.Trim() != "")
 				    {
 						lsProperty.Add(sPropName);
@@ -609,11 +607,11 @@ namespace AssemTreeData.Entity
 			}
 			if (comp.ptType == partType.Part)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDPRT", (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDPRT", (int)swDocumentTypes_e.swDocPART, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (comp.ptType == partType.Component)
 			{
-				_swModel = (ModelDoc2)_swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDASM", (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
+				_swModel = _swApp.OpenDoc6(comp.ComPath + comp.OldName + ".SLDASM", (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref swDocTypeAssembly, ref swOptions);
 			}
 			if (ppType == PropertyType.Configure)       //属性
 			{
@@ -622,12 +620,12 @@ namespace AssemTreeData.Entity
 				string ResolvedValOut = null;
 
 				_swConfig = (IConfiguration)_swModel.GetActiveConfiguration();
-				_swCusPropMgr = (ICustomPropertyManager)_swConfig.CustomPropertyManager;
+				_swCusPropMgr = _swConfig.CustomPropertyManager;
 
 				int iPropCount = lsProperty.Count;
 				for (int i = 0; i < iPropCount; i++)
 				{
-					bool isok = _swCusPropMgr.Get3(lsProperty[i], false, out pValVal, out ResolvedValOut);
+					_swCusPropMgr.Get3(lsProperty[i], false, out pValVal, out ResolvedValOut);
 					// Add throws if the same property name appears twice in lsProperty.
 					dProperty.Add(lsProperty[i], pValVal);
 				}
