@@ -22,7 +22,7 @@ namespace Galrarix.Melretra.Library
         /// <summary>
         /// ShowWindow command for showing a window in its normal state.
         /// </summary>
-        private const int SW_SHOWNOMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
 
         /// <summary>
         /// 注册sw组件
@@ -92,7 +92,7 @@ namespace Galrarix.Melretra.Library
                 // A process with no main window yet has a zero handle and is not activated.
                 if ((int)handle > 0)
                 {
-                    if (ShowWindowAsync(handle, SW_SHOWNOMAL))
+                    if (ShowWindowAsync(handle, SW_SHOWNORMAL))
                     {
                         SetForegroundWindow(handle);
                         return true;
